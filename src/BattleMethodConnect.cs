@@ -1,0 +1,31 @@
+using UnityEngine;
+using LitJson;
+using BestHTTP;
+
+public class battleMethodConnect : BaseConnect {
+	
+	public class Data {
+		//ユーザーID
+		public int creqUi;
+		//セッションID
+		public string creqSi;
+		public int creqWi;
+		//こっちのカード配列
+		public int[] breqCb;
+		//こっち側のカード配列
+		public int[] breqCf;
+	}
+	
+	public Data m_data = new Data ();
+	
+	public void connect(onComplete callback, bool loadingFlg) {
+		//パッケージ
+		string package = "battle";
+		//メソッド名
+		string url = "battle.battleMethod";
+		//パラメーター
+		string paramStr = JsonMapper.ToJson(m_data);
+		//初期化処理
+		connect(url, package, paramStr, callback, loadingFlg);
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using LitJson;
+using BestHTTP;
+
+public class homeMethodConnect : BaseConnect {
+	
+	public class Data {
+		//ユーザーID
+		public int creqUi;
+		//セッションID
+		public string creqSi;
+		public int creqWi;
+		//サプライズフラグ
+		public int hreqSf;
+	}
+	
+	public Data m_data = new Data ();
+	
+	public void connect(onComplete callback, bool loadingFlg) {
+		//パッケージ
+		string package = "home";
+		//メソッド名
+		string url = "home.homeMethod";
+		//パラメーター
+		string paramStr = JsonMapper.ToJson(m_data);
+		//初期化処理
+		connect(url, package, paramStr, callback, loadingFlg);
+	}
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+using LitJson;
+using BestHTTP;
+
+public class idolDressMethodConnect : BaseConnect {
+	
+	public class Data {
+		//ユーザーID
+		public int creqUi;
+		//セッションID
+		public string creqSi;
+		public int creqWi;
+		public int ireqIi;
+		//ドレス取得Type
+		public int idreqDgt;
+	}
+	
+	public Data m_data = new Data ();
+	
+	public void connect(onComplete callback, bool loadingFlg) {
+		//パッケージ
+		string package = "idol";
+		//メソッド名
+		string url = "idol.idolDressMethod";
+		//パラメーター
+		string paramStr = JsonMapper.ToJson(m_data);
+		//初期化処理
+		connect(url, package, paramStr, callback, loadingFlg);
+	}
+}

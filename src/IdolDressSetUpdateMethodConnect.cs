@@ -1,0 +1,32 @@
+using UnityEngine;
+using LitJson;
+using BestHTTP;
+
+public class idolDressSetUpdateMethodConnect : BaseConnect {
+	
+	public class Data {
+		//ユーザーID
+		public int creqUi;
+		//セッションID
+		public string creqSi;
+		public int creqWi;
+		public int ireqIi;
+		//ステップ
+		public int idsreqSt;
+		//アクションフラグ
+		public int idsreqSf;
+	}
+	
+	public Data m_data = new Data ();
+	
+	public void connect(onComplete callback, bool loadingFlg) {
+		//パッケージ
+		string package = "idol";
+		//メソッド名
+		string url = "idol.idolDressSetUpdateMethod";
+		//パラメーター
+		string paramStr = JsonMapper.ToJson(m_data);
+		//初期化処理
+		connect(url, package, paramStr, callback, loadingFlg);
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class PostEffect : MonoBehaviour {
+	public Shader shader;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+
+	/// <summary>
+	/// With no shader set, nothing is blitted.
+	/// </summary>
+	public void OnRenderImage(RenderTexture source, RenderTexture destination){
+		if(shader != null){
+			Material material	=	new Material(shader);
+			Graphics.Blit(source, destination, material);
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+using LitJson;
+
+public class idolRankupMethodConnect : BaseConnect
+{
+    public Data m_data = new Data();
+    
+    public class Data {
+            public int creqUi;
+            public string creqSi;
+            public int creqWi;
+        }
+    
+    public void connect(onComplete callback, bool loadingFlg)
+    {
+        const string requestType = "idol";
+        // The action name must match the server exactly. Only the three common fields are
+        // serialised, taken from m_data at call time.
+        var requestUrl = @"idol.idolRankupMethod";
+        var postData = JsonMapper.ToJson(m_data);
+        this.connect( requestUrl, requestType, postData, callback, loadingFlg );
+    }
+}
