@@ -44,8 +44,7 @@ public class AssetBundleLoadManager : MonoBehaviour
 		list._id = _load_data_count;
 		list._assetbundle_data = load_data;
 		
-		// Assumes the list is not empty; an empty list throws here on index 0.
-		AssetBundleLoadListData loding_data = SearchSameUrlData(_loading_list, list._assetbundle_data[0]._url);
+		AssetBundleLoadListData loding_data = load_data.Count > 0 ? SearchSameUrlData(_loading_list, list._assetbundle_data[0]._url) : null;
 
 		if( loding_data == null){
 			BeginLoadBundle(list);
@@ -119,13 +118,11 @@ public class AssetBundleLoadManager : MonoBehaviour
 		while(!Caching.ready){
 			yield return null;
 		}
-		// Cannot be reached from Load with an empty list, and index 0 below would throw on one.
 		if(data_array.Count <= 0){
 			if(_error_callback != null){
 				_error_callback("assetbundledata not found.");
 			}
-			RunCallback(data_array[0]);		
-			LoadComplete(load_data);
+			_loading_list.Remove(load_data);
 			yield break;
 		}
 		// These are downloads that skip the cache, such as the CRC lists; they always load fresh,

@@ -95,9 +95,9 @@ public class AssetBundleManager : MonoBehaviour
 	{
 		for(int bundle_data_num = 0; bundle_data_num < _asset_bundle_data_array.Count; bundle_data_num++){
 			if(_asset_bundle_data_array[bundle_data_num]._id == data_id){
-				// Throws if the asset failed to load and is null.
-				Object clone = Object.Instantiate(_asset_bundle_data_array[bundle_data_num]._asset);
+				Object clone = null;
 				if(_asset_bundle_data_array[bundle_data_num]._asset != null){
+					clone = Object.Instantiate(_asset_bundle_data_array[bundle_data_num]._asset);
 					_asset_bundle_data_array[bundle_data_num]._asset = null;
 				}
 				

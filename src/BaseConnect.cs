@@ -94,6 +94,8 @@ public class BaseConnect : MonoBehaviour {
 			//ログ開発サーバー
 			sendUrl = "http://dev.game-app.example/iigp-server-dev/" + package + "/rpc.json";
 		}
+		//接続先の設定があればホストを置き換える
+		sendUrl = GlobalManager.ServerUrl(sendUrl);
 		if(m_connectType == CONNECT_TYPE.UNITY) {
 			//BESTHTTP
 			HTTPRequest request = 
@@ -157,6 +159,9 @@ public class BaseConnect : MonoBehaviour {
         }
 
         //エラーの際の処理
+        if (errorState != ERROR_TYPE.NON) {
+            m_loadState = (int)LOAD_STATE.LOAD_ERROR;
+        }
         if (errorState == ERROR_TYPE.ERROR) {
             SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dUIManagerTouchEnable(true);
             FadeInOut.DrawDialog(ServerErrorText.GetErrorText(4), MaintenanceMove);
@@ -200,6 +205,8 @@ public class BaseConnect : MonoBehaviour {
             } else {
                 //サーバー側から送られてきたエラーコードを整数へ変換
                 int errorCode = int.Parse((string)resultData["state"]);
+                //通信失敗（セッション切れは再ログイン後に再通信するので通信中のまま）
+                m_loadState = (errorCode == 2) ? (int)LOAD_STATE.LOAD : (int)LOAD_STATE.LOAD_ERROR;
                 //クライアントエラーの場合
                 if (errorCode >= 1 && errorCode <= 10) {
                     //接続エラー
@@ -211,7 +218,9 @@ public class BaseConnect : MonoBehaviour {
                         //セッション切れの場合は自動でログインを行う
                         string uuid = PlayerPrefs.GetString("uuid");
                         //再ログインを行う
-                        settion = new loginSessionMethodConnect();
+                        if (settion == null) {
+                            settion = gameObject.AddComponent<loginSessionMethodConnect>();
+                        }
                         //uuidを貰う
                         settion.m_data.lreqSui = uuid;
                         settion.m_data.lreqSi = "and";
@@ -307,6 +316,8 @@ public class BaseConnect : MonoBehaviour {
     private void SettionConnect() {
         LoginResponse response = new LoginResponse();
         response.setData(settion.resultData);
+        //再通信のパラメーターのセッションIDを新しいものにする
+        m_paramStr = m_paramStr.Replace("\"" + SingletonMonoBehaviour<GlobalManager>.Instance.SessionId + "\"", "\"" + response.lresSi + "\"");
         SingletonMonoBehaviour<GlobalManager>.Instance.SessionId = response.lresSi;
         Reconnect();
     }

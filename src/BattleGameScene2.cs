@@ -775,7 +775,7 @@ public class BattleGameScene2 : MonoBehaviour {
 			m_enemyCoode1[i] = m_Enemy1[i].getFashionCoordinate();
 		}
 
-		m_battleManager.Initialize(m_objectManager3D, m_resourceManager, m_myChara, m_enemy1, m_myCoodeChara, m_enemyCoode1, m_charStatus,m_battleStartResponse.bsresSi,m_battleStartResponse.bsresBa, (int)BattleGameMovieManager2.Battle_Type.MOVIE, load3DEnd);
+		m_battleManager.Initialize(m_objectManager3D, m_resourceManager, m_myChara, m_enemy1, m_myCoodeChara, m_enemyCoode1, m_charStatus,m_battleStartResponse.bsresSi,m_battleStartResponse.bsresBa, SingletonMonoBehaviour<GlobalManager>.Instance.g_quality, load3DEnd);
 
 		#endregion
 		m_battleObj[(int)BATTLE_OBJ.CoordinateWinnerCut].transform.FindChild("Name_Center/F_UserName_Left")
@@ -1062,8 +1062,8 @@ public class BattleGameScene2 : MonoBehaviour {
 			}
 		}
 
-		//最後の総合結果だけ判定するように
-		m_battleVictoryIndex[3] = 0;
+		//最後の総合結果だけ判定するように（brresBr[0] が 1 なら自分のユニットの勝ち）
+		m_battleVictoryIndex[3] = (m_battleResultResponse.brresBr[BATTLE_MY_ATK - 1] == 1) ? 0 : 1;
 
 
 		//私服を纏ったキャラデータの受け取り
@@ -1835,10 +1835,9 @@ public class BattleGameScene2 : MonoBehaviour {
 	private void BattleCutInPlay(int type, int teame, int rarity, int att)
 	{
 
-		// Rarity steps of 10 map to array slots: 10 gives 0, 20 gives 1, 30 gives 2, and 40 gives
-		// 3. GetRarity never returns less than 10. Values of 50 or more, or below 10, fall outside
-		// the four entries.
-		int index = (rarity / 10) - 1;
+		// Rarity steps of 10 map to array slots: 10 gives 0, 20 gives 1, 30 gives 2, and 40 or
+		// more gives 3. GetRarity never returns less than 10.
+		int index = Mathf.Clamp((rarity / 10) - 1, 0, 3);
 		string[] rarityStr = { "NR_"
 			, "NR_"
 			,"SR_"
@@ -2019,11 +2018,10 @@ public class BattleGameScene2 : MonoBehaviour {
 		int vote = 0;//候補
 		while(random == false)
 		{
-			// Random.value lies in 0 to 1 inclusive, so with three keys this truncates to index 0
-			// or 1 and reaches 2 only when the value is exactly 1.0. The loop redraws until the
-			// key differs from the one now playing. m_nowCameraAnime is reset to 0, which matches
-			// no key, so the first draw after a reset always succeeds.
-			vote = (int)(UnityEngine.Random.value * (m_cameraAnime.Length - 1));
+			// Every key has the same chance. The loop redraws until the key differs from the one
+			// now playing. m_nowCameraAnime is reset to 0, which matches no key, so the first draw
+			// after a reset always succeeds.
+			vote = UnityEngine.Random.Range(0, m_cameraAnime.Length);
 
 			if(m_cameraAnime[vote] != m_nowCameraAnime)
 			{
@@ -2074,10 +2072,8 @@ public class BattleGameScene2 : MonoBehaviour {
 		int vote;
 		int voteType = 0;
 		string[] soundType = m_soundList[type].Split(',');
-		// Same truncation as the camera pick: with the 8 entries of list 0 this yields index 0 to
-		// 6, and 7 only when Random.value is exactly 1.0. A list with one entry always yields
-		// index 0, so a single entry is always playable.
-		vote = (int)(UnityEngine.Random.value * ((int)(soundType.Length) - 1));//候補の選択
+		// Every entry has the same chance; a list with one entry always yields index 0.
+		vote = UnityEngine.Random.Range(0, soundType.Length);//候補の選択
 		voteType = int.Parse(soundType[vote]);
 
 		m_soundManager.VoiceAudioDownloadAndPlayOfURL(SingletonMonoBehaviour<GlobalManager>.Instance.assetUrl,

@@ -130,7 +130,7 @@ public class BattleMovieEffectDataManager
 		// The number is padded to at least three digits, so 7 becomes "007". PadLeft never
 		// truncates, so 1234 stays "1234".
 		string battle_number_string = (string.Empty + battle_number).PadLeft(DIGIT_OF_BATTLE_NUMBER, '0');
-		string asset_url = "https://cdn.app.example/AssetBundles/Android/3DCharacter/battlepb_ac/battlepb_" + battle_number_string;
+		string asset_url = GlobalManager.ServerUrl("https://cdn.app.example/AssetBundles/Android/3DCharacter/battlepb_ac/battlepb_") + battle_number_string;
 		for(int i = 0; i < ASSET_NAMES.Length; i++)
 		{
 			// ASSET_LAST_STRING runs parallel to ASSET_NAMES by index. For battle 7 this gives

@@ -204,7 +204,7 @@ public class BattleMovieEffectDataManager2
 		string str_battle_number = ( string.Empty + battle_number ).PadLeft( DIGIT_OF_BATTLE_NUMBER, '0' );
 
 		//	キャラクター演出アセットバンドルの場所
-		string assetbundle = "http://cdn.example/AssetBundles/Android/3DCharacter/battlepb_ac/battlepbver2_" + str_battle_number;
+		string assetbundle = GlobalManager.ServerUrl("http://cdn.example/AssetBundles/Android/3DCharacter/battlepb_ac/battlepbver2_") + str_battle_number;
 
 		//	演出に用いるファイルを読み込む.
 		for( int i = 0 ; i < ASSET_NAMES.Length ; i++ )

@@ -64,7 +64,7 @@ public class BusinessCardScene : MonoBehaviour {
         // IdolName is indexed directly by g_idolID, so the ID must be a valid index into that
         // table or this throws.
         int idolID = GlobalManager.Instance.g_idolID;
-        m_object[(int)ObjectType.F_CharacterManager].GetComponent<TextMesh>().text = IdolNameTextData.IdolName[idolID] + " " + CommonTextData.TextData[(int)CommonTextData.Member.Support];
+        m_object[(int)ObjectType.F_CharacterManager].GetComponent<TextMesh>().text = IdolNameTextData.IdolName[idolID] + " " + CommonTextData.TextData[(int)CommonTextData.TextIndex.Manager];
         m_object[(int)ObjectType.F_ManagerName].GetComponent<TextMesh>().text = GlobalManager.Instance.UserName;
     }
 	#endregion

@@ -6,6 +6,12 @@ using UnityEngine.UI;
 /// </summary>
 public class Char2DManager : MonoBehaviour
 {
+    /// <summary>
+    /// Init の引数に渡す番号(BATTLE_TYPE は特殊衣装、CharaPosNumber は衣装、CharaListNumber は特殊衣装の欄)
+    /// </summary>
+    public enum BATTLE_TYPE { WIN = 1 }
+    public enum CharaPosNumber { CENTER }
+    public enum CharaListNumber { SAKURA }
 
     /// <summary>
     /// キャラクター番号

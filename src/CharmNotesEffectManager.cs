@@ -63,9 +63,9 @@ public class CharmNotesEffectManager
 		
 		for( int i = 0 ; i < _charm_notes_effect_list.Count ; i ++ )
 		{
-			// The end check comes first, so an effect whose end time is at or before its begin
-			// time never starts.
-			if( _charm_notes_effect_list[ i ].GetConfigData()._end_time <= _time )
+			// An effect whose end time is at or before its begin time has no timed end: it starts
+			// at its begin time and runs until the manager is removed.
+			if( _charm_notes_effect_list[ i ].GetConfigData()._end_time > _charm_notes_effect_list[ i ].GetConfigData()._begin_time && _charm_notes_effect_list[ i ].GetConfigData()._end_time <= _time )
 			{	//	終了時刻を越えてて再生中なら終了する.
 				// Ended effects are not restarted, since time only grows until Play resets it.
 				if( _charm_notes_effect_list[ i ]._play == true )

@@ -162,7 +162,7 @@ public class CharmTimeController {
 		string number = ("" + _character_status.Series).PadLeft(DIGIT_OF_CHARM_NUMBER, '0');
 
 		//コモンデータのロード
-		string common_asset_folder = "http://cdn.app.example/IdolIncident/AssetBundles/Android/3DCharacter/charm_ac/charm_" + number;
+		string common_asset_folder = GlobalManager.ServerUrl("http://cdn.app.example/IdolIncident/AssetBundles/Android/3DCharacter/charm_ac/charm_") + number;
 
 		// The common assets must be queued first so that their load ids fill indices 0 to 3 of
 		// _load_id_list.

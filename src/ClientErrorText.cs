@@ -3,6 +3,12 @@ using System.Collections.Generic;
 
 public class ClientErrorText
 {
+	// エラー文言の番号
+	public enum DefineNum
+	{
+		CANT_CONNECT_SERVER = 4,	//読み込みに失敗しました
+	}
+
 	private static Dictionary<int, string> ErrorText;
 	static ClientErrorText(){
 		Dictionary<int, string> Table = new Dictionary<int, string>();

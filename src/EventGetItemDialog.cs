@@ -185,7 +185,7 @@ public class EventGetItemDialog : MonoBehaviour
 				switch (type) {
 				case (int)DIALOG_TYPE.EVENT_ITEM_GET:
 						//		ダイアログタイトル
-						SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dSprite (m_dialogObj [(int)DIALOG_OBJ.F_Title].GetComponent<tk2dSprite> (), "Dialog_TitleEventReward_F");
+						SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dSprite (m_dialogObj [(int)DIALOG_OBJ.F_Title].GetComponent<tk2dSprite> (), "Dialog_TitleEventReward_F", string.Empty);
 
 						//		アイコン配置座標
 						transform.FindChild ("W_Dialog/ItemObject").localPosition	= new Vector3 (0.0f,  0.03f, 0.0f);
@@ -195,7 +195,7 @@ public class EventGetItemDialog : MonoBehaviour
 				// line, e.g. point 1500 shows "1500pt".
 				case (int)DIALOG_TYPE.RAID_ITEM_GET:
 						//		ダイアログタイトル
-						SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dSprite (m_dialogObj [(int)DIALOG_OBJ.F_Title].GetComponent<tk2dSprite> (), "Dialog_SubdueReward_F");
+						SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dSprite (m_dialogObj [(int)DIALOG_OBJ.F_Title].GetComponent<tk2dSprite> (), "Dialog_SubdueReward_F", string.Empty);
 
 						//		アイコン配置座標
 						transform.FindChild ("W_Dialog/ItemObject").localPosition	= new Vector3 (0.0f, -0.198f, 0.0f);

@@ -869,19 +869,19 @@ public class EventScene : MonoBehaviour
 		private IEnumerator LoadEndCheck ()
 		{
 				//イベント背景のロード確認
-				if (!m_eventTopObj [(int)EventTopObj.S_BG].GetComponent<LoadAssetSpriteManager> ().LoadCheck ()) {
+				while (!m_eventTopObj [(int)EventTopObj.S_BG].GetComponent<LoadAssetSpriteManager> ().LoadCheck ()) {
 						yield return null;
 				}
 				//ガイドスプライトのロード確認
 				for (int i = 0; i < m_guidSprite.Length; i++) {
-					if (!m_guidSprite[i].LoadCheck()) {
+					while (!m_guidSprite[i].LoadCheck()) {
 						yield return null;
 					}
 				}
 
 				//傾向スプライトのロード確認
 				for (int i = 0; i < m_trendSprite.Length; i++) {
-					if (!m_trendSprite[i].LoadCheck()) {
+					while (!m_trendSprite[i].LoadCheck()) {
 						yield return null;
 					}
 				}
@@ -895,18 +895,18 @@ public class EventScene : MonoBehaviour
 				if (m_raidFlg) {
 						//アイドルアイコンのロード確認
 						for (var i = 0; i < IDOL_ICON_MAX; i++) {
-								if (!m_idolIcon [i].transform.GetComponent<IdolIconManager> ().GetLoadFlg ()) {
+								while (!m_idolIcon [i].transform.GetComponent<IdolIconManager> ().GetLoadFlg ()) {
 										yield return null;
 								}
 						}
 
 						//2Dキャラクターのロード確認
-						if (m_eventResponse.eresRd.rdRt != 0 && !m_char2DManager.m_settingFlag) {
+						while (m_eventResponse.eresRd.rdRt != 0 && !m_char2DManager.m_settingFlag) {
 								yield return null;
 						}
 
 						//レイド背景
-						if (!m_raidObj [(int)RaidObj.S_BG_Raid].GetComponent<LoadAssetSpriteManager> ().LoadCheck ()) {
+						while (!m_raidObj [(int)RaidObj.S_BG_Raid].GetComponent<LoadAssetSpriteManager> ().LoadCheck ()) {
 								yield return null;
 						}
 				}
@@ -971,7 +971,7 @@ public class EventScene : MonoBehaviour
 				}
 
 				//レベルアップバトル報酬モーダル呼び出し
-				if (m_eventResponse.eresRd.rdErrl != null) {
+				if (m_eventResponse.eresRd.rdErrls != null) {
 						// Each row of rdErrls is one reward popup, and its columns are the items
 						// shown in it. For a 2x3 array, two popups are shown with three items
 						// each.
@@ -1013,7 +1013,7 @@ public class EventScene : MonoBehaviour
 				//退却した場合表示
 				if (m_eventResponse.eresRd.rdRt == 5) {
 						m_raidEffectDialog = true;
-						m_dialog0002.GetComponent<MessageDialog> ().DrawDialog (DialogTextData.TextData [220], RaidEffectDialogCallback, null);
+						m_dialog0002.GetComponent<MessageDialog> ().DrawDialog (ServerErrorText.GetErrorText (130), RaidEffectDialogCallback, null);
 			
 						while (m_raidEffectDialog) {
 								yield return 0;

@@ -74,9 +74,7 @@ public class ExchangeDialog : MonoBehaviour
         //-----------------------------------------------------------------
         void Start ()
 		{
-		        // The check uses exchangDetailMethodConnect but assigns exchangMethodConnect. Both
-		        // components are looked up on the same object.
-		        if( GameObject.Find ("Connect").GetComponent<exchangDetailMethodConnect>() != null){
+		        if( GameObject.Find ("Connect").GetComponent<exchangMethodConnect>() != null){
 		            m_exchangMethodConnect  = GameObject.Find ("Connect").GetComponent<exchangMethodConnect>();
 		        }
 		        m_dialog_0002           = GameObject.Find("UICamera/Anchor/Dialog/Dialog_0002").gameObject;
@@ -206,12 +204,12 @@ public class ExchangeDialog : MonoBehaviour
                 m_dressIncoObj.F_PartsName.GetComponent<TextMesh> ().text = ""+dressData.ddDn;
                 // The brand number is padded to three digits, e.g. ddDb 7 gives
                 // "Coorde_Brand_007".
-                SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dSlicedSprite (m_dressIncoObj.S_BrandBase.GetComponent<tk2dSlicedSprite> (), string.Format ("Coorde_Brand_{0:D3}", dressData.ddDb));
+                SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dSlicedSprite (m_dressIncoObj.S_BrandBase.GetComponent<tk2dSlicedSprite> (), string.Format ("Coorde_Brand_{0:D3}", dressData.ddDb), string.Empty);
 		        m_dressIncoObj.F_Series.GetComponent <TextMesh> ().text = dressData.ddDsn;	
 		        m_dressIncoObj.F_Detail.GetComponent <TextMesh> ().text = "";
                 //  スキル情報
-                SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dSprite (m_dressIncoObj.I_Star.GetComponent<tk2dSprite> (), string.Format ("Idol_SkillStar_{0:D3}_S", dressData.ddSv));
-                SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dSlicedSprite (m_dressIncoObj.S_SkillBase.GetComponent<tk2dSlicedSprite> (), string.Format ("Idol_SkillBase_{0:D3}_S", dressData.ddDst));
+                SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dSprite (m_dressIncoObj.I_Star.GetComponent<tk2dSprite> (), string.Format ("Idol_SkillStar_{0:D3}_S", dressData.ddSv), string.Empty);
+                SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dSlicedSprite (m_dressIncoObj.S_SkillBase.GetComponent<tk2dSlicedSprite> (), string.Format ("Idol_SkillBase_{0:D3}_S", dressData.ddDst), string.Empty);
                 // ddDst is used both as a sprite index and as an index into SkillNameData, so it
                 // must be in range for both.
                 m_dressIncoObj.F_SkillName.GetComponent<TextMesh> ().text = SkillTextData.SkillNameData[dressData.ddDst];
@@ -336,7 +334,7 @@ public class ExchangeDialog : MonoBehaviour
                                 m_exchangMethodConnect.m_data .ereqEi = m_exIndex;
                                 m_exchangMethodConnect.m_data .ereqEii = m_exCharIndex;
                                 m_exchangMethodConnect.m_data .ereqEsi = m_exSubIndex;
-                                m_exchangMethodConnect.connect( ExChangeMethodConnectEvent );
+                                m_exchangMethodConnect.connect( ExChangeMethodConnectEvent, true );
                             }
                             break;
                         //  デッキに含まれている 

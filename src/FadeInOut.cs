@@ -638,8 +638,9 @@ public class FadeInOut : MonoBehaviour {
 		CutInObject.GetComponent<Animator>().Play("RaidLoadCutIn_AN");
 		StarSet.GetComponent<Animator>().Play("RaidStarSetIn_AN");
         AnimatorStateInfo stateInfo = CutInObject.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
-		while(stateInfo.IsName("RaidLoadCutIn_AN")){
+		while(stateInfo.IsName("RaidLoadCutIn_AN") && stateInfo.normalizedTime < 1f){
 			yield return null;
+			stateInfo = CutInObject.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
 		}
 
 		SetGaugeObjectActive(false);
@@ -709,8 +710,9 @@ public class FadeInOut : MonoBehaviour {
         CutInObject.GetComponent<Animator>().Play("RaidLoadCutOut_AN");
         StarSet.GetComponent<Animator>().Play("RaidStarSetOut_AN");
         stateInfo = CutInObject.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
-        while (stateInfo.IsName("RaidLoadCutOut_AN")) {
+        while (stateInfo.IsName("RaidLoadCutOut_AN") && stateInfo.normalizedTime < 1f) {
             yield return null;
+            stateInfo = CutInObject.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
         }
 
 		if(tk2dUIManager.Instance != null){

@@ -140,10 +140,7 @@ public class ForbiddenRegex{
                 {
                     sb.Append(replace);
                 }
-                // Matches were collected before this loop, so later matches still carry indices
-                // into the string as it was before this removal; only the masked copy below keeps
-                // the original length.
-                str2 = str2.Remove(ma.Index, ma.Value.Length);
+                str2 = str2.Remove(ma.Index, ma.Value.Length).Insert(ma.Index, sb.ToString());
                 // Masked text is spliced into the sonant-stripped copy of the original, not the
                 // converted string, so the output keeps the user's own characters; the match index
                 // from the converted string is used directly, which assumes ConvertAll and
@@ -175,7 +172,7 @@ public class ForbiddenRegex{
                 {
                     sb.Append(replaceString);
                 }
-                str2 = str2.Remove(ma.Index, ma.Value.Length);
+                str2 = str2.Remove(ma.Index, ma.Value.Length).Insert(ma.Index, sb.ToString());
                 sonantreplcestr = sonantreplcestr.Remove(ma.Index, ma.Value.Length).Insert(ma.Index, sb.ToString());
                 sb.Remove(0, sb.Length);
             }
@@ -202,9 +199,8 @@ public class ForbiddenRegex{
                 {
                     sb.Append(replace);
                 }
-                // Unlike the Remove in the other overloads, Replace keeps the length of str2 and
-                // masks every occurrence of this text, so later patterns cannot match across or
-                // inside an already masked word.
+                // Replace keeps the length of str2 and masks every occurrence of this text, so
+                // later patterns cannot match across or inside an already masked word.
                 str2 = str2.Replace(ma.Value,sb.ToString());
                 sonantreplcestr = sonantreplcestr.Remove(ma.Index, ma.Value.Length).Insert(ma.Index, sb.ToString());
                 sb.Remove(0, sb.Length);
@@ -234,7 +230,7 @@ public class ForbiddenRegex{
                 {
                     sb.Append(replaceString);
                 }
-                str2 = str2.Remove(ma.Index, ma.Value.Length);
+                str2 = str2.Remove(ma.Index, ma.Value.Length).Insert(ma.Index, sb.ToString());
                 sonantreplcestr = sonantreplcestr.Remove(ma.Index, ma.Value.Length).Insert(ma.Index, sb.ToString());
                 sb.Remove(0, sb.Length);
             }

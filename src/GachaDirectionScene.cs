@@ -1036,8 +1036,7 @@ public class GachaDirectionScene : MonoBehaviour {
 
 				int greatDataValue = 0;
 				// Same tens rule as for ddRe. For example, grresGer 41 gives 4. m_rareNumber is
-				// later used as an index into m_gachaOrderAniTypeText, so it has to stay within 0
-				// to 5.
+				// later used as an index into m_gachaOrderAniTypeText, so it is capped at 5.
 				if(m_gachaRunResponse.grresGer[i] >= 10)
 				{
 					greatDataValue = m_gachaRunResponse.grresGer[i] / 10;
@@ -1050,7 +1049,7 @@ public class GachaDirectionScene : MonoBehaviour {
 
 				if(greatDataValue > m_rareNumber)
 				{
-					m_rareNumber = greatDataValue;
+					m_rareNumber = Mathf.Min(greatDataValue, m_gachaOrderAniTypeText.Length - 1);
 				}
 			}
 			else
@@ -1839,7 +1838,7 @@ public class GachaDirectionScene : MonoBehaviour {
 				if(m_gachaRunResponse.grresId.idInu < grsNum)
 				{
 					m_notAginGachaFlag = true;
-					m_rareGachaAginObj[(int)(AginObjectType.BTN_NOT_OPEN)].SetActive(false);
+					m_rareGachaAginObj[(int)(AginObjectType.BTN_NOT_OPEN)].SetActive(true);
 				}
 				else
 				{
@@ -1876,7 +1875,7 @@ public class GachaDirectionScene : MonoBehaviour {
 				if(m_gachaRunResponse.grresId.idInu < _data.greqInu)
 				{
 					m_notAginGachaFlag = true;
-					m_normalGachaAginObj[(int)(AginObjectType.BTN_NOT_OPEN)].SetActive(false);
+					m_normalGachaAginObj[(int)(AginObjectType.BTN_NOT_OPEN)].SetActive(true);
 
 					Debug.Log ("[1]");
 				}
@@ -1911,7 +1910,7 @@ public class GachaDirectionScene : MonoBehaviour {
 						else
 						{
 							m_notAginGachaFlag = true;
-							m_normalGachaAginObj[(int)(AginObjectType.BTN_NOT_OPEN)].SetActive(false);
+							m_normalGachaAginObj[(int)(AginObjectType.BTN_NOT_OPEN)].SetActive(true);
 
 							Debug.Log ("[3]");
 						}
@@ -1960,7 +1959,7 @@ public class GachaDirectionScene : MonoBehaviour {
 			if(m_gachaRunResponse.grresId.idInu < grsTicketNum)
 			{
 				m_notAginGachaFlag = true;
-				m_ticketGachaAginObj[(int)(AginObjectType.BTN_NOT_OPEN)].SetActive(false);
+				m_ticketGachaAginObj[(int)(AginObjectType.BTN_NOT_OPEN)].SetActive(true);
 			}
 			else
 			{
@@ -2128,7 +2127,6 @@ public class GachaDirectionScene : MonoBehaviour {
 		m_makeTutorialGachaMethodConnect.m_data.creqSi = SingletonMonoBehaviour<GlobalManager>.Instance.SessionId;
 		m_makeTutorialGachaMethodConnect.m_data.creqWi = SingletonMonoBehaviour<GlobalManager>.Instance.WorldId;
 		m_makeTutorialGachaMethodConnect.m_data.mtreqTf = 7;
-		m_makeTutorialGachaMethodConnect.m_data.mtreqTf = 0;
 		//Connect
 		m_makeTutorialGachaMethodConnect.connect(makeTutorialGachaConnectEnd, true);
 	}

@@ -49,7 +49,7 @@ public class GameMovieManagerLightWeight : MonoBehaviour {
         // The stage number is zero-padded to three digits, so 7 becomes "007" in both the bundle
         // path and the asset name.
         string padded_number = (string.Empty + stage_number).PadLeft(3, '0');
-        _texture_data_id = loader.LoadAsset("http://cdn.example/AssetBundles/Android/3DCharacter/sprites/light_stage_" + padded_number, BG_TEXTURE_ASSET_NAME + padded_number, OnLoadCount);
+        _texture_data_id = loader.LoadAsset(GlobalManager.ServerUrl("http://cdn.example/AssetBundles/Android/3DCharacter/sprites/light_stage_") + padded_number, BG_TEXTURE_ASSET_NAME + padded_number, OnLoadCount);
     }
 
     private void OnLoadCount() {

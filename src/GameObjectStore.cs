@@ -34,7 +34,7 @@ public class GameObjectStore {
 		_load_id_list		= new List<int>();
 
 		// オブジェクト一括
-		string base_url				= "http://cdn.assets.example/IdolIncident/AssetBundles/Android/3DCharacter/gimmicks/stage_gimicks";
+		string base_url				= GlobalManager.ServerUrl("http://cdn.assets.example/IdolIncident/AssetBundles/Android/3DCharacter/gimmicks/stage_gimicks");
 		List<string> name_list		= new List<string>();
 
 		for(int i=0; i<_object_name_list.Length; i++){
@@ -44,15 +44,16 @@ public class GameObjectStore {
 			name_list.Add(split_str[ split_str.Length - 1 ]);
 		}
 
+		// リストが０個だった時
+		if(_object_name_list.Length == 0){
+			OnLoadComplete();
+			return;
+		}
+
 		// The whole batch counts as one pending load; its single OnLoadCount call brings the count
 		// back to zero and completes the load.
 		_load_count ++;
 		_load_id_list.AddRange(_resource_manager.GetMultiAssetLoader().LoadMultiAsset(base_url, name_list.ToArray(), OnLoadCount) );
-
-		// リストが０個だった時
-		if(_load_count <= 0 && _object_name_list.Length == 0){
-			OnLoadComplete();	
-		}
 	}
 
 	/**

@@ -1547,12 +1547,26 @@ public class GlobalManager : SingletonMonoBehaviour<GlobalManager>
     //-----------------------------------------------------------------------
     public string mainUrl
 	{
-		get{ return MainUrl; }
+		get{ return ServerUrl( MainUrl ); }
 	}
 
     public string assetUrl
 	{
-		get{ return AssetUrl; }
+		get{ return ServerUrl( AssetUrl ); }
+	}
+
+	//接続先の設定（環境変数 GAME_SERVER_URL、例 "http://127.0.0.1:8080"）
+	//設定があればURLのホスト部分（スキーム・ホスト・ポート）をその値に置き換える。未設定ならURLのまま
+	public static string ServerUrl( string url )
+	{
+		string setting = Environment.GetEnvironmentVariable( "GAME_SERVER_URL" );
+		if( string.IsNullOrEmpty( setting ) )
+		{
+			return url;
+		}
+		int hostStart = url.IndexOf( "://" );
+		int pathStart = ( hostStart < 0 ) ? -1 : url.IndexOf( '/', hostStart + 3 );
+		return setting.TrimEnd( '/' ) + ( ( pathStart < 0 ) ? "/" : url.Substring( pathStart ) );
 	}
 
 	//アセットファイル名
@@ -1783,7 +1797,7 @@ public class GlobalManager : SingletonMonoBehaviour<GlobalManager>
 
 		DateTime week = System.DateTime.Now;
 		
-		loadFileName = string.Format( "{0}{1}{2}{3}{4}{5}{6}", string.Empty,week.Year,week.Minute,week.Day,week.Hour,week.Minute,week.Millisecond );
+		loadFileName = string.Format( "{0}{1}{2}{3}{4}{5}{6}", string.Empty,week.Year,week.Month,week.Day,week.Hour,week.Minute,week.Millisecond );
 
 		if( webType == (int)WEB_URL.SERVICE )
 		{
@@ -1803,11 +1817,11 @@ public class GlobalManager : SingletonMonoBehaviour<GlobalManager>
 		}
 		else if( webType == (int)WEB_URL.GATYA )
 		{
-	 		loadUrl = string.Format(MainUrl + "IdolIncident/web/Dress/" + webUrl[webType] + "?"+ loadFileName , id );
+	 		loadUrl = string.Format(mainUrl + "IdolIncident/web/Dress/" + webUrl[webType] + "?"+ loadFileName , id );
 		}
 		else
 		{
-	 		loadUrl = MainUrl + "IdolIncident/web/" + webUrl[webType] + "?" + loadFileName;
+	 		loadUrl = mainUrl + "IdolIncident/web/" + webUrl[webType] + "?" + loadFileName;
 		}
 
 		return loadUrl;
@@ -2373,6 +2387,10 @@ public class GlobalManager : SingletonMonoBehaviour<GlobalManager>
 			if( appVerData[i] < vers[i] )
 			{
 				return true;
+			}
+			if( appVerData[i] > vers[i] )
+			{
+				return false;
 			}
 		}
 

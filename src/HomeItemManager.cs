@@ -308,11 +308,11 @@ public class HomeItemManager : MonoBehaviour {
 		if(furniture_type == FURNITURES_TYPE_BACKGROUND ) 
 		{
 			number_id = (string.Empty + number).PadLeft(DIGIT_OF_HOME_NUMBER, '0');
-			url = "https://cdn.assets.example/IdolIncident/AssetBundles/Android/3DCharacter/homes/" + URL_3D.ASSETBUNDLE_NAMES_HOME_ITEM[furniture_type] + number_id;
+			url = GlobalManager.ServerUrl("https://cdn.assets.example/IdolIncident/AssetBundles/Android/3DCharacter/homes/" + URL_3D.ASSETBUNDLE_NAMES_HOME_ITEM[furniture_type] + number_id);
 		}
 		else{
 			number_id = (string.Empty + number).PadLeft(DIGIT_OF_ID_NUMBER, '0');
-			url = "https://cdn.assets.example/IdolIncident/AssetBundles/Android/3DCharacter/furnitures/" + URL_3D.ASSETBUNDLE_NAMES_HOME_ITEM[furniture_type] + number_id;
+			url = GlobalManager.ServerUrl("https://cdn.assets.example/IdolIncident/AssetBundles/Android/3DCharacter/furnitures/" + URL_3D.ASSETBUNDLE_NAMES_HOME_ITEM[furniture_type] + number_id);
 		}
 
 		// Element 0 is the bundle URL and element 1 is the asset name inside it, for example
@@ -344,7 +344,7 @@ public class HomeItemManager : MonoBehaviour {
 		GameObject ipic_sprite = null;
 		GameObject ipic_sprite_def = null;
 
-		if (furniture_type == FURNITURES_TYPE_BACKGROUND) 
+		if (furniture_type == FURNITURES_TYPE_BACKGROUND && _furnitures[furniture_type] != null) 
 		{
 			Debug.Log("アイピク画像設定 setIpicSprite");
 

@@ -797,14 +797,14 @@ public class HomeScene : MonoBehaviour
 			
 			// Without an event, the mission panel moves down to y 0.2. With one, it sits at 1.18,
 			// or 1.72 when the raid block is also shown.
-			if(m_homeResponse.gcresUd.udEｌ == 0){
+			if(m_homeResponse.gcresUd.udEl == 0){
 				Vector3 pos = m_panelMissionObj.transform.localPosition;
 				pos.y = 0.2f;
 				m_panelMissionObj.transform.localPosition = pos;
 			}
 		}
 		
-		if(m_homeResponse.gcresUd.udEｌ != 0){
+		if(m_homeResponse.gcresUd.udEl != 0){
 			m_eventMissionObj.SetActive(true);
 			
 			m_eventBanner.GetComponent<tk2dUIItem>().OnClick += delegate () {
@@ -812,9 +812,9 @@ public class HomeScene : MonoBehaviour
 			};
 			
 			if(SingletonMonoBehaviour<GlobalManager>.Instance.BitFlgCheck(m_homeResponse.gcresUd.udMnf[(int)GlobalDefine.MenuStatusType.UdMnf],(int)GlobalDefine.UdMnfBaseParam.UD_MNF_1_VERSUS)){
-				m_eventBanner.GetComponent<LoadAssetSpriteManager>().Load(SingletonMonoBehaviour<GlobalManager>.Instance.GetAssetFileName(61,m_homeResponse.gcresUd.udEｌ),SingletonMonoBehaviour<GlobalManager>.Instance.GetPrefabFilename(61,m_homeResponse.gcresUd.udEｌ),0);
+				m_eventBanner.GetComponent<LoadAssetSpriteManager>().Load(SingletonMonoBehaviour<GlobalManager>.Instance.GetAssetFileName(61,m_homeResponse.gcresUd.udEl),SingletonMonoBehaviour<GlobalManager>.Instance.GetPrefabFilename(61,m_homeResponse.gcresUd.udEl),0);
 			}else{
-				m_eventBanner.GetComponent<LoadAssetSpriteManager>().Load(SingletonMonoBehaviour<GlobalManager>.Instance.GetAssetFileName(49,m_homeResponse.gcresUd.udEｌ),SingletonMonoBehaviour<GlobalManager>.Instance.GetPrefabFilename(49,m_homeResponse.gcresUd.udEｌ),0);
+				m_eventBanner.GetComponent<LoadAssetSpriteManager>().Load(SingletonMonoBehaviour<GlobalManager>.Instance.GetAssetFileName(49,m_homeResponse.gcresUd.udEl),SingletonMonoBehaviour<GlobalManager>.Instance.GetPrefabFilename(49,m_homeResponse.gcresUd.udEl),0);
 			}
 			
 			m_panelMissionObj.transform.localPosition = new Vector3(0,1.18f,0);
@@ -832,11 +832,11 @@ public class HomeScene : MonoBehaviour
 					if(m_homeResponse.gcresUd.udRbf == 2){
 						m_eventMissionObj.transform.FindChild("RaidBossObject/BossState/F_TimeLimitNumber").gameObject.SetActive(true);
 						
-						SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dSprite(m_eventMissionObj.transform.FindChild("RaidBossObject/BossState/S_State").GetComponent<tk2dSprite>(),"Event_RaidBossEmerge_S");
+						SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dSprite(m_eventMissionObj.transform.FindChild("RaidBossObject/BossState/S_State").GetComponent<tk2dSprite>(),"Event_RaidBossEmerge_S", string.Empty);
 					}else if(m_homeResponse.gcresUd.udRbf == 3){
 						m_eventMissionObj.transform.FindChild("RaidBossObject/BossState/F_TimeLimitNumber").gameObject.SetActive(false);
 						
-						SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dSprite(m_eventMissionObj.transform.FindChild("RaidBossObject/BossState/S_State").GetComponent<tk2dSprite>(),"Event_SubdueCompletion_S");
+						SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dSprite(m_eventMissionObj.transform.FindChild("RaidBossObject/BossState/S_State").GetComponent<tk2dSprite>(),"Event_SubdueCompletion_S", string.Empty);
 					}
 				}
 				
@@ -844,7 +844,7 @@ public class HomeScene : MonoBehaviour
 				if(SingletonMonoBehaviour<GlobalManager>.Instance.BitFlgCheck(m_homeResponse.gcresUd.udMnf[(int)GlobalDefine.MenuStatusType.UdMnf],(int)GlobalDefine.UdMnfBaseParam.UD_MNF_0_SUPPORT)){
 					m_eventMissionObj.transform.FindChild("RaidBossObject/SupportState").gameObject.SetActive(true);
 					
-					SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dSprite(m_eventMissionObj.transform.FindChild("RaidBossObject/SupportState/S_State").GetComponent<tk2dSprite>(),"Event_SupportRequestMark_F");
+					SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dSprite(m_eventMissionObj.transform.FindChild("RaidBossObject/SupportState/S_State").GetComponent<tk2dSprite>(),"Event_SupportRequestMark_F", string.Empty);
 				}
 			}
 		}
@@ -1891,7 +1891,7 @@ public class HomeScene : MonoBehaviour
 				// Copy captured by the load callback so each banner fills its own slot.
 				int index = i;
 				m_bannerSprite[index] = new Sprite();
-				m_bannerAssetData[index] = m_resouceManager.transform.GetComponent<AssetBundleManager>().BeginLoad(SingletonMonoBehaviour<GlobalManager>.Instance.assetUrl+SingletonMonoBehaviour<GlobalManager>.Instance.GetAssetFileName(45,tmpIndex[index]),SingletonMonoBehaviour<GlobalManager>.Instance.GetPrefabFilename(45,tmpIndex[index]),(int)AssetBundleManager.DownType.TEXTURE2D,delegate(){BannerLoadEnd(index);});
+				m_bannerAssetData[index] = m_resouceManager.transform.GetComponent<AssetBundleManager>().BeginLoad(SingletonMonoBehaviour<GlobalManager>.Instance.assetUrl+SingletonMonoBehaviour<GlobalManager>.Instance.GetAssetFileName(45,tmpIndex[index]),SingletonMonoBehaviour<GlobalManager>.Instance.GetPrefabFilename(45,tmpIndex[index]),1,delegate(){BannerLoadEnd(index);});
 			}
 		}
 	}

@@ -291,7 +291,7 @@ public class IdolChangeScript : MonoBehaviour {
 				m_soundManager.EffectAudioPlayName (GlobalManager.Instance.GetSeFilename (2), false, 100, 0);
 				// The OK event runs before Sort so the first confirmed choice already shows its
 				// sort label.
-				m_sortDialog.Draw(SortDialog.SortDialogType.IDOL,delegate(){
+				m_sortDialog.Draw((int)SortDialog.DRAW_TYPE.IDOL_LIST,delegate(){
 							SortDialogOKEvent();
 							Sort();
 				},0);
@@ -310,7 +310,7 @@ public class IdolChangeScript : MonoBehaviour {
 			{  
 				m_soundManager.EffectAudioPlayName (GlobalManager.Instance.GetSeFilename (2), false, 100, 0);
 				// Flips ascending/descending at once, with no dialog.
-				m_sortDialog.ChangeUpDown(SortDialog.SortDialogType.IDOL);
+				m_sortDialog.ChangeUpDown((int)SortDialog.DRAW_TYPE.IDOL_LIST);
 				Sort();
 			}
 		}

@@ -197,8 +197,8 @@ public class IdolIconManager : MonoBehaviour {
             transform.FindChild("S_Deco").gameObject.SetActive(false);
         }
 
-        // The badge shows only for sort type 0 when the global UserId equals this idol's idIi.
-        if (sortType1 != 0 || SingletonMonoBehaviour<GlobalManager>.Instance.UserId != m_idolData.idIi)
+        // The badge shows only for sort type 0.
+        if (sortType1 != 0)
         {
             transform.FindChild("S_Icon").gameObject.SetActive(false);
         }

@@ -270,7 +270,7 @@ public class IdolProfileScene : MonoBehaviour
 		}
 		else if (name == "voice2")
 		{
-			SingletonMonoBehaviour<GlobalManager>.Instance.SerihuVoicePlay(this.m_soundManager, this.m_idolScene.m_idolResponse.iresId[this.m_selectIndex].idIi, 63);
+			SingletonMonoBehaviour<GlobalManager>.Instance.SerihuVoicePlay(this.m_soundManager, this.m_idolScene.m_idolResponse.iresId[this.m_selectIndex].idIi, 64);
 		}
 	}
 

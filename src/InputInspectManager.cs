@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
+using Utility;
 
 /// <summary>
 /// 文字列のチェックを行うクラスです

@@ -146,7 +146,7 @@ public class IpicRequestObj : MonoBehaviour {
 
 		// 制限時間を変更するボタン
 		case (int)ButtonType.CHANGE:
-			m_dialog.Draw (SortDialog.SortDialogType.IPICREQUEST, TimeSetEvent, 0);
+			m_dialog.Draw ((int)SortDialog.DRAW_TYPE.TIME_SELECT, TimeSetEvent, 0);
 			break;
 
 		// リクエストを送るボタン

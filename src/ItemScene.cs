@@ -120,8 +120,8 @@ public class ItemScene : MonoBehaviour {
 			m_hideObj.SetActive( true );
 		}
 		
-		m_itemSceneObj[(int)ItemSceneObj.F_Title].GetComponent<TextMesh>().text			= MenuTitleTextData.TitleText[(int)MenuTitleTextData.Title.Item];
-		m_itemSceneObj[(int)ItemSceneObj.F_SubTitle].GetComponent<TextMesh>().text			= MenuTitleTextData.SubTitleText[(int)MenuTitleTextData.Title.Item];	
+		m_itemSceneObj[(int)ItemSceneObj.F_Title].GetComponent<TextMesh>().text			= MenuTitleTextData.TitleText[(int)MenuTitleTextData.TextIndex.ITEM];
+		m_itemSceneObj[(int)ItemSceneObj.F_SubTitle].GetComponent<TextMesh>().text			= MenuTitleTextData.SubTitleText[(int)MenuTitleTextData.TextIndex.ITEM];	
 		/// データ設定
 		setData();
 		
@@ -145,10 +145,10 @@ public class ItemScene : MonoBehaviour {
 				// A holding limit of 0 is shown as the no-limit text; otherwise the limit number
 				// is formatted into the limit text.
 				if( m_profItemResponse.piresIl[i].idImnu == 0 ){
-					m_itemListObj[i].transform.FindChild("F_ItemMaximumNum").GetComponent<TextMesh>().text							= ItemTextData.ITEM_TEXT[(int)ItemTextData.TextKind.NotLimit];
+					m_itemListObj[i].transform.FindChild("F_ItemMaximumNum").GetComponent<TextMesh>().text							= ItemTextData.ITEM_TEXT[(int)ItemTextData.TEXT_INDEX.ITEM_MAX_INFINITY];
 				}
 				else{
-					m_itemListObj[i].transform.FindChild("F_ItemMaximumNum").GetComponent<TextMesh>().text							= string.Format( ItemTextData.ITEM_TEXT[(int)ItemTextData.TextKind.Limit] , m_profItemResponse.piresIl[i].idImnu );
+					m_itemListObj[i].transform.FindChild("F_ItemMaximumNum").GetComponent<TextMesh>().text							= string.Format( ItemTextData.ITEM_TEXT[(int)ItemTextData.TEXT_INDEX.ITEM_MAX] , m_profItemResponse.piresIl[i].idImnu );
 				}
 				// The use button stays visible only when idIt is 2 and idDp is 1; any other
 				// pairing hides it.
@@ -175,10 +175,10 @@ public class ItemScene : MonoBehaviour {
 			FadeInOut.SceneChangeWaitFlagSetting(true);
 			// With no previous scene recorded, the back button goes to Menu.
 			if( SingletonMonoBehaviour<GlobalManager>.Instance.g_prevSceneName != string.Empty ){
-				FadeInOut.LoadSceneFade(SingletonMonoBehaviour<GlobalManager>.Instance.g_prevSceneName);
+				FadeInOut.LoadSceneFade(SingletonMonoBehaviour<GlobalManager>.Instance.g_prevSceneName, 0.5f, Color.white);
 			}
 			else{
-				FadeInOut.LoadSceneFade("Menu");
+				FadeInOut.LoadSceneFade("Menu", 0.5f, Color.white);
 			}
 		}
 	}
@@ -189,7 +189,7 @@ public class ItemScene : MonoBehaviour {
 	private void ListButtonClick(int index){
 		m_selectItemIndex				= index;
 		m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename(2) ,false ,100);
-		m_iconMessage004Dialog.DrawUserItemDialog(DialogTextData.TextData[(int)DialogTextData.TextKind.ItemUseOk] , m_profItemResponse.piresIl[m_selectItemIndex] ,ItemUseOKEvent );
+		m_iconMessage004Dialog.DrawUserItemDialog(DialogTextData.TextData[(int)DialogTextData.DialogTextIndex.DIALOG_ITEM_USE_CHECK] , m_profItemResponse.piresIl[m_selectItemIndex] ,ItemUseOKEvent );
 	}
 	
 	/**

@@ -135,10 +135,8 @@ public class LevelUpDialog : MonoBehaviour
 		this.m_levelUpObj[1].transform.FindChild("F_SubName").GetComponent<TextMesh>().text = CommonTextData.TextData[9];
 		this.m_levelUpObj[2].transform.FindChild("F_SubName").GetComponent<TextMesh>().text = CommonTextData.TextData[10];
 		this.m_levelUpObj[3].transform.FindChild("F_SubName").GetComponent<TextMesh>().text = CommonTextData.TextData[11];
-		this.m_levelUpObj[0].transform.FindChild("F_Number_L").GetComponent<TextMesh>().text = string.Empty + gameResult.gcresUd.udUｌ;
-		// The new level is shown as the old level plus one, so the dialog always reports a rise of
-		// exactly one level, e.g. 14 -> 15.
-		this.m_levelUpObj[0].transform.FindChild("F_Number_R").GetComponent<TextMesh>().text = string.Empty + (gameResult.gcresUd.udUｌ + 1);
+		this.m_levelUpObj[0].transform.FindChild("F_Number_L").GetComponent<TextMesh>().text = string.Empty + SingletonMonoBehaviour<GlobalManager>.Instance.g_userData.udUl;
+		this.m_levelUpObj[0].transform.FindChild("F_Number_R").GetComponent<TextMesh>().text = string.Empty + gameResult.gcresUd.udUl;
 		this.m_levelUpObj[1].transform.FindChild("F_Number_L").GetComponent<TextMesh>().text = string.Empty + gameResult.grresSlue[0];
 		this.m_levelUpObj[1].transform.FindChild("F_Number_R").GetComponent<TextMesh>().text = string.Concat(new object[]
 		{

@@ -68,8 +68,8 @@ public class LipSyncController {
 			_animation_data_list.Clear();
 			_animation_data_list = null;
 		}
-		// The timer and index are reset, but playback stays on; new data added afterwards plays
-		// from this moment.
+		// Playback stops with the data; Play starts it again.
+		_start_flag = false;
 		_start_time = Time.time;
 		_data_index = 0;
 	}

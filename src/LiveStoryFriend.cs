@@ -355,28 +355,28 @@ public class LiveStoryFriend : MonoBehaviour
 		switch(m_guestIconSortType)
 		{
 		case GuestIconSortType.CUTE:
-			m_idolIconScript.DrawSortType(18,IdolIconManager.ICON_MASK.CUTE);
+			m_idolIconScript.DrawSortType(18,(int)GlobalManager.ATTRIBUTE_TYPE.cute);
 			break;
 		case GuestIconSortType.POP:
-			m_idolIconScript.DrawSortType(19,IdolIconManager.ICON_MASK.POP);
+			m_idolIconScript.DrawSortType(19,(int)GlobalManager.ATTRIBUTE_TYPE.pop);
 			break;
 		case GuestIconSortType.COOL:
-			m_idolIconScript.DrawSortType(20,IdolIconManager.ICON_MASK.COOL);
+			m_idolIconScript.DrawSortType(20,(int)GlobalManager.ATTRIBUTE_TYPE.cool);
 			break;
 		case GuestIconSortType.PURE:
-			m_idolIconScript.DrawSortType(21,IdolIconManager.ICON_MASK.PURE);
+			m_idolIconScript.DrawSortType(21,(int)GlobalManager.ATTRIBUTE_TYPE.pure);
 			break;
 		case GuestIconSortType.SEXY:
-			m_idolIconScript.DrawSortType(22,IdolIconManager.ICON_MASK.SEXY);
+			m_idolIconScript.DrawSortType(22,(int)GlobalManager.ATTRIBUTE_TYPE.sexy);
 			break;
 		case GuestIconSortType.APLEAL_POINT:
-			m_idolIconScript.DrawSortType(2,IdolIconManager.ICON_MASK.NONE);
+			m_idolIconScript.DrawSortType(2,0);
 			break;
 		case GuestIconSortType.CHARM_BONUS:
-			m_idolIconScript.DrawSortType(4,IdolIconManager.ICON_MASK.NONE);
+			m_idolIconScript.DrawSortType(4,0);
 			break;
 		case GuestIconSortType.FRIENDSHIP_LV:
-			m_idolIconScript.DrawSortType(9,IdolIconManager.ICON_MASK.NONE);
+			m_idolIconScript.DrawSortType(9,0);
 			break;
 		}
 		// The scene is told which entry finished loading by its index.

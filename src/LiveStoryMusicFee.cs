@@ -492,60 +492,60 @@ public class LiveStoryMusicFee : MonoBehaviour {
 		case (int)ObjectType.SCORE_C:	// スコアメダルCボタン
 			// DrawDialog must have run before any tier button is used, because
 			// m_liveRewardResponse is only set there.
-			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SeIndex.OK), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
+			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
 			// The first index of lrresRrl is the category row and the second is the tier column,
 			// the same layout as lrresRp. The next two arguments are the category and tier counted
 			// from 1, so score C gives 1 and 1, and clear S gives 3 and 4.
 			m_dialog.DrawReward(m_liveRewardResponse.lrresRrl[0,0], 1, 1, null);
 			break;
 		case (int)ObjectType.SCORE_B:	// スコアメダルBボタン
-			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SeIndex.OK), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
+			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
 			m_dialog.DrawReward(m_liveRewardResponse.lrresRrl[0,1], 1, 2, null);
 			break;
 		case (int)ObjectType.SCORE_A:	// スコアメダルAボタン
-			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SeIndex.OK), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
+			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
 			m_dialog.DrawReward(m_liveRewardResponse.lrresRrl[0,2], 1, 3, null);
 			break;
 		case (int)ObjectType.SCORE_S:	// スコアメダルSボタン
-			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SeIndex.OK), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
+			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
 			m_dialog.DrawReward(m_liveRewardResponse.lrresRrl[0,3], 1, 4, null);
 			break;
 		case (int)ObjectType.COMBO_C:	// コンボメダルCボタン
-			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SeIndex.OK), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
+			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
 			m_dialog.DrawReward(m_liveRewardResponse.lrresRrl[1,0], 2, 1, null);
 			break;
 		case (int)ObjectType.COMBO_B:	// コンボメダルBボタン
-			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SeIndex.OK), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
+			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
 			m_dialog.DrawReward(m_liveRewardResponse.lrresRrl[1,1], 2, 2, null);
 			break;
 		case (int)ObjectType.COMBO_A:	// コンボメダルAボタン
-			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SeIndex.OK), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
+			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
 			m_dialog.DrawReward(m_liveRewardResponse.lrresRrl[1,2], 2, 3, null);
 			break;
 		case (int)ObjectType.COMBO_S:	// コンボメダルSボタン
-			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SeIndex.OK), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
+			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
 			m_dialog.DrawReward(m_liveRewardResponse.lrresRrl[1,3], 2, 4, null);
 			break;
 		case (int)ObjectType.CLEAR_C:	// クリアメダルCボタン
-			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SeIndex.OK), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
+			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
 			m_dialog.DrawReward(m_liveRewardResponse.lrresRrl[2,0], 3, 1, null);
 			break;
 		case (int)ObjectType.CLEAR_B:	// クリアメダルBボタン
-			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SeIndex.OK), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
+			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
 			m_dialog.DrawReward(m_liveRewardResponse.lrresRrl[2,1], 3, 2, null);
 			break;
 		case (int)ObjectType.CLEAR_A:	// クリアメダルAボタン
-			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SeIndex.OK), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
+			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
 			m_dialog.DrawReward(m_liveRewardResponse.lrresRrl[2,2], 3, 3, null);
 			break;
 		case (int)ObjectType.CLEAR_S:	// クリアメダルSボタン
-			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SeIndex.OK), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
+			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
 			m_dialog.DrawReward(m_liveRewardResponse.lrresRrl[2,3], 3, 4, null);
 			break;
 		case (int)ObjectType.DIALOG_CLOSE:// 閉じるボタン
 			// The cancel sound plays even when the dialog is already closed, but CloseDialog then
 			// does nothing.
-			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SeIndex.CANCEL), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
+			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_003), false, 100, (int)BGMEffectManager.EffectAudioPlayType.SE);
 			CloseDialog();
 			break;
 		}

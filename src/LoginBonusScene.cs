@@ -708,9 +708,10 @@ public class LoginBonusScene : MonoBehaviour {
 	/// 会話データ作成
 	/// </summary>
 	private void MakeLoginBonusTalkData() {
-		// One row of lines per character id, and the front character's id is the row index. Line 2
-		// inserts the item as name×count, line 3 starts on a new line because it is appended after
-		// the text already shown, and later columns stay empty.
+		// One row of lines per character id, and the front character's id is the row index. Lines 0
+		// and 1 take the player name, line 2 the item name and count, line 3 tomorrow's item name
+		// and starts on a new line because it is appended after the text already shown, and later
+		// columns stay empty.
 		m_loginBonusTalks = new string[LoginBonusSerihuTextData.SerihuText.GetLength(1)];
 		for (int i = 0; i < m_loginBonusTalks.Length; i++) {
 			string baseText = LoginBonusSerihuTextData.SerihuText[m_forwardCharId, i];
@@ -718,14 +719,15 @@ public class LoginBonusScene : MonoBehaviour {
 			switch (i) {
 			case 0:
 			case 1:
-				talk = baseText;
+				talk = string.Format(baseText, SingletonMonoBehaviour<GlobalManager>.Instance.UserName);
 				break;
 			case 2:
 				ItemData itemData = m_loginBonusScreenData.loginItemData;
-				talk = string.Format(baseText, itemData.idIn + "×" + itemData.idIgu);
+				talk = string.Format(baseText, itemData.idIn, itemData.idIgu);
 				break;
 			case 3:
-				talk = "\n" + baseText;
+				ItemData nextItemData = m_nextLoginBonusFlg ? m_nextLoginBonusScreenData.loginItemData : m_loginBonusScreenData.nextLoginItemData;
+				talk = "\n" + string.Format(baseText, nextItemData.idIn);
 				break;
 			default:
 				talk = string.Empty;

@@ -35,17 +35,18 @@ public class MaterialStore {
 		_asset_id_list			=	new List<int>();
 
 		// マテリアル一括
-		string base_url				= "http://cdn.assets.example/IdolIncident/AssetBundles/Android/3DCharacter/materials/material";
+		string base_url				= GlobalManager.ServerUrl("http://cdn.assets.example/IdolIncident/AssetBundles/Android/3DCharacter/materials/material");
+		// リストが０個だった時
+		if(_resource_name_list.Length == 0){
+			OnLoadComplete();
+			return;
+		}
+
 		// One pending batch; the single OnLoadCount call for it completes the load.
 		_load_count	++;
 		// Names are passed unchanged here, unlike the object and texture stores, which strip the
 		// path.
 		_asset_id_list.AddRange(_resource_manager.GetMultiAssetLoader().LoadMultiAsset(base_url, resource_name_list, OnLoadCount) );
-
-		// リストが０個だった時
-		if(_load_count <= 0 && _resource_name_list.Length == 0){
-			OnLoadComplete();	
-		}
 	}
 
 	// 汎用objectを追加

@@ -416,10 +416,10 @@ public class MessageCommonDialog : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.3f);
 
-		int _https = argUrl.IndexOf ("https://");
-		int _http = argUrl.IndexOf ("http://");
+		bool _https = argUrl.StartsWith ("https://");
+		bool _http = argUrl.StartsWith ("http://");
 
-		if (_https == -1 && _http == -1)//見つからなかった
+		if (!_https && !_http)//見つからなかった
 		{
 			m_webViewScript.StartWebView("http://" + argUrl, "WebViewObject");
 		}
@@ -500,7 +500,7 @@ public class MessageCommonDialog : MonoBehaviour
 				m_textMesh[(int)DialogSakuraInfoTextType.RECOVERY_TITLE].text = CommonTextData.TextData[10];
 				// This branch shows a single fixed text in place of the before → after numbers.
 				// The arrow and the two number fields are hidden so they do not overlap it.
-				if(argUserData.udBp + 5 >= 5)
+				if(argUserData.udBp + 5 > UserStatus.VS_POINT_MAX)
 				{
 					this.transform.FindChild("W_Dialog/RecoveryObject/Arrow").gameObject.SetActive(false);
 					this.transform.FindChild("W_Dialog/RecoveryObject/F_Number_L").gameObject.SetActive(false);
@@ -549,7 +549,7 @@ public class MessageCommonDialog : MonoBehaviour
 			case 3:
 				m_textMesh[(int)DialogTextType.ONE].text = string.Format(DialogTextData.TextData[120], argUseSakuraNumber,CommonTextData.TextData[33]);
 				m_textMesh[(int)DialogSakuraInfoTextType.RECOVERY_TITLE].text = CommonTextData.TextData[33];
-				if(argUserData.udBp + 5 >= 5)
+				if(argUserData.udBp + 5 > UserStatus.VS_POINT_MAX)
 				{
 					this.transform.FindChild("W_Dialog/RecoveryObject/Arrow").gameObject.SetActive(false);
 					this.transform.FindChild("W_Dialog/RecoveryObject/F_Number_L").gameObject.SetActive(false);

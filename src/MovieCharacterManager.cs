@@ -14,6 +14,9 @@ public class MovieCharacterManager
 	public const int SUB_SUCCESS_CHARACTER2_INDEX	= (int)CreateCharacterListData.INDEX.SUB2_SUCCESS;
 	public const int MAIN_CHARM_EFFECT_CHARACTER_INDEX = (int)CreateCharacterListData.INDEX.MAIN_CHARM_EFFECT;
 
+	// GameMovieManager から見たキャラクター(並びは CreateCharacterListData.INDEX と同じ).
+	public enum CHARACTER_ID { MAIN_CHARACTER, SUB1, SUB2, MOB1, MOB2, MOB3, MOB4, MAIN_CHARACTER_FOR_CHARM }
+
 	private ResourceManager			_resource_manager;
 	private MultiPartsLoader		_replace_parts_loader;
 	private Callback				_on_load_complete;
@@ -52,12 +55,12 @@ public class MovieCharacterManager
 		FashionCoordinate sub1_charm   = sub_coordinate1.Clone();
 		FashionCoordinate sub2_charm   = sub_coordinate2.Clone();
 
-		main._load_state         = (int)FashionCoordinate.LOAD_STATE.LOAD_STATE_MOVIE_DANCE;
-		sub1._load_state         = (int)FashionCoordinate.LOAD_STATE.LOAD_STATE_MOVIE_DANCE;
-		sub2._load_state         = (int)FashionCoordinate.LOAD_STATE.LOAD_STATE_MOVIE_DANCE;
-		main_charm._load_state   = (int)FashionCoordinate.LOAD_STATE.LOAD_STATE_MOVIE_DANCE_CHARM_EFFECT;
-		sub1_charm._load_state   = (int)FashionCoordinate.LOAD_STATE.LOAD_STATE_MOVIE_DANCE_CHARM_EFFECT;
-		sub2_charm._load_state   = (int)FashionCoordinate.LOAD_STATE.LOAD_STATE_MOVIE_DANCE_CHARM_EFFECT;
+		main._load_state         = FashionCoordinate.LOAD_STATE_NORMAL;
+		sub1._load_state         = FashionCoordinate.LOAD_STATE_NORMAL;
+		sub2._load_state         = FashionCoordinate.LOAD_STATE_NORMAL;
+		main_charm._load_state   = FashionCoordinate.LOAD_STATE_ANOTHER;
+		sub1_charm._load_state   = FashionCoordinate.LOAD_STATE_ANOTHER;
+		sub2_charm._load_state   = FashionCoordinate.LOAD_STATE_ANOTHER;
 
 		// These three lists are parallel, with eight slots each. Slot i of every list describes
 		// the same character. Slots 3, 4 and 7 reuse the main profile and main position. Slot 4

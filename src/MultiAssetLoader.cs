@@ -103,7 +103,7 @@ public class MultiAssetLoader {
 	/**
 	 *	アセット取得
 	 */
-	public Object GetAsset(int id, bool get_instance){
+	public Object GetAsset(int id, bool get_instance = false){
 		// Returns null for an unknown id or for one that has already been fetched.
 		for(int i=0; i<_loaddata_list.Count; i++){
 			if(_loaddata_list[i]._id == id){

@@ -32,7 +32,7 @@ public class MultiCharacterManager
 		//-----------------------------------------
 		for( int i = 0; i < profiles.Length; i ++ )
 		{
-			_loaddata_list.Add( _multi_character_loader.AddLoadCharacter( profiles[i], coordinates[i], initialize_positions[i], (int)LIVE_CHARACTER_PRIORITY.BATTLE ) );
+			_loaddata_list.Add( _multi_character_loader.AddLoadCharacter( profiles[i], coordinates[i], initialize_positions[i], CharacterDefinition.CHARACTER_INITIALIZE_DANCE ) );
 		}
 		_multi_character_loader.BeginLoad( _object_manager, new Callback( OnCharacterLoadComplete ) );
 	}

@@ -127,7 +127,7 @@ public class MultiPartsLoader
         {
 
             //サブタイプごとに組み合わせて処理を記述する
-            if (_profile._default_parts_subtype_array[default_parts_subtype_array_num] == CharacterDefinition.PARTS_SUBTYPE_HAIR || _profile._default_parts_subtype_array[default_parts_subtype_array_num] == CharacterDefinition.PARTS_SUBTYPE_FACE)
+            if (_profile._default_parts_subtype_array[default_parts_subtype_array_num] == CharacterDefinition.PARTS_TYPE_HAIR || _profile._default_parts_subtype_array[default_parts_subtype_array_num] == CharacterDefinition.PARTS_TYPE_FACE)
             {
                 continue;
             }
@@ -138,9 +138,9 @@ public class MultiPartsLoader
         }
 
         // Hair and face always use load state 0, so they never get the 着崩し variant.
-        LoadDefaultParts(_profile._character_id, CharacterDefinition.PARTS_SUBTYPE_HAIR, 0, LoadCounter);
+        LoadDefaultParts(_profile._character_id, CharacterDefinition.PARTS_TYPE_HAIR, 0, LoadCounter);
 
-        LoadDefaultParts(_profile._character_id, CharacterDefinition.PARTS_SUBTYPE_FACE, 0, LoadCounter);
+        LoadDefaultParts(_profile._character_id, CharacterDefinition.PARTS_TYPE_FACE, 0, LoadCounter);
         
     }
 
@@ -236,15 +236,15 @@ public class MultiPartsLoader
         // signal either way.
         if (_parts_asset != null && !_error_flag)
         {
-            character.init((_parts_asset[CharacterDefinition.PARTS_SUBTYPE_HAIR] != null ? _parts_asset[CharacterDefinition.PARTS_SUBTYPE_HAIR].GetComponent<CharacterHair>() : null),
-                                (_parts_asset[CharacterDefinition.PARTS_SUBTYPE_FACE] != null ? _parts_asset[CharacterDefinition.PARTS_SUBTYPE_FACE].GetComponent<CharacterFace>() : null),
-                                (_parts_asset[CharacterDefinition.PARTS_SUBTYPE_BODY] != null ? _parts_asset[CharacterDefinition.PARTS_SUBTYPE_BODY].GetComponent<CharacterBody>() : null),
-                                (_parts_asset[CharacterDefinition.PARTS_SUBTYPE_LEG] != null ? _parts_asset[CharacterDefinition.PARTS_SUBTYPE_LEG].GetComponent<CharacterLeg>() : null),
-                                (_parts_asset[CharacterDefinition.PARTS_SUBTYPE_SHOES] != null ? _parts_asset[CharacterDefinition.PARTS_SUBTYPE_SHOES].GetComponent<CharacterShoes>() : null),
-                                (_parts_asset[CharacterDefinition.PARTS_SUBTYPE_SKIRT] != null ? _parts_asset[CharacterDefinition.PARTS_SUBTYPE_SKIRT].GetComponent<CharacterSkirt>() : null),
-                                (_parts_asset[CharacterDefinition.PARTS_SUBTYPE_HEAD] != null ? _parts_asset[CharacterDefinition.PARTS_SUBTYPE_HEAD].GetComponent<CharacterHead>() : null),
-                                (_parts_asset[CharacterDefinition.PARTS_SUBTYPE_DECO] != null ? _parts_asset[CharacterDefinition.PARTS_SUBTYPE_DECO].GetComponent<CharacterDeco>() : null),
-                                (_parts_asset[CharacterDefinition.PARTS_SUBTYPE_BACK] != null ? _parts_asset[CharacterDefinition.PARTS_SUBTYPE_BACK].GetComponent<CharacterBack>() : null)
+            character.init((_parts_asset[CharacterDefinition.PARTS_TYPE_HAIR] != null ? _parts_asset[CharacterDefinition.PARTS_TYPE_HAIR].GetComponent<CharacterHair>() : null),
+                                (_parts_asset[CharacterDefinition.PARTS_TYPE_FACE] != null ? _parts_asset[CharacterDefinition.PARTS_TYPE_FACE].GetComponent<CharacterFace>() : null),
+                                (_parts_asset[CharacterDefinition.PARTS_TYPE_BODY] != null ? _parts_asset[CharacterDefinition.PARTS_TYPE_BODY].GetComponent<CharacterBody>() : null),
+                                (_parts_asset[CharacterDefinition.PARTS_TYPE_LEG] != null ? _parts_asset[CharacterDefinition.PARTS_TYPE_LEG].GetComponent<CharacterLeg>() : null),
+                                (_parts_asset[CharacterDefinition.PARTS_TYPE_SHOES] != null ? _parts_asset[CharacterDefinition.PARTS_TYPE_SHOES].GetComponent<CharacterShoes>() : null),
+                                (_parts_asset[CharacterDefinition.PARTS_TYPE_SKIRT] != null ? _parts_asset[CharacterDefinition.PARTS_TYPE_SKIRT].GetComponent<CharacterSkirt>() : null),
+                                (_parts_asset[CharacterDefinition.PARTS_TYPE_HEAD] != null ? _parts_asset[CharacterDefinition.PARTS_TYPE_HEAD].GetComponent<CharacterHead>() : null),
+                                (_parts_asset[CharacterDefinition.PARTS_TYPE_DECO] != null ? _parts_asset[CharacterDefinition.PARTS_TYPE_DECO].GetComponent<CharacterDeco>() : null),
+                                (_parts_asset[CharacterDefinition.PARTS_TYPE_BACK] != null ? _parts_asset[CharacterDefinition.PARTS_TYPE_BACK].GetComponent<CharacterBack>() : null)
                                 );
             // Only the references are dropped, not the objects, because after init the character
             // owns the part objects and remove() must not destroy them.

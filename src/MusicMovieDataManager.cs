@@ -116,7 +116,7 @@ public class MusicMovieDataManager
 			asset_names		= ASSET_NAMES_MIDDLE;
 		}
 
-		string url					= "http://cdn.game.example/AppAssets/AssetBundles/Android/3DCharacter/dance_ac/game_music_dance_" + music_name;
+		string url					= GlobalManager.ServerUrl("http://cdn.game.example/AppAssets/AssetBundles/Android/3DCharacter/dance_ac/game_music_dance_") + music_name;
 
 			
 		string asset_name;

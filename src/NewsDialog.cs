@@ -139,7 +139,7 @@ public class NewsDialog : MonoBehaviour
     /// </summary>
     int m_detailLoadIndex;
     /// <summary>
-    /// True from the moment a news read is parsed until a page is drawn. While it is true, list
+    /// True from the moment a news read is sent until a page is drawn. While it is true, list
     /// taps are ignored, so a second read can't start over a pending one.
     /// </summary>
     bool m_detailLoadCheck;
@@ -729,6 +729,7 @@ public class NewsDialog : MonoBehaviour
             m_newsReadMethodConnect.m_data.creqWi = SingletonMonoBehaviour<GlobalManager>.Instance.WorldId;
             m_newsReadMethodConnect.m_data.nrreqNi = m_newsResponse.nresNi[m_selectIndex];
 
+            m_detailLoadCheck = true;
             m_newsReadMethodConnect.connect(NewsReadMethodConnectEnd, true);
         }
     }

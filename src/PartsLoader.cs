@@ -20,7 +20,7 @@ public class PartsLoader
     {
         // The part category picks the directory, and the dress ID padded to 4 digits is added to
         // the end; for example a DressID of 12 gives "0012".
-        string asset_bundle_name = "http://cdn.game-assets.example/IdolIncident/AssetBundles/Android/3DCharacter/costumes/" + URL_3D.ASSETBUNDLE_NAMES_CHARACTER_PARTS[parts_data.PartsCategory];   //パーツディレクトリ名
+        string asset_bundle_name = GlobalManager.ServerUrl("http://cdn.game-assets.example/IdolIncident/AssetBundles/Android/3DCharacter/costumes/") + URL_3D.ASSETBUNDLE_NAMES_CHARACTER_PARTS[parts_data.PartsCategory];   //パーツディレクトリ名
         string asset_name = CharacterDefinition.PARTS_NAME[parts_data.SubType];         //アセット名
         string dress_id = ((string.Empty) + parts_data.DressID).PadLeft(4, '0');        //4桁にした衣装ID
 
@@ -71,7 +71,7 @@ public class PartsLoader
         // The character ID is padded to 4 digits, for example 7 gives "0007", and it names both
         // the bundle and the asset.
         string character_id_str = ((string.Empty) + character_id).PadLeft(4, '0');
-        string asset_bundle_name = "http://cdn.game-assets.example/IdolIncident/AssetBundles/Android/3DCharacter/characters/default_model_";
+        string asset_bundle_name = GlobalManager.ServerUrl("http://cdn.game-assets.example/IdolIncident/AssetBundles/Android/3DCharacter/characters/default_model_");
         string asset_name = CharacterDefinition.DEFAULT_PARTS_ASSET_NAME[sub_type];
 
 

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class PostEffect : MonoBehaviour {
 	public Shader shader;
+	private Material material;
 
 	// Use this for initialization
 	void Start () {
@@ -14,7 +15,9 @@ public class PostEffect : MonoBehaviour {
 	/// </summary>
 	public void OnRenderImage(RenderTexture source, RenderTexture destination){
 		if(shader != null){
-			Material material	=	new Material(shader);
+			if(material == null){
+				material	=	new Material(shader);
+			}
 			Graphics.Blit(source, destination, material);
 		}
 	}

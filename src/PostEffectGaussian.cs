@@ -32,7 +32,7 @@ public class PostEffectGaussian : MonoBehaviour {
 			}
 			
 			// gausWeight配列に値を入れる.ガウス分布演算.
-			for(int i=0;i<this.samplingNum;i++){
+			for(int i=0;i<this.samplingNum && i<this.gausWeight.Length;i++){
 				// Gaussian weight exp(-i²/(2σ²)); with σ = 5, i = 1 gives about 0.980.
 				weight	=	Mathf.Exp( -0.5f * (float)( i * i ) / (this.dispersion * this.dispersion ) );
 				// Each offset is counted twice because it samples on both sides of the centre.
@@ -43,7 +43,7 @@ public class PostEffectGaussian : MonoBehaviour {
 			this.gausWeight[0]	*=	2.0f;
 			// 配列の値を0~1に正規化する.
 			float total	=	0;
-			for(int i	= 0;	i <	this.samplingNum;	i++){
+			for(int i	= 0;	i <	this.samplingNum && i < this.gausWeight.Length;	i++){
 				this.gausWeight[i]	/=	totalWeight;
 				total	+=	this.gausWeight[i];
 			}

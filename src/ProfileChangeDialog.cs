@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
+using Utility;
 
 /// <summary>
 /// プロフィール変更ダイアログクラス

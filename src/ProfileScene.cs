@@ -227,7 +227,7 @@ public class ProfileScene : MonoBehaviour
 		goodResponse.setData(m_optionGoodMethodConnect.resultData);
 		string text = DialogTextData.TextData[110];
 		// Text 110 takes two arguments, gresFp and gresGn in that order.
-		m_dialog0002.GetComponent<MessageDialog>().DrawDialog(string.Format(text, goodResponse.gresFp, goodResponse.gresGn));
+		m_dialog0002.GetComponent<MessageDialog>().DrawDialog(string.Format(text, goodResponse.gresFp, goodResponse.gresGn), null, null);
 		ProfileSceneConnect();
 	}
 
@@ -241,7 +241,7 @@ public class ProfileScene : MonoBehaviour
 		m_profileMethodConnect.m_data.creqSi = SingletonMonoBehaviour<GlobalManager>.Instance.SessionId;
 		m_profileMethodConnect.m_data.creqWi = SingletonMonoBehaviour<GlobalManager>.Instance.WorldId;
 		m_profileMethodConnect.m_data.preqUi = SingletonMonoBehaviour<GlobalManager>.Instance.g_profileViewUserId;
-		m_profileMethodConnect.connect(ProfileSceneConnectEndEvent);
+		m_profileMethodConnect.connect(ProfileSceneConnectEndEvent, true);
 	}
 
 	private void ProfileSceneConnectEndEvent()
@@ -315,7 +315,7 @@ public class ProfileScene : MonoBehaviour
 		m_profileUpdateMethodConnect.m_data.pureqNa = argUserName;
 		m_profileUpdateMethodConnect.m_data.pureqMe = argUserComment;
 		m_profileUpdateMethodConnect.m_data.pureqPc = argColor;
-		m_profileUpdateMethodConnect.connect(ProfileSceneProfileUpdateConnectEndEvent);
+		m_profileUpdateMethodConnect.connect(ProfileSceneProfileUpdateConnectEndEvent, true);
 	}
 
 	/// <summary>
@@ -337,7 +337,7 @@ public class ProfileScene : MonoBehaviour
 		m_profileEmblemUpdateMethodConnect.m_data.creqSi = SingletonMonoBehaviour<GlobalManager>.Instance.SessionId;
 		m_profileEmblemUpdateMethodConnect.m_data.creqWi = SingletonMonoBehaviour<GlobalManager>.Instance.WorldId;
 		m_profileEmblemUpdateMethodConnect.m_data.peureqEi = argTitleID;
-		m_profileEmblemUpdateMethodConnect.connect(ProfileScenePrifileEmblemUpdateConnectEndEvent);
+		m_profileEmblemUpdateMethodConnect.connect(ProfileScenePrifileEmblemUpdateConnectEndEvent, true);
 	}
 
 	/// <summary>
@@ -737,27 +737,27 @@ public class ProfileScene : MonoBehaviour
 	/// </summary>
 	private void MainButtonClick(int argMainObjType)
 	{
-		if (m_profileMethodConnect.GetLoadState() == BaseConnect.LoadState.CONNECT)
+		if (m_profileMethodConnect.GetLoadState() == (int)BaseConnect.LOAD_STATE.LOAD)
 		{
 			return;
 		}
-		if (m_profileUpdateMethodConnect.GetLoadState() == BaseConnect.LoadState.CONNECT)
+		if (m_profileUpdateMethodConnect.GetLoadState() == (int)BaseConnect.LOAD_STATE.LOAD)
 		{
 			return;
 		}
-		if (m_profileEmblemUpdateMethodConnect.GetLoadState() == BaseConnect.LoadState.CONNECT)
+		if (m_profileEmblemUpdateMethodConnect.GetLoadState() == (int)BaseConnect.LOAD_STATE.LOAD)
 		{
 			return;
 		}
-		if (m_profileItemMethodConnect.GetLoadState() == BaseConnect.LoadState.CONNECT)
+		if (m_profileItemMethodConnect.GetLoadState() == (int)BaseConnect.LOAD_STATE.LOAD)
 		{
 			return;
 		}
-		if (m_profileItemUseMethodConnect.GetLoadState() == BaseConnect.LoadState.CONNECT)
+		if (m_profileItemUseMethodConnect.GetLoadState() == (int)BaseConnect.LOAD_STATE.LOAD)
 		{
 			return;
 		}
-		if (m_optionGoodMethodConnect.GetLoadState() == BaseConnect.LoadState.CONNECT)
+		if (m_optionGoodMethodConnect.GetLoadState() == (int)BaseConnect.LOAD_STATE.LOAD)
 		{
 			return;
 		}
@@ -1147,9 +1147,9 @@ public class ProfileScene : MonoBehaviour
 		// loaded.
 		if (m_frontSideObj[11].GetComponent<IdolIconManager>().GetLoadFlg() && m_frontSideObj[12].GetComponent<IdolIconManager>().GetLoadFlg() && m_frontSideObj[13].GetComponent<IdolIconManager>().GetLoadFlg())
 		{
-			m_frontSideObj[11].GetComponent<IdolIconManager>().DrawSortType();
-			m_frontSideObj[12].GetComponent<IdolIconManager>().DrawSortType();
-			m_frontSideObj[13].GetComponent<IdolIconManager>().DrawSortType();
+			m_frontSideObj[11].GetComponent<IdolIconManager>().DrawSortType(5);
+			m_frontSideObj[12].GetComponent<IdolIconManager>().DrawSortType(5);
+			m_frontSideObj[13].GetComponent<IdolIconManager>().DrawSortType(5);
 		}
 	}
 

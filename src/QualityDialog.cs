@@ -308,14 +308,14 @@ public class QualityDialog : MonoBehaviour
         switch (argMainButtonType)
         {
             case MainButtonType.OK:
-                m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename(GlobalManager.SE_KIND.DecisionDecision), false, 100);
+                m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100);
                 CloseDialog();
                 break;
             case MainButtonType.CANCEL:
                 // Cancel closes without going through CloseDialog, so it decrements the open count
                 // itself and leaves m_openFlag set and the stored settings unchanged.
                 GlobalManager.Instance.g_dialogOpenCount--;
-                m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename(GlobalManager.SE_KIND.DecisionCancel), false, 100);
+                m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_003), false, 100);
                 m_animator.Play(m_animationTypeStr[(int)AnimationType.OUT]);
                 m_scrollbar.Value = 0.0f;
                 break;
@@ -327,19 +327,19 @@ public class QualityDialog : MonoBehaviour
         switch (argObjectCatergoryType)
         {
             case ObjectCategoryType.QUALITY:
-                m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename(GlobalManager.SE_KIND.DecisionDecision), false, 100);
+                m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100);
                 m_qualityCategory.SetSelectChange(argIndex);
                 break;
             case ObjectCategoryType.CUTIN:
-                m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename(GlobalManager.SE_KIND.DecisionDecision), false, 100);
+                m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100);
                 m_cutInCategory.SetSelectChange(argIndex);
                 break;
             case ObjectCategoryType.SE:
-                m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename(GlobalManager.SE_KIND.DecisionDecision), false, 100);
+                m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100);
                 m_seCategory.SetSelectChange(argIndex);
                 break;
             case ObjectCategoryType.PRACTICE:
-                m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename(GlobalManager.SE_KIND.DecisionDecision), false, 100);
+                m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100);
                 // The practice scene is told which scene to return to: the story scene when opened
                 // from there, otherwise the menu.
                 if (SceneDataList.GetSceneName(SceneDataList.SCENE_ID.LiveStory) == SceneManager.GetActiveScene().name)
@@ -358,19 +358,19 @@ public class QualityDialog : MonoBehaviour
                 switch (argIndex)
                 {
                     case (int)QualityLeftRightButtonSelect.ButtonFlag.LEFT:
-                        m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename(GlobalManager.SE_KIND.DecisionDecision), false, 100);
+                        m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100);
                         m_timingCategory.SetSelectChange(QualityLeftRightButtonSelect.ButtonFlag.LEFT);
                         break;
                     case (int)QualityLeftRightButtonSelect.ButtonFlag.RIGHT:
-                        m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename(GlobalManager.SE_KIND.DecisionDecision), false, 100);
+                        m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100);
                         m_timingCategory.SetSelectChange(QualityLeftRightButtonSelect.ButtonFlag.RIGHT);
                         break;
                     case 2:
-                        m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename(GlobalManager.SE_KIND.DecisionDecision), false, 100);
+                        m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100);
                         m_timingCategory.SetTiming();
                         break;
                     case 3:
-                        m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename(GlobalManager.SE_KIND.DecisionDecision), false, 100);
+                        m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100);
                         FadeInOut.SceneChangeWaitFlagSetting(true);
                         if (SceneDataList.GetSceneName(SceneDataList.SCENE_ID.LiveStory) == SceneManager.GetActiveScene().name)
                         {
@@ -385,7 +385,7 @@ public class QualityDialog : MonoBehaviour
                 }
                 break;
             case ObjectCategoryType.NOTES_LINE:
-                m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename(GlobalManager.SE_KIND.DecisionDecision), false, 100);
+                m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100);
                 m_notesLine.SetSelectChange(argIndex);
                 break;
         }

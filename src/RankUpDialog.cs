@@ -213,7 +213,7 @@ public class RankUpDialog : MonoBehaviour
 			m_dressImproveBaseObj.transform.FindChild ("F_DialogText2").GetComponent<TextMesh> ().text = str;
 			str = string.Format(DialogTextData.TextData[95],CommonTextData.AttTextData[dressImprove.idiresDa], dressImprove.idiresMfp);
 			m_dressImproveBaseObj.transform.FindChild ("F_DialogText3").GetComponent<TextMesh> ().text = str;
-			m_dressImproveBaseObj.transform.FindChild ("S_Max").gameObject.SetActive (false);
+			m_dressImproveBaseObj.transform.FindChild ("S_Max").gameObject.SetActive (true);
 		}
 		
 		m_callback = callback;
@@ -256,9 +256,9 @@ public class RankUpDialog : MonoBehaviour
 		// from this return value.
 		m_assetBundleData = m_assetBundleManager.BeginLoad(
 			GlobalManager.Instance.assetUrl +
-			GlobalManager.Instance.GetAssetFileName((int)AssetBundleManager.ASSET_BUNDLE_ID.TITLE, rankupData.ideuresGt[0]),
-			GlobalManager.Instance.GetPrefabFilename((int)AssetBundleManager.ASSET_BUNDLE_ID.TITLE, rankupData.ideuresGt[0]),
-			(int)AssetBundleManager.FileType.TEXTURE,
+			GlobalManager.Instance.GetAssetFileName((int)GlobalManager.ASSET_FILE_NAME.TITLE_ICON, rankupData.ideuresGt[0]),
+			GlobalManager.Instance.GetPrefabFilename((int)GlobalManager.ASSET_FILE_NAME.TITLE_ICON, rankupData.ideuresGt[0]),
+			1,
 			delegate() {
 			TitleImageDownloadEvent(
 				m_playerRankObj[1].transform.FindChild("Title").gameObject.GetComponent<SpriteRenderer>());

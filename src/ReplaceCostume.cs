@@ -1,7 +1,4 @@
 using UnityEngine;
-using ApkTool;
-using Extra.Event;
-using GallerySpace;
 using PartsControl;
 
 //	着せ替えされるキャラクターを対象に着替えを行う

@@ -161,14 +161,15 @@ public class ReportInfoDialog : MonoBehaviour
 		while(m_textObj.activeInHierarchy == false) {
 			yield return null;
 		}
-		// The collider is used only to measure the text height and is disabled afterwards.
-		m_textObj.AddComponent<BoxCollider>();
-		while(m_textObj.GetComponent<BoxCollider>().bounds.size.y <= 0.0f) {
+		// The collider is used only to measure the text height and is removed afterwards, so each
+		// opening measures its own text with a fresh collider.
+		BoxCollider _collider = m_textObj.AddComponent<BoxCollider>();
+		while(_collider.bounds.size.y <= 0.0f) {
 			yield return null;
 		}
 		float _tmpHigh = 0.0f;
-		_tmpHigh = m_textObj.GetComponent<BoxCollider>().bounds.size.y;
-		m_textObj.GetComponent<BoxCollider>().enabled = false;
+		_tmpHigh = _collider.bounds.size.y;
+		Destroy(_collider);
 		// Content length is the text height minus its local y. For example, a height of 3 at y
 		// -0.5 gives 3.5.
 		m_scrollArea.ContentLength = _tmpHigh - m_textObj.transform.localPosition.y;

@@ -331,6 +331,7 @@ public class ResultCutin : MonoBehaviour {
 	private void RivalDataSet()
 	{	
 		RivalData rivalData = m_gameResultResponse.grresRd;
+		m_rewardItemData = null;
 		// ライバル戦じゃないなら処理終了
 		if(rivalData == null)
 			return;
@@ -384,6 +385,7 @@ public class ResultCutin : MonoBehaviour {
 	private void SpLiveDataSet()
 	{	
 		SpliveData spLiveData = m_gameResultResponse.grresSd;
+		m_rewardItemData = null;
 		// スペシャルライブじゃないなら処理終了
 		if(spLiveData == null)
 			return;
@@ -577,8 +579,7 @@ public class ResultCutin : MonoBehaviour {
 			// チュートリアルダイアログインデックス登録
 			m_tutoriDialogIndex = 19;
 			
-			// m_rewardItemData is only set when rdRt or sdSf equals 3. It is never cleared, so a
-			// reward picked by the rival step is still set when the special-live step checks it.
+			// m_rewardItemData is set only when rdRt or sdSf equals 3; each data step clears it first.
 			if(m_rewardItemData != null){
 				SingletonMonoBehaviour<GlobalManager>.Instance.SerihuVoicePlay(m_soundManager,m_gameResultResponse.grresUd.udId[0].idIi,56);
 				// The pause lets the voice and animation begin before the reward dialog covers

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TeamLiveDefine;
 /// <summary>
 /// Fills the rival-battle result panel under Result4. Start must run before Init, because Init
 /// reads the objects that Start looks up.
@@ -79,12 +78,12 @@ public class ResultRival : MonoBehaviour
 		//リタイア失敗ならそのまま
 		if(resultRd.rdRt == 2)
 		{
-			GlobalManager.Instance.setTk2dSprite(m_rivalObj[(int)RivalObj.F_ResultTitle].GetComponent<tk2dSprite>(), "Result_RivalRepelFailure_F");
+			GlobalManager.Instance.setTk2dSprite(m_rivalObj[(int)RivalObj.F_ResultTitle].GetComponent<tk2dSprite>(), "Result_RivalRepelFailure_F", string.Empty);
 		}
 		//リタイア成功なら勝利
 		else if (resultRd.rdRt == 1)
 		{
-			GlobalManager.Instance.setTk2dSprite(m_rivalObj[(int)RivalObj.F_ResultTitle].GetComponent<tk2dSprite>(), "Result_RivalRepelSuccess_F");
+			GlobalManager.Instance.setTk2dSprite(m_rivalObj[(int)RivalObj.F_ResultTitle].GetComponent<tk2dSprite>(), "Result_RivalRepelSuccess_F", string.Empty);
 		}
 		else
 		{

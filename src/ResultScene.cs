@@ -93,8 +93,7 @@ public class ResultScene : MonoBehaviour
 		// カウント用
 		GlobalManager.ResultTopData data_tmp = GlobalManager.Instance.g_resultTopData;
 		
-		int[] btn_count		= { (byte)data_tmp.perfectNum, (byte)data_tmp.goodNum, (byte)data_tmp.badNum, (byte)data_tmp.missNum };
-		int[] btn1_count	= { (int)1, (int)1, (int)1, (int)1 };
+		int[] btn_count		= { data_tmp.perfectNum, data_tmp.goodNum, data_tmp.badNum, data_tmp.missNum };
 
 		m_resultScore = GameObject.Find ("Scripts").GetComponent<ResultScore>();
 		m_resultItem = GameObject.Find ("Scripts").GetComponent<ResultItem>();
@@ -129,8 +128,7 @@ public class ResultScene : MonoBehaviour
 			m_gameResultMethodConnect.m_data.creqUi = GlobalManager.Instance.UserId;
 			m_gameResultMethodConnect.m_data.creqSi = GlobalManager.Instance.SessionId;
 			m_gameResultMethodConnect.m_data.creqWi = GlobalManager.Instance.WorldId;
-			m_gameResultMethodConnect.m_data.grreqId = btn_count;
-			m_gameResultMethodConnect.m_data.grreqIcd = btn1_count;
+			m_gameResultMethodConnect.m_data.grreqEv = btn_count;
 			m_gameResultMethodConnect.m_data.grreqSf = GlobalManager.Instance.g_gameSkillMovement;
 			m_gameResultMethodConnect.m_data.grreqSi = data_tmp.nowScoreNum;
 			m_gameResultMethodConnect.m_data.grreqCf = data_tmp.maxCombo;
@@ -163,7 +161,7 @@ public class ResultScene : MonoBehaviour
 	{
 		if( name == "skip" )
 		{
-			m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int)GlobalManager.SOUND_EFFECT_FILER.SKIP), false, 100, 0);
+			m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100, 0);
 			// Pages run SCORE, ITEM, IDOL, then REWARD only when DrawCheck is true, and then the
 			// scene changes. The state moves on before the transition coroutine, so a second tap
 			// mid-transition goes on to the next page.
@@ -208,9 +206,9 @@ public class ResultScene : MonoBehaviour
 		FadeInOut.SceneChangeWaitFlagSetting(true);
 		// The tutorial route wins over the server's grresRbd. Outside the tutorial, only 0 and 1
 		// lead anywhere after the wait flag is set.
-		if( GlobalManager.Instance.g_tutorialState != (int)GlobalManager.TutorialState.NONE )
+		if( GlobalManager.Instance.g_tutorialState != (int)GlobalManager.TUTORIAL_STATE.END )
 		{
-			GlobalManager.Instance.g_tutorialState = (int)GlobalManager.TutorialState.STORY;
+			GlobalManager.Instance.g_tutorialState = (int)GlobalManager.TUTORIAL_STATE.COORDINATE;
 			FadeInOut.LoadSceneFade("Story", 0.5f, Color.white);
 		}
 		else if( m_gameResultResponse.grresRbd == 0 )

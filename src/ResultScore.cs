@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using TeamLiveDefine;
-using LoveLiveProject.Utility;
 
 /// <summary>
 /// Drives the live-clear result screen: the score count-up, the judgement numbers, the rank and
@@ -196,9 +194,9 @@ public class ResultScore : MonoBehaviour
 		liveLoopBGObj.SetActive(false);
 		this.m_resultObj[(int)RESULT_OBJ.F_EventPoint].transform.GetComponent<tk2dTextMesh>().text = "";
 		this.m_resultObj[(int)RESULT_OBJ.F_EventText].transform.GetComponent<TextMesh>().text = "";
-		// Event points appear only when udEｌ is nonzero and points were gained. Otherwise the
+		// Event points appear only when udEl is nonzero and points were gained. Otherwise the
 		// texts stay empty and the event background stays hidden.
-		if(m_gameResultResponse.gcresUd.udEｌ != 0 && m_gameResultResponse.grresEgi > 0)
+		if(m_gameResultResponse.gcresUd.udEl != 0 && m_gameResultResponse.grresEgi > 0)
 		{
 			liveLoopBGObj.SetActive(true);
 			// Shown as total(+gained), for example 1500(+200).

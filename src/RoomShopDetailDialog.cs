@@ -113,7 +113,7 @@ public class RoomShopDetailDialog : MonoBehaviour {
 			m_roomShopMethodConnect.m_data.rudRc = m_roomData.rdRc;
 			// The open count is not lowered here; that waits until the room data reload finishes
 			// in RoomMethodConnectEnd.
-			m_roomShopMethodConnect.connect(BuyCallBack);
+			m_roomShopMethodConnect.connect(BuyCallBack, true);
 		}
 		else if(name == "cansel")
 		{
@@ -134,7 +134,7 @@ public class RoomShopDetailDialog : MonoBehaviour {
 		m_roomMethodConnect.m_data.creqUi = GlobalManager.Instance.UserId;
 		m_roomMethodConnect.m_data.creqWi = GlobalManager.Instance.WorldId;
 		m_roomMethodConnect.m_data.creqSi = GlobalManager.Instance.SessionId;
-		m_roomMethodConnect.connect(RoomMethodConnectEnd);
+		m_roomMethodConnect.connect(RoomMethodConnectEnd, true);
 	}
 
 	/// <summary>購入後.</summary>

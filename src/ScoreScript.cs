@@ -64,6 +64,7 @@ public class ScoreScript : MonoBehaviour {
     {
         m_nowScore = 0;
         m_maxCombo = maxCombo;
+        m_gameLevel = gameLevel;
         m_friendBonusFlg = false;
         m_skillScript = null;
         if (transform.GetComponent<SkillScript>() != null)
@@ -115,7 +116,7 @@ public class ScoreScript : MonoBehaviour {
         int totalScore = (m_notesScore + m_charScore);
         // This is the first note's combo bonus expressed relative to the charm points. The bonus
         // then rises by twice this amount for each further combo.
-        float tmp = (m_maxComboBonus / (float)m_maxCombo) / m_charScore;
+        float tmp = (m_maxComboBonus / (float)m_maxCombo) / Mathf.Max(m_charScore, 1);
         float fIncrement = ( tmp * 2 );   // コンボ数による加点量の増加値
         // YES/NO加点 = 初回加点量 + ( (コンボ数 - 1) * コンボ数による加点量の増加値 )
         int yesNoBonus = Mathf.CeilToInt(tmp + ( ( comboNum - 1 ) * fIncrement ));

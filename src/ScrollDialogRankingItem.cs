@@ -68,8 +68,8 @@ public class ScrollDialogRankingItem : MonoBehaviour {
 	public void SetIconImageDownload(int argTitleNumber, int argVar = 1){
 		// AssetBundle からダウンロード
 		this.m_assetBundleData = this.m_assetBundleManager.BeginLoad (
-			SingletonMonoBehaviour<GlobalManager>.Instance.assetUrl + SingletonMonoBehaviour<GlobalManager>.Instance.GetAssetFileName((int)GlobalManager.GAME_ASSET_QUE_TYPE.TITLE, argTitleNumber),
-			SingletonMonoBehaviour<GlobalManager>.Instance.GetPrefabFilename((int)GlobalManager.GAME_ASSET_QUE_TYPE.TITLE, argTitleNumber),
+			SingletonMonoBehaviour<GlobalManager>.Instance.assetUrl + SingletonMonoBehaviour<GlobalManager>.Instance.GetAssetFileName((int)GlobalManager.ASSET_FILE_NAME.TITLE_ICON, argTitleNumber),
+			SingletonMonoBehaviour<GlobalManager>.Instance.GetPrefabFilename((int)GlobalManager.ASSET_FILE_NAME.TITLE_ICON, argTitleNumber),
 			argVar,
 			delegate(){
 				// ダウンロード/読み込み終了時の処理

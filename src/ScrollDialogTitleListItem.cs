@@ -126,8 +126,8 @@ public class ScrollDialogTitleListItem : MonoBehaviour {
 
 		// AssetBundle からダウンロード
 		this.m_assetBundleData = this.m_assetBundleManager.BeginLoad (
-			SingletonMonoBehaviour<GlobalManager>.Instance.assetUrl + SingletonMonoBehaviour<GlobalManager>.Instance.GetAssetFileName((int)GlobalManager.GAME_ASSET_QUE_TYPE.TITLE, argTitleNumber),
-			SingletonMonoBehaviour<GlobalManager>.Instance.GetPrefabFilename((int)GlobalManager.GAME_ASSET_QUE_TYPE.TITLE, argTitleNumber),
+			SingletonMonoBehaviour<GlobalManager>.Instance.assetUrl + SingletonMonoBehaviour<GlobalManager>.Instance.GetAssetFileName((int)GlobalManager.ASSET_FILE_NAME.TITLE_ICON, argTitleNumber),
+			SingletonMonoBehaviour<GlobalManager>.Instance.GetPrefabFilename((int)GlobalManager.ASSET_FILE_NAME.TITLE_ICON, argTitleNumber),
 			argVar,
 			delegate(){
 				// ダウンロード/読み込み終了時の処理
@@ -169,7 +169,7 @@ public class ScrollDialogTitleListItem : MonoBehaviour {
 		// 音を流す
 		if (this.m_soundManager != null) {
 			// 称号設定用サウンド
-			this.m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SE_FILE_TYPE.TITLE_SELECT), false, 100, 0);
+			this.m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100, 0);
 		}
 
 		// 自称号の場合のみ

@@ -78,7 +78,7 @@ public class ShopScene : MonoBehaviour
 		m_userStatus.init(false);
 		//SoundManager設定
 		m_soundManager = GameObject.Find("SoundManager").GetComponent<BGMEffectManager>();
-		m_soundManager.BGMAudioDownloadAndPlayOfURL(GlobalManager.Instance.assetUrl, GlobalManager.Instance.GetAssetFileName((int)GlobalManager.BG_SOUND.MENU_LOOP_SOUND, (int)GlobalManager.SOUND_ASSET_TYPE.SOUND), GlobalManager.Instance.GetPrefabFilename((int)GlobalManager.BG_SOUND.MENU_LOOP_SOUND, (int)GlobalManager.SOUND_ASSET_TYPE.SOUND), true, (int)BGMEffectManager.SOUND_VOLUME_TYPE.BGM_VOLUME);
+		m_soundManager.BGMAudioDownloadAndPlayOfURL(GlobalManager.Instance.assetUrl, GlobalManager.Instance.GetAssetFileName((int)GlobalManager.ASSET_FILE_NAME.BGM, (int)GlobalManager.BGM_FILE_NAME.BGM_002), GlobalManager.Instance.GetPrefabFilename((int)GlobalManager.ASSET_FILE_NAME.BGM, (int)GlobalManager.BGM_FILE_NAME.BGM_002), true, (int)BGMEffectManager.SOUND_VOLUME_TYPE.BGM_VOLUME);
 		//キャラクター設定
 		InitCharacter();
 		

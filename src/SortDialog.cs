@@ -396,12 +396,12 @@ public class SortDialog : MonoBehaviour
         transform.GetComponent<Animator>().Play("DialogIn_AN");
         
         m_callback = callback;
-        // Only four panels are hidden here. The guest and friend panels stay active if an earlier
-        // Draw showed them, so one of them can appear together with the newly shown panel.
         m_favoriteCoordeSortBaseObj.SetActive(false);
         m_idolListSortBaseObj.SetActive(false);
         m_dressListSortBaseObj.SetActive(false);
         m_ipicSortBaseObj.SetActive(false);
+        m_liveGuestSortBaseObj.SetActive(false);
+        m_friendListSortBaseObj.SetActive(false);
 
         m_drawType = drawType;
 

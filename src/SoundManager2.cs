@@ -84,9 +84,6 @@ public class SoundManager2 : MonoBehaviour {
     // ボード　ステージBGM初期化
     InitAtomBgm();
 
-    // CriAtomSor取得
-    atomSourceBGM = this.gameObject.AddComponent<CriAtomSource>();
-
     // AcbファイルをCriAtomに追加
     CriAtom.AddCueSheet(cueSheetNameBGM,acbFile, "", null);
     // cueSheetNameBGM must already be set by SetBgmName. OnDisable removes the sheet under the
@@ -112,6 +109,15 @@ public class SoundManager2 : MonoBehaviour {
     // cueNameBGM comes from SetBgmName. It is stored on the source as well as passed to Play.
     atomSourceBGM.cueName = cueNameBGM;
     atomSourceBGM.Play(cueNameBGM);
+  }
+
+  public void BGMAudioPlay(bool loop) {
+    atomSourceBGM.loop = loop;
+    BGMAudioPlay();
+  }
+
+  public void BGMAudioStop() {
+    atomSourceBGM.Stop();
   }
 
   /*====================================================================
@@ -160,6 +166,16 @@ public class SoundManager2 : MonoBehaviour {
   ====================================================================*/
   public void SeAudioPause(bool sw) {
     atomSourceSe.Pause(sw);
+  }
+
+  public void SeAudioStop() {
+    atomSourceSe.Stop();
+  }
+
+  public void SeAudioLoopPause(bool sw) {
+    for (int i = 0; i < atomSourceSeLoop.Length; i++) {
+      atomSourceSeLoop[i].Pause(sw);
+    }
   }
 
   /*====================================================================

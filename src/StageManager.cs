@@ -33,7 +33,7 @@ public class StageManager : StageManagerBase {
 		// digits.
 		string formated_number = (("" + stage_number).PadLeft(3, '0')); 
 
-		string url = "https://cdn.stage-assets.example/AssetBundles/Android/3DCharacter/stages/stage_" + formated_number;
+		string url = GlobalManager.ServerUrl("https://cdn.stage-assets.example/AssetBundles/Android/3DCharacter/stages/stage_") + formated_number;
 
 		string asset_name = "Stage_" + formated_number;
 
@@ -109,7 +109,7 @@ public class StageManager : StageManagerBase {
 		string formated_number = (("" + _stage._sky_number).PadLeft(3, '0')); 
 
 
-		string url= "https://cdn.stage-assets.example/AssetBundles/Android/3DCharacter/stages/sky_" + formated_number;
+		string url= GlobalManager.ServerUrl("https://cdn.stage-assets.example/AssetBundles/Android/3DCharacter/stages/sky_") + formated_number;
 
 		string asset_name = "Sky_" + formated_number;
 		_sky_load_id = _resource_manager.GetMultiAssetLoader().LoadAsset(url, asset_name, onSkyLoadComplete);

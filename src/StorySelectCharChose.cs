@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using LoveLiveProject.Utility;
 
 /// <summary>
 /// A story-select tile. Its number comes from the object name, and it reports taps and icon loads

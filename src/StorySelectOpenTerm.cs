@@ -134,7 +134,7 @@ public class StorySelectOpenTerm : MonoBehaviour {
 
 	public void SetAchive(string text)
 	{
-		m_unitTm.text = text;
+		m_achievedrateObj.GetComponent<TextMesh>().text = text;
 	}
 
 	public void SetTitle( string argTitle ) {

@@ -197,8 +197,7 @@ public class TakeOverStartDialog : MonoBehaviour
         m_loginResponse = new LoginResponse();
         m_loginResponse.setData(m_loginInheritingStartMethodConnect.resultData);
 
-        // Unloading then loading Title restarts that scene after the transfer.
-        SceneManager.UnloadScene("Title");
+        // Loading Title again restarts that scene after the transfer.
         SceneManager.LoadScene("Title");
     }
 

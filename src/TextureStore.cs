@@ -35,7 +35,7 @@ public class TextureStore {
 		_load_id_list			=	new List<int>();
 
 		// テクスチャ一括
-		string base_url				= "http://cdn.assets.example/IdolIncident/AssetBundles/Android/3DCharacter/movies/movie";
+		string base_url				= GlobalManager.ServerUrl("http://cdn.assets.example/IdolIncident/AssetBundles/Android/3DCharacter/movies/movie");
 		List<string> name_list		= new List<string>();
 
 		for(int i=0; i<_texture_name_list.Length; i++){
@@ -45,14 +45,15 @@ public class TextureStore {
 			name_list.Add(split_str[ split_str.Length - 1 ]);
 		}
 
+		// リストが０個だった時
+		if(texture_name_list.Length == 0){
+			OnTextureLoadComplete();
+			return;
+		}
+
 		// One pending batch; its single OnLoadCount call completes the load.
 		_load_count ++;
 		_load_id_list.AddRange(_resource_manager.GetMultiAssetLoader().LoadMultiAsset(base_url, name_list.ToArray(), OnLoadCount) );
-
-		// リストが０個だった時
-		if(_load_count <= 0 && texture_name_list.Length == 0){
-			OnTextureLoadComplete();	
-		}
 	}
 
 	// 汎用objectを追加

@@ -430,6 +430,7 @@ public class TimeSettingMesure : MonoBehaviour
 		if( StartFlg )
 		{// 計測中なら音とタイマーを停止する
 			PauseFlg = false;
+			StartFlg = false;
 			StopCoroutine( m_mesureUpdate );
 			m_mesureUpdate = null;
 		}

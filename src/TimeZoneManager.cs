@@ -101,8 +101,8 @@ public class TimeZoneManager
 			return false;
 		}
 		
-		// 夜をまたぐタイムゾーン
-		if( current_time <= time_zone[0] && current_time >= time_zone[1] )
+		// 夜をまたぐタイムゾーン（開始・終了の分は通常の時間と同じく含む）
+		if( current_time < time_zone[0] && current_time > time_zone[1] )
 		{
 			return false;
 		}

@@ -327,11 +327,11 @@ public class IdolStatusDialog : MonoBehaviour  {
 	//ボタン押された時
 	private void ButtonClick(string name){
 		if(name == "status"){
-			m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int) GlobalManager.SE.BUSECCHAKATI_TAP),false,100);
+			m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int) GlobalManager.SE_FILE_NAME.SE_002),false,100);
 			ChangeState(1);
 		}
 		else if (name == "dress") {
-			m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int) GlobalManager.SE.BUSECCHAKATI_TAP),false,100);
+			m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int) GlobalManager.SE_FILE_NAME.SE_002),false,100);
 			ChangeState (2);
 		} else if (name == "close") {
 			//ロード中はクローズさせない
@@ -347,7 +347,7 @@ public class IdolStatusDialog : MonoBehaviour  {
 			GlobalManager.Instance.g_dialogOpenCount --;
 
 			//音の再生
-			m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int) GlobalManager.SE.BUSECCHAKATI_HIDE),false,100);
+			m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int) GlobalManager.SE_FILE_NAME.SE_003),false,100);
 			transform.GetComponent<Animator>().Play("DialogOut_AN");
 			// The 3D model is removed on every close and loaded again by the next Draw.
 			m_load3dChar.Remove();

@@ -1,0 +1,89 @@
+using UnityEngine;
+
+/// <summary>
+/// Gem shop dialog: shows the player's gems and the gem packs of the shop reply (id, name, price,
+/// gem count). A pack is bought through the app store; here the store answers "unpaid", so no
+/// charge is sent to the server and no gems are granted. Close runs the callback.
+/// </summary>
+public class BuySakuraGemDialog : MonoBehaviour
+{
+	public delegate void onComplete();
+
+	private const int ITEM_MAX = 6;		// 表示するパックの数
+
+	private onComplete m_callback;
+	private int m_mySakuraJam;			// 所持桜ジェム
+	private int[] m_chargeId;
+	private BGMEffectManager m_soundManager;
+	private bool m_initFlag;
+
+	private void InitObject()
+	{
+		if (m_initFlag)
+		{
+			return;
+		}
+		m_initFlag = true;
+		m_soundManager = GameObject.Find("SoundManager").GetComponent<BGMEffectManager>();
+		transform.FindChild("W_Dialog/B_Close").GetComponent<tk2dUIItem>().OnClick += delegate() { ButtonClick(-1); };
+		for (int i = 0; i < ITEM_MAX; i++)
+		{
+			int index = i;
+			transform.FindChild("W_Dialog/Item" + (i + 1) + "/B_Buy").GetComponent<tk2dUIItem>().OnClick += delegate() { ButtonClick(index); };
+		}
+	}
+
+	/// <summary>
+	/// argSakura = free + paid gems; the arrays are the shop reply's sresCi/Cn/Cm/Sc.
+	/// </summary>
+	public void Draw(int argSakura, int[] argChargeId, string[] argChargeName, int[] argChargeMoney, int[] argSakuraCount, onComplete argCallback)
+	{
+		InitObject();
+		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount++;
+		m_callback = argCallback;
+		m_mySakuraJam = argSakura;
+		m_chargeId = argChargeId;
+
+		transform.FindChild("W_Dialog/F_TitleText").GetComponent<TextMesh>().text = DialogTextData.TextData[(int)DialogTextData.DialogTextIndex.DIALOG_JEM_BUY];
+		transform.FindChild("W_Dialog/F_MySakura").GetComponent<TextMesh>().text = DialogTextData.TextData[(int)DialogTextData.DialogTextIndex.DIALOG_SAKURAJEM] + " " + m_mySakuraJam;
+		for (int i = 0; i < ITEM_MAX; i++)
+		{
+			GameObject item = transform.FindChild("W_Dialog/Item" + (i + 1)).gameObject;
+			if (argChargeId == null || i >= argChargeId.Length)
+			{
+				item.SetActive(false);
+				continue;
+			}
+			item.SetActive(true);
+			item.transform.FindChild("F_Name").GetComponent<TextMesh>().text = string.Format(DialogTextData.TextData[(int)DialogTextData.DialogTextIndex.DIALOG_JEM_BUY_NUMBER], argSakuraCount[i]);
+			item.transform.FindChild("F_Price").GetComponent<TextMesh>().text = "¥" + argChargeMoney[i];
+		}
+		transform.GetComponent<Animator>().Play("DialogIn_AN");
+	}
+
+	/// <summary>
+	/// Gems held as known to the dialog (from Draw; a purchase would raise it).
+	/// </summary>
+	public int GetMySakuraJam()
+	{
+		return m_mySakuraJam;
+	}
+
+	private void ButtonClick(int index)
+	{
+		if (index < 0)
+		{
+			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename(3), false, 100, 0);
+			SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount--;
+			transform.GetComponent<Animator>().Play("DialogOut_AN");
+			if (m_callback != null)
+			{
+				m_callback();
+			}
+			return;
+		}
+		m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename(2), false, 100, 0);
+		// ストアでの支払い: この環境では未払いのまま終わる。サーバーへの購入通知もジェムの付与もしない。
+		Debug.Log("BuySakuraGemDialog: purchase of " + m_chargeId[index] + " not paid");
+	}
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// 引数なしの完了通知コールバック
+/// </summary>
+public delegate void Callback();

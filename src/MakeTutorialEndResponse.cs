@@ -1,0 +1,6 @@
+/// <summary>
+/// チュートリアル終了
+/// </summary>
+public class MakeTutorialEndResponse : GameCommonResponse
+{
+}

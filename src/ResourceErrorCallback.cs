@@ -1,0 +1,4 @@
+/// <summary>
+/// リソースロード失敗時のコールバック(エラーメッセージを受け取る)
+/// </summary>
+public delegate void ResourceErrorCallback(string message);
