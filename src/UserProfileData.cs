@@ -13,7 +13,7 @@ public class UserProfileData{
 	public int updUl ;
 	public int updUr ;
 	public int updBr ;
-	public int updId ;
+	public IdolData updId ;
 	public int updEi ;
 	public int updFus ;
 	private bool dataCheck = false;
@@ -29,7 +29,8 @@ public class UserProfileData{
 		updUl	= (int)data["updUl"] ;
 		updUr	= (int)data["updUr"] ;
 		updBr	= (int)data["updBr"] ;
-		updId	= (int)data["updId"] ;
+		updId	= new IdolData() ;
+		updId.setData(data["updId"]);
 		updEi	= (int)data["updEi"] ;
 		updFus	= (int)data["updFus"] ;
 		dataCheck = true;

@@ -22,6 +22,8 @@ public static class Host
 	public static GameServer Boot(string dataDir, string scene = "Title")
 	{
 		EngineHost.Reset();
+		// Plug-in statics a fresh process would start without (Reset sends no OnDisable to unhook them).
+		Lean.LeanTouch.OnFingerDown = Lean.LeanTouch.OnFingerTap = Lean.LeanTouch.OnFingerDrag = Lean.LeanTouch.OnFingerSwipe = null;
 		if (Server != null) Server.Stop();
 		Server = GameServer.Start(dataDir);
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.Url);

@@ -63,6 +63,7 @@ namespace UnityEngine
 			g.m_activeSelf = src.m_activeSelf;
 			g.layer = src.layer; g.tag = src.tag; g.isStatic = src.isStatic;
 			g.m_placeholder = src.m_placeholder; g.m_placeholderDepth = src.m_placeholderDepth;
+			g.m_bornFrame = Time.frameCount;
 			map[src] = g;
 			Transform st = src.m_transform, gt = g.m_transform;
 			map[st] = gt;

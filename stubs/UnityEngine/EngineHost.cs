@@ -82,7 +82,8 @@ namespace UnityEngine
 		public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
 
 		// Thread-safe: runs `a` on the frame loop early in the next frame (after Start, before Update).
-		public static void Post(Action a) { if (a != null) s_posted.Enqueue(a); }
+		public static void Post(Action a) { if (a != null) { s_posted.Enqueue(a); s_postedSignal.Set(); } }
+		static readonly AutoResetEvent s_postedSignal = new AutoResetEvent(false);
 		public static void BeginWork() { Interlocked.Increment(ref s_work); }
 		public static void EndWork() { if (Interlocked.Decrement(ref s_work) < 0) Interlocked.Exchange(ref s_work, 0); }
 		// Async work (HTTP requests) in flight; the Player's `frames N` lets it finish before each frame.
@@ -96,7 +97,8 @@ namespace UnityEngine
 			do
 			{
 				Frame(); n++;
-				if (Volatile.Read(ref s_work) > 0 && s_posted.IsEmpty && !SceneLoader.Pending) Thread.Sleep(1);
+				// Waiting on work only: a frame lasts at most its real 1/30 s, so game time doesn't outrun the requests.
+				if (Volatile.Read(ref s_work) > 0 && s_posted.IsEmpty && !SceneLoader.Pending) s_postedSignal.WaitOne(33);
 			} while (Busy && n < maxFrames);
 			return n;
 		}
@@ -457,6 +459,7 @@ namespace UnityEngine
 
 		internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
 		{
+			if (ReferenceEquals(mb.m_gameObject, null)) { Debug.LogError("Invoke " + method + ": " + mb.GetType().Name + " is not on a GameObject (made with new)"); return; }
 			s_invokes.Add(new InvokeEntry { owner = mb, method = method, due = Time.s_time + Math.Max(0f, time), repeat = repeat });
 		}
 		internal static void CancelInvoke(MonoBehaviour mb, string method) { s_invokes.RemoveAll(e => ReferenceEquals(e.owner, mb) && (method == null || e.method == method)); }

@@ -88,6 +88,8 @@ namespace UnityEngine
 		internal int m_placeholderDepth;
 		// A prefab asset (Resources/AssetBundle): not in any scene, never active, gets no messages.
 		internal bool m_asset;
+		// Frame an Instantiate made it (-1: not a clone).
+		internal int m_bornFrame = -1;
 		public int layer;
 		string m_tag = "Untagged";
 

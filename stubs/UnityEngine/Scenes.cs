@@ -81,7 +81,10 @@ namespace UnityEngine
 			s_pendingOp = op;
 		}
 
-		// End of frame: destroy every root not kept by DontDestroyOnLoad, then place the scene's script on a root named after it.
+		// End of frame: destroy every root not kept by DontDestroyOnLoad, then place the scene's script on a root object.
+		// That root is named "Scripts" (not after the scene): the game's scene assets hold the scene script on "Scripts",
+		// and its code looks it up so (GameObject.Find("Scripts").GetComponent<IdolScene>(), 7 places).
+		internal const string RootName = "Scripts";
 		internal static void ProcessPending()
 		{
 			if (s_pending == null) return;
@@ -98,7 +101,7 @@ namespace UnityEngine
 			if (!ScriptNames.TryGetValue(name, out scriptName)) scriptName = name + "Scene";
 			Type t = EngineHost.FindComponentType(scriptName);
 			if (t != null && !typeof(MonoBehaviour).IsAssignableFrom(t)) t = null;
-			GameObject go = new GameObject(name);
+			GameObject go = new GameObject(RootName);
 			go.m_placeholder = true;
 			if (t == null) Debug.Log("scene " + name + ": no script for it in the build (empty scene)");
 			else EngineHost.AddComponent(go, t, 0);
@@ -222,6 +225,7 @@ namespace UnityEngine
 			{
 				go.m_transform.m_parent = parent;
 				parent.m_children.Add(go.m_transform);
+				go.m_bornFrame = parent.m_gameObject.m_bornFrame;
 				if (parent.m_gameObject.m_asset) { go.m_asset = true; EngineHost.Unregister(go); }
 			}
 			return go;
@@ -301,7 +305,8 @@ namespace UnityEngine
 			Component c = EngineHost.AddComponent(go, type, go.m_placeholderDepth);
 			// The asset's component has been there since the scene loaded: once the scene runs, it has had its Start too.
 			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb != null && Time.s_time > Time.s_levelLoad && mb.m_awoken && !mb.m_started && mb.isActiveAndEnabled)
+			// (Not on an instance made this frame: the engine starts that one's components next frame.)
+			if (mb != null && Time.s_time > Time.s_levelLoad && go.m_bornFrame < Time.frameCount && mb.m_awoken && !mb.m_started && mb.isActiveAndEnabled)
 			{
 				mb.m_started = true;
 				EngineHost.CallMessage(mb, "Start");
@@ -431,7 +436,7 @@ namespace UnityEngine
 			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
 				if (depth >= MaxDepth) return null;
-				if (type.IsAbstract || type.IsInterface) return null;
+				if (type.IsAbstract || type.IsInterface || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour)) return null;
 				GameObject child = NewObject(name, owner.transform, depth + 1);
 				if (type == typeof(GameObject)) return child;
 				if (typeof(Transform).IsAssignableFrom(type)) return child.m_transform;
