@@ -55,7 +55,7 @@ public class BuySakuraGemDialog : MonoBehaviour
 				continue;
 			}
 			item.SetActive(true);
-			item.transform.FindChild("F_Name").GetComponent<TextMesh>().text = string.Format(DialogTextData.TextData[(int)DialogTextData.DialogTextIndex.DIALOG_JEM_BUY_NUMBER], argSakuraCount[i]);
+			item.transform.FindChild("F_Name").GetComponent<TextMesh>().text = argChargeName[i];
 			item.transform.FindChild("F_Price").GetComponent<TextMesh>().text = "¥" + argChargeMoney[i];
 		}
 		transform.GetComponent<Animator>().Play("DialogIn_AN");

@@ -28,6 +28,14 @@ public class TitleScene : MonoBehaviour
 		//通信中の表示を通信側が見つけるまで1フレーム待つ
 		yield return null;
 
+		//コンフィグデータ（イベントのガイド・傾向のページ数）
+		using (WWW www = new WWW(SingletonMonoBehaviour<GlobalManager>.Instance.mainUrl + "IdolIncident/Config/Config.txt")) {
+			yield return www;
+			if (string.IsNullOrEmpty(www.error)) {
+				SingletonMonoBehaviour<GlobalManager>.Instance.setConfigData(www.text);
+			}
+		}
+
 		string uuid = PlayerPrefs.GetString("uuid");
 		if(string.IsNullOrEmpty(uuid)){
 			//初回：ユーザー作成（名前はチュートリアルで付ける）

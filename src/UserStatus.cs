@@ -8,8 +8,12 @@ public class UserStatus : MonoBehaviour {
 	// バトルポイント(討伐ポイント)の最大値
 	public static int VS_POINT_MAX = 5;
 
-	// ユーザーデータ
-	private UserData m_userData;
+	// ユーザーデータ(シーンをまたいで GlobalManager に保持する)
+	private UserData m_userData
+	{
+		get{ return SingletonMonoBehaviour<GlobalManager>.Instance.g_userData; }
+		set{ SingletonMonoBehaviour<GlobalManager>.Instance.g_userData = value; }
+	}
 	// サーバー時刻
 	private string m_serverTime;
 	// バトルポイント表示フラグ

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -59,5 +60,44 @@ public static class TestWorld
 		List<string> list = new List<string>();
 		foreach (Server.GameServer.Request r in Host.Server.Requests) if (r.Method != null) list.Add(r.Method);
 		return list;
+	}
+
+	/// <summary>The shipped reply of `method` with `edit` applied (for Data's replies).</summary>
+	public static string Edit(string method, Action<JsonObject> edit)
+	{
+		JsonObject json = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ServerData", method + ".json"))).AsObject();
+		edit(json);
+		return json.ToJsonString();
+	}
+
+	/// <summary>The text shown at PATH (TextMesh, tk2dTextMesh or UI Text), null when there is none. Makes nothing.</summary>
+	public static string Text(string path)
+	{
+		GameObject go = Host.Find(path);
+		if (go == null) return null;
+		foreach (Component c in go.GetComponents<Component>())
+		{
+			if (c is TextMesh) return ((TextMesh)c).text;
+			if (c is tk2dTextMesh) return ((tk2dTextMesh)c).text;
+			if (c is UnityEngine.UI.Text) return ((UnityEngine.UI.Text)c).text;
+		}
+		return null;
+	}
+
+	/// <summary>Whether the object at PATH exists and is active in the hierarchy.</summary>
+	public static bool Active(string path)
+	{
+		GameObject go = Host.Find(path);
+		return go != null && go.activeInHierarchy;
+	}
+
+	/// <summary>The value of `key` in the last request of `method` sent to the server stand-in (null when absent).</summary>
+	public static string Sent(string method, string key)
+	{
+		Server.GameServer.Request last = null;
+		foreach (Server.GameServer.Request r in Host.Server.Requests) if (r.Method == method) last = r;
+		Assert.True(last != null, method + " was not sent");
+		JsonNode value = JsonNode.Parse(last.Params)[key];
+		return value == null ? null : value.ToString();
 	}
 }

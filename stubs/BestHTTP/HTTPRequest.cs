@@ -79,16 +79,14 @@ namespace BestHTTP
 				}
 				catch (OperationCanceledException e) { Exception = e; state = HTTPRequestStates.TimedOut; }
 				catch (Exception e) { Exception = e; state = HTTPRequestStates.Error; }
+				// Posted before the work ends (as WWW does): the reply is not "in flight" while it waits for the next frame.
 				EngineHost.Post(() =>
 				{
-					try
-					{
-						State = state;
-						Response = response;
-						if (m_callback != null) m_callback(this, response);
-					}
-					finally { EngineHost.EndWork(); }
+					State = state;
+					Response = response;
+					if (m_callback != null) m_callback(this, response);
 				});
+				EngineHost.EndWork();
 			});
 			return this;
 		}

@@ -61,7 +61,7 @@ namespace UnityEngine
 		{
 			GameObject g = new GameObject(src.name);
 			g.m_activeSelf = src.m_activeSelf;
-			g.layer = src.layer; g.tag = src.tag; g.isStatic = src.isStatic;
+			g.layer = src.layer; g.tag = src.tag;
 			g.m_placeholder = src.m_placeholder; g.m_placeholderDepth = src.m_placeholderDepth;
 			g.m_bornFrame = Time.frameCount;
 			map[src] = g;

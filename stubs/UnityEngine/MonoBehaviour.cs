@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		internal bool m_awoken, m_started, m_enableCalled;
 		internal readonly List<Coroutine> m_coroutines = new List<Coroutine>();
-		public bool useGUILayout = true;
 
 		internal void AwakeAndEnable()
 		{
@@ -20,7 +19,6 @@ namespace UnityEngine
 		internal void CallOnDisable() { if (!m_enableCalled) return; m_enableCalled = false; EngineHost.CallMessage(this, "OnDisable"); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
@@ -69,30 +67,4 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { m_seconds = seconds; }
 	}
 	public sealed partial class WaitForEndOfFrame : YieldInstruction { }
-	public sealed partial class WaitForFixedUpdate : YieldInstruction { }
-
-	// Runs as a nested IEnumerator: waits while keepWaiting.
-	public abstract partial class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public virtual void Reset() { }
-	}
-	public sealed partial class WaitUntil : CustomYieldInstruction
-	{
-		Func<bool> m_p; public WaitUntil(Func<bool> predicate) { m_p = predicate; }
-		public override bool keepWaiting { get { return !m_p(); } }
-	}
-	public sealed partial class WaitWhile : CustomYieldInstruction
-	{
-		Func<bool> m_p; public WaitWhile(Func<bool> predicate) { m_p = predicate; }
-		public override bool keepWaiting { get { return m_p(); } }
-	}
-	public partial class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		double m_until;
-		public WaitForSecondsRealtime(float time) { m_until = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_until; } }
-	}
 }

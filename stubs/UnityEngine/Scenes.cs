@@ -365,6 +365,7 @@ namespace UnityEngine
 		internal static void Fill(Component c, int depth)
 		{
 			c.FillPlaceholder(depth);
+			DialogLayout(c);
 			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
 			{
 				if (t.Assembly == s_engine) continue;
@@ -403,6 +404,24 @@ namespace UnityEngine
 
 		static bool ObjectType(Type t) { return typeof(Object).IsAssignableFrom(t); }
 
+		// A dialog prefab's layout is set in its asset; here it follows the number its name ends in ("Dialog_0003" -> 3):
+		// the bool fields m_dialogNNN are true only for that number, an enum field with a member DIALOG_NNN takes it.
+		static void DialogLayout(Component c)
+		{
+			System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(c.gameObject.name, @"(\d+)$");
+			if (!m.Success) return;
+			int n = int.Parse(m.Groups[1].Value);
+			List<System.Reflection.FieldInfo> flags = new List<System.Reflection.FieldInfo>();
+			foreach (System.Reflection.FieldInfo f in c.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
+			{
+				System.Text.RegularExpressions.Match fm = System.Text.RegularExpressions.Regex.Match(f.Name, @"^m_dialog(\d+)$");
+				if (f.FieldType == typeof(bool) && fm.Success) flags.Add(f);
+				else if (f.FieldType.IsEnum && Enum.IsDefined(f.FieldType, "DIALOG_" + n.ToString("D3"))) f.SetValue(c, Enum.Parse(f.FieldType, "DIALOG_" + n.ToString("D3")));
+			}
+			if (flags.Exists(f => int.Parse(f.Name.Substring(8)) == n))
+				foreach (System.Reflection.FieldInfo f in flags) f.SetValue(c, int.Parse(f.Name.Substring(8)) == n);
+		}
+
 		// A [Serializable] class held in a serialized field: its object fields (and arrays of them) get placeholder children named "field.sub[i]".
 		static void FillNested(object target, Component owner, string prefix, int depth)
 		{
@@ -437,7 +456,17 @@ namespace UnityEngine
 			{
 				if (depth >= MaxDepth) return null;
 				if (type.IsAbstract || type.IsInterface || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour)) return null;
-				GameObject child = NewObject(name, owner.transform, depth + 1);
+				// A link to a component of one of the owner's parents (e.g. a part's link to its scene script) points at that one.
+				for (Transform up = owner.transform; up != null && type != typeof(GameObject) && !typeof(Transform).IsAssignableFrom(type); up = up.m_parent)
+				{
+					Component above = up.gameObject.GetComponentNoAdd(type);
+					if (above != null && above != owner) return above;
+				}
+				// Two scripts on one object linking the same field name share the object (as in the asset).
+				Transform same = FindDirectPreferActive(owner.transform, name);
+				GameObject child = same != null && same.m_gameObject.m_placeholder ? same.m_gameObject : NewObject(name, owner.transform, depth + 1);
+				if (same != null && child == same.m_gameObject && typeof(Component).IsAssignableFrom(type) && !typeof(Transform).IsAssignableFrom(type))
+					return child.GetComponentNoAdd(type) ?? EngineHost.AddComponent(child, type, depth + 1);
 				if (type == typeof(GameObject)) return child;
 				if (typeof(Transform).IsAssignableFrom(type)) return child.m_transform;
 				return EngineHost.AddComponent(child, type, depth + 1);

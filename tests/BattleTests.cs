@@ -1,0 +1,139 @@
+// Issue 13: battle — the battle start, the rank and bond dialogs, the battle calls.
+using System;
+using System.IO;
+using LitJson;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests
+{
+	static JsonData Shipped(string method)
+	{
+		return JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ServerData", method + ".json")));
+	}
+
+	static string Sprite(string path)
+	{
+		SpriteRenderer[] s = Host.Find(path).GetComponents<SpriteRenderer>();
+		return s.Length > 0 && s[0].sprite != null ? s[0].sprite.name : null;
+	}
+
+	static string State(string path)
+	{
+		Animator[] a = Host.Find(path).GetComponents<Animator>();
+		return a.Length > 0 ? a[0].CurrentStateName : null;
+	}
+
+	// Job 1 (as far as the stand-in's bundles go): what the Battle scene leaves (the opponent, the
+	// player's unit, a plain start) is sent with the start call; the opening shows both units'
+	// names and the idols' name plates.
+	[Fact]
+	public void Battle_SendsStart_ShowsOpeningNamesAndPlates()
+	{
+		TestWorld.Boot("Game");
+		GlobalManager gm = SingletonMonoBehaviour<GlobalManager>.Instance;
+		gm.g_battleUserId = 21;
+		gm.g_battleUnitType = 1;
+		gm.g_battleStartRaidData = new GlobalManager.BattleStartRaidData();
+		UnitData mine = new UnitData();
+		mine.setData(Shipped("game.gameResultMethod")["grresUd"]);
+		gm.g_unitData = new UnitData[] { mine };
+		Host.Scene("BattleGame2");
+		TestWorld.RunUntil(() => !string.IsNullOrEmpty(TestWorld.Text("Opening/Chara2/F_UserName")), 300);
+
+		Assert.Equal("21", TestWorld.Sent("battle.battleStartMethod", "brreqEi"));
+		Assert.Equal("1", TestWorld.Sent("battle.battleStartMethod", "brreqUt"));
+		Assert.Equal("0", TestWorld.Sent("battle.battleStartMethod", "brreqRf"));
+
+		Assert.Equal("ユニットA", TestWorld.Text("Opening/Chara1/F_UserName"));
+		Assert.Equal("ライバルユニット", TestWorld.Text("Opening/Chara2/F_UserName"));
+		Assert.Equal("ライバルユニット", TestWorld.Text("CoordinateWinnerCut/Name_Right/F_UserName_Right"));
+		// Name plates: the player's idols (ids 2, 3, 1 by unit order) and the rival's (5, 6, 4).
+		TestWorld.RunUntil(() => Sprite("Team2/CharName3") != null, 300);
+		Assert.Equal("BattleName_002", Sprite("Team1/CharName1"));
+		Assert.Equal("BattleName_005", Sprite("Team2/CharName1"));
+		Assert.Equal("BattleName_004", Sprite("Team2/CharName3"));
+	}
+
+	// Job 3: the rank dialog shows the new rank with the up or down effect and calls back on OK
+	// once the effect has played; the bond dialog shows the idol's icon and closes on OK.
+	[Fact]
+	public void RankChangeAndBondDialogs_ShowAndClose()
+	{
+		TestWorld.Boot("Game");
+		GameObject at = GameObject.Find("UICamera/Anchor/Dialog/Dialog_0410");	// what the Battle scene holds
+		BattleRankChangeDialog rank = (BattleRankChangeDialog)Placeholders.Place(at, typeof(BattleRankChangeDialog));
+		Host.Frames(1);
+		bool closed = false;
+		rank.DrawBattleRankChangeDialog(1, 5, () => closed = true);
+		Host.Frames(1);
+		Assert.Equal("DialogBattleRankUp_AN", State("Dialog_0410/W_Dialog/BattleRankUp"));
+		Assert.Equal("VersusRankBig_005_I", Host.Find("BattleRankUp/I_Rank").GetComponent<tk2dSprite>().CurrentSprite.name);
+		Host.Frames(45);	// the effect plays through (1 s)
+		Host.Tap("Dialog_0410/W_Dialog/B_DialogOK");
+		Assert.True(closed);
+		Assert.Equal("DialogOut_AN", State("Dialog_0410"));
+
+		rank.DrawBattleRankChangeDialog(2, 4, null);
+		Host.Frames(1);
+		Assert.Equal("DialogBattleRankDown_AN", State("Dialog_0410/W_Dialog/BattleRankUp"));
+		Assert.Equal("VersusRankBig_004_I", Host.Find("BattleRankUp/I_Rank").GetComponent<tk2dSprite>().CurrentSprite.name);
+
+		BondLevelDialog bond = new GameObject("Bond").AddComponent<BondLevelDialog>();
+		Host.Frames(1);
+		bond.init(at);
+		bond.draw(3, 10, 15);
+		Assert.Equal("CharacterIcon_003_I", Host.Find("Contents/I_Charactor").GetComponent<tk2dSprite>().CurrentSprite.name);
+		Assert.Equal("DialogIn_AN", State("DialogS_0008(Clone)"));
+		Host.Tap("Contents/B_DialogYes");
+		Assert.Equal("DialogOut_AN", State("DialogS_0008(Clone)"));
+	}
+
+	// Job 4: the other battle calls send their m_data to the server and call back; the replies are
+	// read by their responses.
+	[Fact]
+	public void OtherBattleCalls_SendAndReadTheirReplies()
+	{
+		TestWorld.Boot("Game");
+		GameObject connect = new GameObject("Connect");
+		Action<Action<BaseConnect.onComplete>> call = start => { bool done = false; start(() => done = true); TestWorld.RunUntil(() => done, 300); };
+
+		battleEnemyMethodConnect enemy = connect.AddComponent<battleEnemyMethodConnect>();
+		enemy.m_data.brreqEi = 21;
+		call(cb => enemy.connect(cb, false));
+		battleMatchingMethodConnect matching = connect.AddComponent<battleMatchingMethodConnect>();
+		matching.m_data.bmreqUt = 2;
+		call(cb => matching.connect(cb, false));
+		battleRankingMethodConnect ranking = connect.AddComponent<battleRankingMethodConnect>();
+		ranking.m_data.brreqBr = 3;
+		call(cb => ranking.connect(cb, false));
+		battleRewardMethodConnect reward = connect.AddComponent<battleRewardMethodConnect>();
+		call(cb => reward.connect(cb, false));
+		battleUnitMethodConnect unit = connect.AddComponent<battleUnitMethodConnect>();
+		call(cb => unit.connect(cb, false));
+
+		Assert.Equal(new[] { "battle.battleEnemyMethod", "battle.battleMatchingMethod", "battle.battleRankingMethod", "battle.battleRewardMethod", "battle.battleUnitMethod" }, TestWorld.Methods().ToArray());
+		Assert.Equal("21", TestWorld.Sent("battle.battleEnemyMethod", "brreqEi"));
+		Assert.Equal("2", TestWorld.Sent("battle.battleMatchingMethod", "bmreqUt"));
+		Assert.Equal("3", TestWorld.Sent("battle.battleRankingMethod", "brreqBr"));
+
+		BattleEnemyResponse e = new BattleEnemyResponse();
+		e.setData(enemy.resultData);
+		Assert.Equal("ライバルA", e.beresEl[0].updUn);
+		BattleMatchingResponse m2 = new BattleMatchingResponse();
+		m2.setData(matching.resultData);
+		Assert.Equal("ライバルA", m2.bmresUn[0]);
+		BattleRankingResponse r2 = new BattleRankingResponse();
+		r2.setData(ranking.resultData);
+		Assert.Equal("ランカーA", r2.brresRl[0].updUn);
+		Assert.Equal(100, r2.brresBrc);
+		BattleRewardResponse w = new BattleRewardResponse();
+		w.setData(reward.resultData);
+		Assert.Equal("コイン", w.brresRrl[0, 0].idIn);
+		Assert.Equal(300, w.brresRrc);
+		BattleUnitResponse u = new BattleUnitResponse();
+		u.setData(unit.resultData);
+		Assert.Equal(4, u.buresOud.udId[0].idIi);
+		Assert.Equal(3, u.buresBa);
+	}
+}

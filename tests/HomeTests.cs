@@ -1,0 +1,299 @@
+// Issue 7: the home screen, menu bar, news, banners, room, common dialogs, login bonus, time zones.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using Xunit;
+
+public class HomeTests
+{
+	static string Home(Action<JsonObject> edit)
+	{
+		return TestWorld.Data("home.homeMethod", TestWorld.Edit("home.homeMethod", edit));
+	}
+
+	// Boots Home and lets its banner and room settle, as a player would before tapping.
+	static void BootHome(string data = null)
+	{
+		TestWorld.Boot("Home", data);
+		Host.Frames(10);
+	}
+
+	static void WaitScene(string scene)
+	{
+		TestWorld.RunUntil(() => Application.loadedLevelName == scene);
+	}
+
+	// Job 1: the user status (gems = paid + free), the news ticker and the pop-button badges (present count, friend, ipic, room).
+	[Theory]
+	[InlineData(120, 30, "150", new[] { 2, 1, 0, 1, 1 })]
+	[InlineData(0, 7, "7", new[] { 0, 0, 3, 0, 0 })]
+	public void Home_ShowsStatusNewsAndBadges(int paid, int free, string gems, int[] badges)
+	{
+		BootHome(Home(j => {
+			j["gcresUd"]["udCj"] = paid;
+			j["gcresUd"]["udCjs"] = free;
+			j["hresBf"] = new JsonArray(badges.Select(b => (JsonNode)b).ToArray());
+		}));
+		Assert.Equal(gems, TestWorld.Text("UserStatus/F_Jewel"));
+		Assert.Equal("45/60", TestWorld.Text("UserStatus/F_Energy"));
+		Assert.Equal("5000", TestWorld.Text("UserStatus/F_Coin"));
+		Assert.Equal("3/5", TestWorld.Text("BattlePoint/F_BattlePoint"));
+		Assert.Equal("ただいまイベント開催中！", TestWorld.Text("m_idolNews"));
+		Assert.Equal(badges[0] > 0, TestWorld.Active("m_popNew[2]"));
+		if (badges[0] > 0) Assert.Equal("" + badges[0], TestWorld.Text("m_popNew[2]/F_NewNumber"));
+		Assert.Equal(badges[1] > 0, TestWorld.Active("m_popNew[1]"));
+		Assert.Equal(badges[2] > 0, TestWorld.Active("m_popNew[3]"));
+		Assert.Equal(badges[3] > 0, TestWorld.Active("m_popNew[4]"));
+	}
+
+	// Job 2: the home buttons that load a scene.
+	[Theory]
+	[InlineData("m_popButton[1]", "Friend")]
+	[InlineData("m_popButton[2]", "Report")]
+	[InlineData("m_popButton[3]", "Ipic")]
+	[InlineData("S_PanelMissionBanner", "PanelMission")]
+	[InlineData("S_EventBanner", "Event")]
+	public void HomeButton_LoadsItsScene(string button, string scene)
+	{
+		BootHome();
+		Host.Tap(button);
+		WaitScene(scene);
+	}
+
+	// Job 2: the home buttons that open a part of the screen: hide UI, tweet mode, coordinate (room edit: see Room_).
+	[Theory]
+	[InlineData("m_hideButton", "m_hideObj[0]", "PositionMenuOut_AN")]
+	[InlineData("B_TwitterCombination", "Anchor/HomeShooting", "RoomButtonUp_AN")]
+	[InlineData("m_popButton[5]", "CoordinateScript/m_baseObj", null)]
+	public void HomeButton_OpensItsPart(string button, string part, string state)
+	{
+		BootHome();
+		Host.Tap(button);
+		Host.Frames(60);
+		Assert.True(TestWorld.Active(part));
+		if (state != null) Assert.Equal(state, Host.Find(part).GetComponent<Animator>().CurrentStateName);
+	}
+
+	// Job 2 + 6: tweet asks first in the message dialog (the OK path needs the asset's OK/cancel layout flag, which no stand-in gives).
+	[Fact]
+	public void Tweet_AsksInMessageDialog()
+	{
+		BootHome();
+		Host.Tap("B_TwitterCombination");
+		Host.Tap("B_TwitterUp");
+		Assert.Equal(DialogTextData.TextData[107], TestWorld.Text("Dialog_0003/W_Dialog/F_DialogText"));
+		Assert.Equal("DialogIn_AN", Host.Find("Dialog_0003").GetComponent<Animator>().CurrentStateName);
+	}
+
+	static MessageCommonDialog CommonDialog(MessageCommonDialog.DialogType type)
+	{
+		BootHome();
+		// The layout type is the asset's inspector value: set on a dialog made here, before its Start.
+		GameObject go = new GameObject("Dialog_Test");
+		go.AddComponent<Animator>();
+		MessageCommonDialog d = go.AddComponent<MessageCommonDialog>();
+		d.m_dialogType = type;
+		Host.Frames(1);
+		return d;
+	}
+
+	// Job 6 rule: the battle-point recovery shows before -> after only when 5 more points stay within the cap.
+	[Theory]
+	[InlineData(0, true)]
+	[InlineData(1, false)]
+	public void GemRecovery_BattlePoints_BeforeAfterOnlyUnderCap(int points, bool numbers)
+	{
+		MessageCommonDialog d = CommonDialog(MessageCommonDialog.DialogType.DIALOG_014);
+		d.DrawDialogRecoveryBySakura(1, 10, new UserData { udBp = points }, null, null);
+		Assert.Equal(numbers, TestWorld.Active("Dialog_Test/W_Dialog/RecoveryObject/F_Number_L"));
+		Assert.Equal(!numbers, TestWorld.Active("Dialog_Test/W_Dialog/RecoveryObject/F_Number"));
+		if (numbers) Assert.Equal("" + (points + 5), TestWorld.Text("Dialog_Test/W_Dialog/RecoveryObject/F_Number_R"));
+	}
+
+	// Job 6 rule: the web page dialog adds "http://" only when the address does not start with a scheme.
+	[Theory]
+	[InlineData("example.com/terms", "http://example.com/terms")]
+	[InlineData("example.com/go?to=https://a.example", "http://example.com/go?to=https://a.example")]
+	[InlineData("https://example.com/terms", "https://example.com/terms")]
+	public void WebDialog_AddsSchemeOnlyWhenMissing(string url, string opened)
+	{
+		MessageCommonDialog d = CommonDialog(MessageCommonDialog.DialogType.WEB_VIEW);
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			d.DrawDialogWeb("規約", url);
+			Host.Frames(15);
+		}
+		finally { Console.SetOut(console); }
+		Assert.Contains("WebView : " + opened + Environment.NewLine, log.ToString());
+		Assert.True(TestWorld.Active("WebScripts/WebViewObject"));
+	}
+
+	// Job 6 rule: the level-up dialog shows the level before the live and the level after it.
+	[Fact]
+	public void LevelUp_ShowsOldAndNewLevel()
+	{
+		BootHome();
+		LevelUpDialog d = GameObject.Find("UICamera/Anchor/Dialog/Dialog_LevelUp").GetComponent<LevelUpDialog>();
+		Host.Frames(1);
+		UserData kept = GlobalManager.Instance.g_userData;
+		GlobalManager.Instance.g_userData = new UserData { udUl = 12 };
+		try { d.DrawLevelUpDialog(new GameResultResponse { gcresUd = new UserData { udUl = 15 }, grresSlue = new[] { 60, 65 }, grresSluf = new[] { 30, 31 } }, null); }
+		finally { GlobalManager.Instance.g_userData = kept; }
+		Assert.Equal("12", TestWorld.Text("LevelObject/F_Number_L"));
+		Assert.Equal("15", TestWorld.Text("LevelObject/F_Number_R"));
+		Assert.Equal("65(" + CommonTextData.TextData[12] + ")", TestWorld.Text("EnergyObject/F_Number_R"));
+	}
+
+	// Job 3: the menu bar buttons.
+	[Theory]
+	[InlineData("B_MenuIdol", "Idol")]
+	[InlineData("B_MenuStory", "StorySelect")]
+	[InlineData("B_MenuLive", "LiveStory")]
+	[InlineData("B_MenuBattle", "Battle")]
+	[InlineData("B_MenuGatya", "Gacha")]
+	[InlineData("B_Menu", "Menu")]
+	public void MenuBar_LoadsItsScene(string button, string scene)
+	{
+		BootHome();
+		Host.Tap(button);
+		WaitScene(scene);
+	}
+
+	// Job 3 rule: a set flag shows its slot's pop-up text; Live and Battle never show the "new" mark; Story counts unread.
+	[Theory]
+	[InlineData(new[] { 1, 0, 1, 0, 0, 0 }, 1, "ミッション達成", true)]
+	[InlineData(new[] { 0, 3, 0, 1, 1, 0 }, 2, "未読3件", true)]
+	[InlineData(new[] { 0, 3, 0, 1, 1, 0 }, 4, "ライバル出現中", false)]
+	[InlineData(new[] { 0, 3, 0, 1, 1, 0 }, 5, "イベント開催中", false)]
+	[InlineData(new[] { 0, 3, 0, 1, 1, 0 }, 1, null, false)]
+	public void MenuBar_BadgeFollowsFlags(int[] flags, int slot, string text, bool newMark)
+	{
+		BootHome(Home(j => j["gcresUd"]["udMnf"] = new JsonArray(flags.Select(b => (JsonNode)b).ToArray())));
+		Assert.Equal(text != null, TestWorld.Active("Menu/PopUp" + slot));
+		if (text != null) Assert.Equal(text, TestWorld.Text("F_PopUpText" + slot));
+		Assert.Equal(newMark, TestWorld.Active("Menu/S_MenuNew" + slot));
+	}
+
+	// Job 4: the news banner opens the list; a row is read from the server and its pages shown; the pages wrap.
+	[Fact]
+	public void News_ListThenDetailPages()
+	{
+		BootHome();
+		Host.Tap("m_bannerSpriteObj");
+		Assert.Equal("メンテナンス", TestWorld.Text("listObj1/F_NewsTitle"));
+		Assert.Equal("メンテナンスのお知らせ", TestWorld.Text("listObj1/F_NewsDetail"));
+		Assert.Equal("新ドレス登場", TestWorld.Text("listObj2/F_NewsTitle"));
+		Host.Tap("listObj1");
+		Host.Frames(5);
+		Assert.Equal("101", TestWorld.Sent("news.newsReadlMethod", "nrreqNi"));
+		Assert.Equal("12月14日 4:00～6:00に\nメンテナンスを行います。", TestWorld.Text("NewsDetail/F_Detail"));
+		Assert.Equal("1/2", TestWorld.Text("Dialog_0101/W_Dialog/F_Page"));
+		Host.Tap("B_DialogNext");
+		Assert.Equal("2/2", TestWorld.Text("Dialog_0101/W_Dialog/F_Page"));
+		Assert.Equal("詳しくはガチャ画面をご覧ください。", TestWorld.Text("NewsDetail/F_Detail"));
+		Host.Tap("B_DialogNext");
+		Assert.Equal("1/2", TestWorld.Text("Dialog_0101/W_Dialog/F_Page"));
+	}
+
+	// Job 4: a banner's deep link (scene 10 = Friend, sub 4 = the search tab).
+	[Fact]
+	public void Banner_DeepLink_OpensFriendSearch()
+	{
+		BootHome(Home(j => { j["hresEbl"][0] = 10; j["hresEbls"][0] = 4; }));
+		Host.Tap("m_bannerSpriteObj");
+		WaitScene("Friend");
+		Host.Frames(30);
+		Assert.True(TestWorld.Active("m_tabButtonOnObj[3]"));
+	}
+
+	// Job 5: room edit puts the next owned room in place (swapped and saved); the shop lists
+	// the furniture with owned marks, buys one and the coins drop by its price.
+	[Fact]
+	public void Room_ChangeFurnitureAndBuy()
+	{
+		BootHome(TestWorld.Data("room.roomMethod", TestWorld.Edit("room.roomMethod", j => { j["rresRsl"][0]["rdGf"] = 0; j["rresRsl"][1]["rdGf"] = 1; })));
+		Host.Tap("m_popButton[4]");
+		Host.Frames(30);
+		Host.Tap("RoomObject/B_Change");
+		Assert.Equal("2", TestWorld.Sent("room.roomUpdateMethod", "rudRi"));
+		TestWorld.RunUntil(() => TestWorld.Active("HomeItemManager/ModelHome_002(Clone)"), 300);
+		Assert.False(TestWorld.Active("HomeItemManager/ModelHome_001(Clone)"));
+		Host.Tap("RoomObject/B_Shop");
+		Assert.Equal("グランドピアノ", TestWorld.Text("RoomIcon_4/F_Name"));
+		Assert.Equal("1500", TestWorld.Text("RoomIcon_4/F_CoinNum"));
+		Assert.False(TestWorld.Active("RoomIcon_4/BaseBuy"));
+		Assert.True(TestWorld.Active("RoomIcon_2/BaseBuy"));
+		Host.Tap("RoomIcon_4");
+		Assert.Equal("グランドピアノ", TestWorld.Text("m_dialog0106/W_Dialog/F_FunitureName"));
+		Host.Tap("m_dialog0106/W_Dialog/B_DialogOk");
+		Host.Frames(5);
+		Assert.Equal("6", TestWorld.Sent("room.roomShopMethod", "rudRi"));
+		Assert.Equal("1500", TestWorld.Sent("room.roomShopMethod", "rudRc"));
+		Assert.Equal("3500", TestWorld.Text("UserStatus/F_Coin"));
+	}
+
+	// Job 7: a login bonus on the home reply: its notice, then the login bonus scene.
+	[Fact]
+	public void Home_LoginBonusOccurred_MovesToLoginBonus()
+	{
+		BootHome(Home(j => j["hresLf"] = 1));
+		Assert.Equal(DialogTextData.TextData[174], TestWorld.Text("Dialog_0011/F_DialogText"));
+		Host.Tap("Dialog_0011/B_DialogOK");
+		WaitScene("LoginBonus");
+	}
+
+	static void TapUntil(Func<bool> done)
+	{
+		for (int i = 0; i < 20 && !done(); i++)
+		{
+			Host.Tap("m_loginBonusTalkData.talkWindow/Text");
+			Host.Frames(150);
+		}
+		Assert.True(done());
+	}
+
+	// Job 7: the calendar, today's reward and the idol's lines (item name and count, tomorrow's item), then Home.
+	[Fact]
+	public void LoginBonus_RewardCalendarLinesThenHome()
+	{
+		TestWorld.Boot("LoginBonus");
+		Host.Frames(150);
+		Assert.Equal("ItemIcon_005_003", Host.Find("m_loginBonusScreenData.itemListObj[3]/Icon/PR_ItemIcon/I_Item").GetComponent<SpriteRenderer>().sprite.name);
+		Assert.Equal("×2000", TestWorld.Text("GetItem/ItemIcon/PR_ItemIcon/F_Number"));
+		Assert.Equal("×5", TestWorld.Text("NextItem/ItemIcon/PR_ItemIcon/F_Number"));
+		TapUntil(() => TestWorld.Text("m_loginBonusTalkData.talkWindow/Text") == "コイン2000個もらったよ！\n明日は桜ジェムをもらえるよ");
+		TapUntil(() => Application.loadedLevelName == "Home");
+	}
+
+	static TimeZoneManager Zones(params string[] z)
+	{
+		TimeZoneManager tz = new TimeZoneManager();
+		tz.initialize(new[] { z[0], z[1] }, new[] { z[2], z[3] }, new[] { z[4], z[5] }, new[] { z[6], z[7] });
+		return tz;
+	}
+
+	// Job 8 rule: time zones with their boundary minutes inclusive, an overnight zone, seconds ignored, gaps match none.
+	[Theory]
+	[InlineData("2026/12/13 04:00:00", 0)]
+	[InlineData("2026/12/13 05:00:59", 0)]
+	[InlineData("2026/12/13 05:30:00", -1)]
+	[InlineData("2026/12/13 22:00:00", 3)]
+	[InlineData("2026/12/13 02:00:00", 3)]
+	[InlineData("2026/12/13 02:01:00", -1)]
+	public void TimeZone_Check(string stamp, int zone)
+	{
+		Assert.Equal(zone, Zones("04:00", "05:00", "06:00", "11:00", "16:00", "18:00", "22:00", "02:00").CheckTimeZone(stamp));
+	}
+
+	// Job 8 rule: where two zones share a minute, the earlier zone wins.
+	[Fact]
+	public void TimeZone_SharedMinute_EarlierZoneWins()
+	{
+		Assert.Equal(TimeZoneManager.TIME_ZONE_TYPE_DAWN, Zones("03:00", "05:00", "05:00", "16:00", "16:00", "19:00", "19:00", "03:00").CheckTimeZone("2026/12/13 05:00:00"));
+	}
+}
