@@ -382,8 +382,9 @@ public class BattleGameScene2 : MonoBehaviour {
 
 					m_charmPoing = new int[CHAR_MAX];
 					// The status leaves LOAD before connect is called, so the result request is
-					// sent once and not on every frame while the response is pending.
-					m_battleStatus = (int)BattleGameState.RESULT;//結果を受け取り表示
+					// sent once and not on every frame while the response is pending; the rounds
+					// wait (RESULT_SETTING) until InitCoodeEnd and CoodeStart have set the scene up.
+					m_battleStatus = (int)BattleGameState.RESULT_SETTING;//結果を受け取り表示
 
 					//通信用データ入力
 					m_battleResultMethodConnect.m_data.creqUi = SingletonMonoBehaviour<GlobalManager>.Instance.UserId;
@@ -964,7 +965,8 @@ public class BattleGameScene2 : MonoBehaviour {
 	//次のシーンに移動する
 	private void MoveScene()
 	{
-
+		// The rounds stop here: the 3D characters are removed while the fade still runs.
+		m_battleStatus = (int)BattleGameState.RESULT_SETTING;
 		m_objectManager3D.Remove();//アセットを非表示
 		//前のシーンをここで記録しておく
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_oldScene.Add((int)StartApp.StateState.BATTLE);

@@ -59,9 +59,9 @@ public class GlobalDefine
 	/// </summary>
 	public static class GachaProducitonFrag
 	{
-		public const int NEW = 1;		//新規
-		public const int SEWING = 2;	//縫製
-		public const int IMPROVED = 3;	//限界突破
+		public const int NEW = 0;		//新規
+		public const int SEWING = 1;	//縫製
+		public const int IMPROVED = 2;	//限界突破
 	}
 
 	/// <summary>

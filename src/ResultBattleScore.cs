@@ -39,10 +39,11 @@ public class ResultBattleScore : MonoBehaviour
 			return;
 		}
 
-		// 対決ごとの勝敗（brresBor の行0が自分のユニット）
-		for(int i = 0; i < ROUND_MAX && i < m_battleResultResponse.brresBor.GetLength(1); i++)
+		// 対決ごとの勝敗（brresBor の行0が自分のユニット、列はアイドルの枠：対決は枠1,2,0の順、BattleGameScene2.order）
+		for(int r = 0; r < ROUND_MAX && r < m_battleResultResponse.brresBor.GetLength(1); r++)
 		{
-			GameObject roundObj = battleObj.transform.FindChild("Round" + (i + 1)).gameObject;
+			int i = (r + 1) % ROUND_MAX;
+			GameObject roundObj = battleObj.transform.FindChild("Round" + (r + 1)).gameObject;
 			bool win = m_battleResultResponse.brresBor[0, i] == 1;
 			SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dSprite(roundObj.transform.FindChild("S_Result").GetComponent<tk2dSprite>(), win ? "Battle_Win_F" : "Battle_Lose_F", string.Empty);
 			if(m_battleResultResponse.brresBos != null && i < m_battleResultResponse.brresBos.GetLength(1))

@@ -5,13 +5,9 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class EventTests
 {
-	readonly ITestOutputHelper m_out;
-	public EventTests(ITestOutputHelper o) { m_out = o; }
-
 	static GlobalManager Gm { get { return SingletonMonoBehaviour<GlobalManager>.Instance; } }
 
 	static int Count(string method) { return TestWorld.Methods().Count(m => m == method); }
@@ -19,13 +15,18 @@ public class EventTests
 	static string Reply(Action<JsonObject> edit) { return TestWorld.Edit("event.eventMethod", edit); }
 
 	// Boots, sets the config text as Title would, loads Event and waits until its page shows.
-	static void BootEvent(string eventReply = null)
+	static void BootEvent(string eventReply = null, params string[] replies)
 	{
-		TestWorld.Boot("Maintenance", eventReply == null ? TestWorld.Data() : TestWorld.Data("event.eventMethod", eventReply));
+		List<string> all = new List<string>(replies);
+		if (eventReply != null) all.AddRange(new[] { "event.eventMethod", eventReply });
+		TestWorld.Boot("Maintenance", TestWorld.Data(all.ToArray()));
 		Gm.setConfigData("EVENT_GUID,1,2\nEVENT_TREND,1,1");
 		Host.Scene("Event");
+		// The page is drawn (init) once every picture has loaded.
 		TestWorld.RunUntil(() => !FadeInOut.Fading && TestWorld.Text("m_leftObj/EventTop/EventInfo/F_Ranking") != null);
 	}
+
+	static string Title() { return Host.Find("Dialog_0415/W_Dialog/F_Title").GetComponent<tk2dSprite>().CurrentSprite.name; }
 
 	static bool Open(string dialog) { return TestWorld.Active(dialog) && Host.Show(dialog).Split('\n')[0].Contains("DialogIn_AN"); }
 
@@ -41,20 +42,38 @@ public class EventTests
 	{
 		BootEvent(Reply(j => { j["eresSt"] = "2026/12/01 12:00:00"; j["eresEt"] = "2026/12/31 23:59:59"; }));
 		ToEventTop();
-		m_out.WriteLine(Host.Show("m_leftObj"));
-		m_out.WriteLine(Host.Show("m_rightObj"));
 		Assert.Equal("42" + CommonTextData.TextData[32], TestWorld.Text("m_leftObj/EventTop/EventInfo/F_Ranking"));
 		Assert.Equal("1500" + CommonTextData.TextData[18], TestWorld.Text("m_leftObj/EventTop/EventInfo/F_Point"));
 		Assert.Equal("12/01 12:00〜12/31 23:59", TestWorld.Text("m_rightObj/EventTop/Period/F_PeriodText"));
+		Assert.Equal("イベントメダル", TestWorld.Text("m_leftObj/EventTop/ExchangeInfo/F_ItemName"));
+		Assert.Equal("5", TestWorld.Text("m_leftObj/EventTop/ExchangeInfo/F_ItemNumber"));
+		Assert.False(TestWorld.Active("m_rightObj/EventTop/EventEnd"));
 
 		Host.Tap("m_leftObj/EventTop/B_Ranking");
 		TestWorld.RunUntil(() => Count("event.eventRankingMethod") == 1);
+		TestWorld.RunUntil(() => TestWorld.Text("PR_EventRankingList2/F_UserName") == "プレイヤーB");
+		Assert.Equal("9000pt", TestWorld.Text("PR_EventRankingList1/F_Score"));
+		Assert.Equal("42" + CommonTextData.TextData[32], TestWorld.Text("Dialog_0414/W_Dialog/F_MyRank"));
+		Host.Tap("Dialog_0414/W_Dialog/B_Close");
 		Host.Tap("m_leftObj/EventTop/B_Reward");
 		TestWorld.RunUntil(() => Count("event.eventRewardMethod") == 1);
+		TestWorld.RunUntil(() => Host.Show("Dialog_0401Reward").Contains("DialogIn_AN"));
+		Assert.StartsWith("1位 : イベントメダルx50\n", TestWorld.Text("Dialog_0401Reward/W_Dialog/F_RewardList"));
+		Host.Tap("Dialog_0401Reward/W_Dialog/B_Close");
 		Host.Tap("m_rightObj/EventTop/B_Help");
 		Assert.Equal(DialogTextData.TextData[202], TestWorld.Text("Dialog_Event/W_Dialog/F_DialogText"));
 		Host.Tap("m_leftObj/EventTop/B_Trend");
 		Assert.Equal(DialogTextData.TextData[203], TestWorld.Text("Dialog_Event/W_Dialog/F_DialogText"));
+	}
+
+	// Rule: once the end time has passed the top shows the event-end label and no event stage button.
+	[Fact]
+	public void Top_AfterTheEnd_ShowsEventEnd()
+	{
+		BootEvent(Reply(j => { j["eresEt"] = "2026-12-13 18:59:59"; }));
+		ToEventTop();
+		Assert.True(TestWorld.Active("m_rightObj/EventTop/EventEnd"));
+		Assert.False(TestWorld.Active("m_rightObj/EventTop/B_EventStage"));
 	}
 
 	// Job 2: the exchange button opens the Idol scene on the exchange office, whose back returns to Event.
@@ -71,14 +90,16 @@ public class EventTests
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Event");
 	}
 
-	// Job 2: event story, event stage and boss search go to their scenes.
+	// Job 2 + rule: event story, event stage (shown only when no raid runs; 1: live story stages, 2: battle) and boss search go to their scenes.
 	[Theory]
-	[InlineData("m_leftObj/EventTop/B_EventStory", 1, "StorySelect")]
-	[InlineData("m_raidCenterObj/B_BoosSearch", 3, "LiveStory")]	// boss subdued: search for the next
-	public void Moves_FromEvent(string button, int raidState, string scene)
+	[InlineData("m_leftObj/EventTop/B_EventStory", 1, 1, "StorySelect")]
+	[InlineData("m_rightObj/EventTop/B_EventStage", 1, 1, "LiveStory")]
+	[InlineData("m_rightObj/EventTop/B_EventStage", 1, 2, "Battle")]
+	[InlineData("m_raidCenterObj/B_BoosSearch", 3, 1, "LiveStory")]	// boss subdued: search for the next
+	public void Moves_FromEvent(string button, int raidState, int stage, string scene)
 	{
-		BootEvent(Reply(j => { j["eresRd"]["rdRt"] = raidState; }));
-		if (button.StartsWith("m_leftObj")) ToEventTop();
+		BootEvent(Reply(j => { j["eresRd"]["rdRt"] = raidState; j["eresEij"] = stage; if (button.Contains("B_EventStage")) j["gcresUd"]["udRbf"] = 0; }));
+		if (!button.StartsWith("m_raid")) ToEventTop();
 		Host.Tap(button);
 		TestWorld.RunUntil(() => Application.loadedLevelName != "Event");
 		Assert.Equal(scene, Application.loadedLevelName);
@@ -102,25 +123,35 @@ public class EventTests
 		}
 	}
 
-	// Job 3: the support list's attack dialog: x4 with 3 badges loads BattleGame2, with 2 the stamina shop.
-	[Fact]
-	public void RaidAttackDialog_X4NeedsThreeBadges()
+	// Job 3 + rule: a support-list row opens the attack dialog; x4 needs 3 badges (2 go to the stamina shop); a raid whose time is over only says so.
+	[Theory]
+	[InlineData("2026-12-13 20:00:00", 2, "Shop")]
+	[InlineData("2026-12-13 20:00:00", 3, "BattleGame2")]
+	[InlineData("2026-12-13 18:30:00", 5, "Event")]	// ended 30 minutes before the server time
+	public void SupportListAttack_X4(string end, int badges, string scene)
 	{
-		BootEvent(Reply(j => { j["gcresUd"]["udBp"] = 2; }));
+		BootEvent(Reply(j => { j["gcresUd"]["udBp"] = badges; }), "event.eventRaidSupportMethod", TestWorld.Edit("event.eventRaidSupportMethod", j => { j["ersresSt"][0] = end; }));
 		Host.Tap("m_raidLeftObj/B_SupportList");
-		TestWorld.RunUntil(() => Count("event.eventRaidSupportMethod") == 1);
-		m_out.WriteLine(Host.Show("Dialog_0416"));
-		EventRaidSupportResponse support = new EventRaidSupportResponse();
-		support.setData(LitJson.JsonMapper.ToObject(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "ServerData", "event.eventRaidSupportMethod.json"))));
-		RaidAttackDialog dialog = GameObject.Find("UICamera/Anchor/Dialog/Dialog_0417").GetComponent<RaidAttackDialog>();
-		Host.Frames(1);
-		dialog.Draw(support, 600f, 0);
-		Host.Frames(1);
-		Host.Tap("Dialog_0417/W_Dialog/AttackButton/B_QuadrupleAttack");
-		TestWorld.RunUntil(() => Application.loadedLevelName == "Shop");
+		TestWorld.RunUntil(() => TestWorld.Active("Dialog_0416/W_Dialog/ScrollArea/Content/PR_SupportList(Clone)"));
+		Host.Tap("Dialog_0416/W_Dialog/ScrollArea/Content/PR_SupportList(Clone)");
+		TestWorld.RunUntil(() => Host.Show("Dialog_0906").Contains("DialogIn_AN"));
+		Assert.Equal("500/1200", TestWorld.Text("Dialog_0906/W_Dialog/ListObject/PR_SupportList(Clone)/F_HitPoint"));
+		Host.Tap("Dialog_0906/W_Dialog/AttackButton/B_QuadrupleAttack");
+		if (scene == "Event")
+		{
+			Assert.Equal(ServerErrorText.GetErrorText((int)GlobalDefine.ErrorMessage.ERROR_MESSAGE_130), TestWorld.Text("Dialog_0002/W_Dialog/F_DialogText"));
+			Host.Frames(30);
+		}
+		else TestWorld.RunUntil(() => Application.loadedLevelName == scene);
+		Assert.Equal(scene, Application.loadedLevelName);
+		if (scene == "BattleGame2")
+		{
+			Assert.Equal((int)GlobalDefine.BattleType.EVENT_RAID_RIP_QUADRUPLE_ATK, Gm.g_battleStartRaidData.raidAtkType);
+			Assert.Equal(9002L, Gm.g_battleStartRaidData.m_raidId);
+		}
 	}
 
-	// Job 4: ask for support sends the raid id; the support list and the subjugation history fetch and list their rows.
+	// Job 4: ask for support sends the raid id and turns the button into "sent"; the support list and the subjugation history fetch and list their rows.
 	[Fact]
 	public void Support_RequestListAndHistory()
 	{
@@ -128,16 +159,27 @@ public class EventTests
 		Host.Tap("m_raidLeftObj/B_SupportRequest");
 		TestWorld.RunUntil(() => Count("event.eventRaidSupportUpdateMethod") == 1);
 		Assert.Contains("\"erreqRi\":9001", Host.Server.Requests.First(r => r.Method == "event.eventRaidSupportUpdateMethod").Params);
-		Host.Frames(30);
-		m_out.WriteLine(Host.Show("UICamera/Anchor/Dialog"));
+		TestWorld.RunUntil(() => TestWorld.Active("m_raidLeftObj/B_SupportRequestComplet"));
+		Assert.False(TestWorld.Active("m_raidLeftObj/B_SupportRequest"));
+		Host.Tap("m_raidLeftObj/B_SupportRequestComplet");
+		Assert.Equal(DialogTextData.TextData[208], TestWorld.Text("Dialog_0002/W_Dialog/F_DialogText"));
 
 		Host.Tap("m_raidLeftObj/B_SupportList");
-		TestWorld.RunUntil(() => Count("event.eventRaidSupportMethod") == 1);
+		TestWorld.RunUntil(() => TestWorld.Active("Dialog_0416/W_Dialog/ScrollArea/Content/PR_SupportList(Clone)"));
+		Assert.Equal("プレイヤーA", TestWorld.Text("PR_SupportList(Clone)/F_Text"));
+		Assert.Equal("500/1200", TestWorld.Text("PR_SupportList(Clone)/F_HitPoint"));
+		Host.Tap("Dialog_0416/W_Dialog/B_DialogClose");
 		Host.Frames(30);
-		m_out.WriteLine(Host.Show("Dialog_0416"));
+
+		ToEventTop();
+		Host.Tap("m_eventTopRaidLeftObj/B_EventHistory");
+		TestWorld.RunUntil(() => Count("event.eventRaidHistoryMethod") == 1);
+		Host.Frames(10);
+		Assert.Contains("\"2026-12-13 18:00:00\"", Host.Show("Dialog_0416"));
 	}
 
-	// Job 5 + rule: after a retreat: the failure cut-in, then support points, drop rewards, each level-reward row, and the retreat text, one at a time in that order.
+	// Job 5 + rule: after a retreat: the failure cut-in, then one pop-up at a time in this order: support points, drop rewards,
+	// each level-reward row, the event story unlock, the retreat text, the subdue rewards.
 	[Fact]
 	public void AfterBattle_PopUpsInOrder()
 	{
@@ -145,18 +187,25 @@ public class EventTests
 		BootEvent(Reply(j =>
 		{
 			JsonObject rd = j["eresRd"].AsObject();
-			rd["rdRt"] = 5; rd["rdEsp"] = 100;
+			rd["rdRt"] = 5; rd["rdEsp"] = 100; rd["rdEsf"] = 1; rd["rdEp"] = 250;
 			rd["rdRdr"] = new JsonArray(item.DeepClone());
 			rd["rdErrls"] = new JsonArray(new JsonArray(item.DeepClone()), new JsonArray(item.DeepClone()));
+			j["eresSep"] = 30; j["eresSel"] = new JsonArray("プレイヤーA", "プレイヤーB");
 		}));
-		Assert.Equal("RaidFailureCutIn_AN", Host.Show("m_raidCutinObj").Contains("RaidFailureCutIn_AN") ? "RaidFailureCutIn_AN" : Host.Show("m_raidCutinObj"));
-		List<string> order = new List<string>();
-		foreach (string d in new[] { "Dialog_0907", "Dialog_0415", "Dialog_0415", "Dialog_0415" })
+		Assert.Contains("RaidFailureCutIn_AN", Host.Show("m_raidCutinObj"));
+		string[] order = { "Dialog_0907", "Dialog_0415", "Dialog_0415", "Dialog_0415", "Dialog_0412", "Dialog_0002", "Dialog_0905" };
+		for (int i = 0; i < order.Length; i++)
 		{
-			TestWorld.RunUntil(() => Open(d));
-			order.Add(d);
-			Host.Tap(d + "/W_Dialog/B_DialogOK");
+			TestWorld.RunUntil(() => Open(order[i]));
+			Assert.Equal(1, order.Distinct().Count(Open));
+			if (i == 0) Assert.Contains("\"100\"", Host.Show("Dialog_0907"));
+			if (i == 1) Assert.Equal("Dialog_SubdueReward_F", Title());
+			if (i == 1) Assert.Equal("250pt", TestWorld.Text("Dialog_0415/W_Dialog/EventPointObject/F_Text"));
+			if (i == 2) Assert.Equal("Dialog_TitleEventReward_F", Title());
+			if (i == 4) Assert.Equal(DialogTextData.TextData[(int)DialogTextData.DialogTextIndex.DIALOG_EVENTSTORYOPEN], TestWorld.Text("Dialog_0412/W_Dialog/F_DialogText"));
+			if (i == 5) Assert.Equal(ServerErrorText.GetErrorText(130), TestWorld.Text("Dialog_0002/W_Dialog/F_DialogText"));
+			if (i == 6) Assert.Equal("プレイヤーA\nプレイヤーB", TestWorld.Text("Dialog_0905/W_Dialog/F_NameList"));
+			Host.Tap(order[i] + "/W_Dialog/B_DialogOK");
 		}
-		TestWorld.RunUntil(() => TestWorld.Text("Dialog_0002/W_Dialog/F_DialogText") == ServerErrorText.GetErrorText(130));
 	}
 }

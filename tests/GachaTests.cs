@@ -1,18 +1,15 @@
 // Issue 10: gacha — the draw presentation, draw again, the buy-gems prompt, back to the top, the tutorial gacha, the result and info dialogs.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using LitJson;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class GachaTests
 {
-	readonly ITestOutputHelper m_out;
-	public GachaTests(ITestOutputHelper o) { m_out = o; }
-
 	static GlobalManager Gm { get { return SingletonMonoBehaviour<GlobalManager>.Instance; } }
 	const string Right = "UICamera/RightAnchor/GachaResult_Right/";
 
@@ -44,33 +41,61 @@ public class GachaTests
 		Assert.True(Result(), "no result shown");
 	}
 
-	// Job 1: the animation runs, taps skip it, the dresses are revealed one by one, then the result grid and the buttons show.
+	// Job 1 + rule: taps skip the animation; the dresses are revealed one by one from the lowest rarity, each with its new/sewing/improved status;
+	// then the result grid shows each dress with its sewing or improved points.
 	[Fact]
-	public void Presentation_SkipRevealAndResultGrid()
+	public void Presentation_RevealOneByOne_ThenResultGrid()
 	{
 		Direction();
-		Assert.True(TestWorld.Active("3DObject/GachaMainDirection"));
-		SkipToResult();
-		m_out.WriteLine(Host.Show("UICamera"));
-		Assert.True(TestWorld.Active("UICamera/Anchor/GachaDirection/GachaResult"));
-		Assert.True(TestWorld.Active("UICamera/Anchor/GachaDirection/GachaResult/DressIcon/Icon_001"));
-		Assert.True(TestWorld.Active(Right + "DownObject/B_RareGachaAgain"));
+		const string One = "UICamera/Anchor/GachaDirection/GachaOneByOne";
+		List<string> revealed = new List<string>();
+		List<int> status = new List<int>();
+		for (int i = 0; i < 200 && !Result(); i++)
+		{
+			string name = TestWorld.Active(One) ? TestWorld.Text(One + "/S_CharaNameFrame/Text_DressName") : null;
+			if (!string.IsNullOrEmpty(name) && (revealed.Count == 0 || revealed[revealed.Count - 1] != name))
+			{
+				revealed.Add(name);
+				status.Add(Host.Find(One).GetComponent<Animator>().GetInteger("ResultStatus"));
+			}
+			if (Lean.LeanTouch.OnFingerDown != null) Lean.LeanTouch.OnFingerDown(new Lean.LeanFinger());
+			Host.Frames(10);
+		}
+		Assert.True(Result(), "no result shown");
+		// Reply: 41 (ddRe 10, dgdGf 0 new), 42 (20, 1 sewing), 43 (30, 2 improved), 44 (40, 0 new); GachaResultView reads 0/1/2 the same way.
+		Assert.Equal(new[] { "ドレス41", "ドレス42", "ドレス43", "ドレス44" }, revealed);
+		Assert.Equal(new[] { 1, 2, 3, 1 }, status);	// ResultStatus 1 new, 2 sewing, 3 improved
+		const string Icons = "3DObject/GachaMainDirection/Icon/";
+		Assert.True(TestWorld.Active(Icons + "Icon_001/View/S_New"));
+		Assert.True(TestWorld.Active(Icons + "Icon_002/View/S_Sewing"));
+		Assert.True(TestWorld.Active(Icons + "Icon_003/View/S_Improved"));
+		Assert.False(TestWorld.Active(Icons + "Icon_003/View/S_New"));
+		const string Grid = "UICamera/Anchor/GachaDirection/GachaResult/DressIcon/";
+		Assert.False(TestWorld.Active(Grid + "Icon_001/F_SewingPt") || TestWorld.Active(Grid + "Icon_001/F_ImprovedPt"));
+		Assert.Equal("+10", TestWorld.Text(Grid + "Icon_002/F_SewingPt"));
+		Assert.Equal("+100pt", TestWorld.Text(Grid + "Icon_003/F_ImprovedPt"));
+		Assert.False(TestWorld.Active(Grid + "Icon_005"));
+		Assert.Equal("100", TestWorld.Text(Right + "DownObject/B_RareGachaAgain/F_JemExpenditure"));
 	}
 
-	// Rule: a great-success rank past the effect table (grresGer 60+) still picks the top effect and the draw plays to its result.
-	[Fact]
-	public void Presentation_RarityPastTableUsesTopEffect()
-	{
-		Direction(TestWorld.Edit("gacha.gachaRunMethod", j => { j["grresGer"][0] = 64; }));
-		SkipToResult();
-		Assert.True(TestWorld.Active(Right + "UpObject/B_Back"));
-	}
-
-	// Job 2 + rule: with enough gems "draw again" sends the same request and plays a new draw (gems, then the ticket draw).
+	// Rule: the order effect follows the highest great-success rank by tens (41 -> SSR); a rank past the table (64) plays the top effect.
 	[Theory]
-	[InlineData(0, 9, "B_RareGachaAgain")]
-	[InlineData(3, 9, "B_TickeGachaAgain")]
-	public void DrawAgain_EnoughSendsRunAndReplays(int bt, int oldScene, string button)
+	[InlineData(41, "GachaOrder_SSR_AN")]
+	[InlineData(64, "GachaOrder_005_AN")]
+	public void Presentation_OrderEffectByRank(int rank, string effect)
+	{
+		Direction(TestWorld.Edit("gacha.gachaRunMethod", j => { j["grresGer"][3] = rank; }));
+		Animator order = Host.Find("3DObject/GachaSubDirection/Order").GetComponent<Animator>();
+		TestWorld.RunUntil(() => order.CurrentStateName != "GachaOrder_000_AN" && order.CurrentStateName != null, 600);
+		Assert.Equal(effect, order.CurrentStateName);
+		SkipToResult();
+	}
+
+	// Job 2 + rule: with enough gems (or tickets) "draw again" sends the same request and plays the new rare draw.
+	[Theory]
+	[InlineData(0, "B_RareGachaAgain")]
+	[InlineData(3, "B_TickeGachaAgain")]
+	public void DrawAgain_EnoughSendsRunAndReplays(int bt, string button)
 	{
 		Direction(bt: bt, inu: 100, ic: 3);	// 300 held, 300 needed
 		SkipToResult();
@@ -79,7 +104,7 @@ public class GachaTests
 		Host.Tap(Right + "DownObject/" + button);
 		TestWorld.RunUntil(() => Count("gacha.gachaRunMethod") == 1);
 		Assert.Contains("\"greqBt\":" + bt + ",\"greqIt\":0,\"greqIi\":0,\"greqIc\":3", Host.Server.Requests.First(r => r.Method == "gacha.gachaRunMethod").Params);
-		TestWorld.RunUntil(() => Gm.g_oldScene.Contains(oldScene));
+		TestWorld.RunUntil(() => Gm.g_oldScene.Contains(9) && Application.loadedLevelName == "GachaDirection" && Gm.g_jsonData != null);
 	}
 
 	// Job 2 + rule: too few gems shows S_NotOpen; the button asks to buy, OK fetches the shop and opens the buy-gems prompt with paid + free gems; buying stays unpaid.
@@ -108,6 +133,29 @@ public class GachaTests
 		Assert.Equal("150", TestWorld.Text(Right + "DownObject/Havejem/F_HavePonit"));
 	}
 
+	// Job 2 + rule: a point (normal) multi-draw again is cut to what the points pay for (2500 at 1000 each: 2, shown as 2000) and sent so;
+	// below one draw the button is closed and says so.
+	[Fact]
+	public void DrawAgain_Points_CountCutToBalance_OrClosed()
+	{
+		Func<int, string> reply = held => TestWorld.Edit("gacha.gachaRunMethod", j => { j["grresGt"] = 1; j["grresId"]["idInu"] = held; });
+		Direction(reply(2500), inu: 1000, ic: 10);
+		SkipToResult();
+		Assert.False(TestWorld.Active(Right + "DownObject/B_NormalGachaAgain/S_NotOpen"));
+		Assert.Equal("2", TestWorld.Text(Right + "DownObject/B_NormalGachaAgain/Number"));
+		Assert.Equal("2000", TestWorld.Text(Right + "DownObject/B_NormalGachaAgain/TextMesh"));
+		Host.Tap(Right + "DownObject/B_NormalGachaAgain");
+		TestWorld.RunUntil(() => Count("gacha.gachaRunMethod") == 1);
+		Assert.Equal("2", TestWorld.Sent("gacha.gachaRunMethod", "greqIc"));
+
+		Direction(reply(999), inu: 1000, ic: 1);
+		SkipToResult();
+		Assert.True(TestWorld.Active(Right + "DownObject/B_NormalGachaAgain/S_NotOpen"));
+		Host.Tap(Right + "DownObject/B_NormalGachaAgain");
+		Assert.Equal(0, Count("gacha.gachaRunMethod"));
+		Assert.Equal(DialogTextData.TextData[154], TestWorld.Text("m_messageDialog/W_Dialog/F_DialogText"));
+	}
+
 	// Job 3: back goes to the gacha top (Gacha).
 	[Fact]
 	public void Back_GoesToGachaTop()
@@ -118,7 +166,6 @@ public class GachaTests
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Gacha");
 	}
 
-	// FAILS at the deadline, not diagnosed: the tutorial dialog (m_dialog0903) is never drawn after the guide closes.
 	// Job 3 + rule: in the tutorial the result offers the tutorial dialog; deciding sends the tutorial flag 7 and goes to Story.
 	[Fact]
 	public void Tutorial_DecideSendsFlag7_AndGoesToStory()
@@ -143,13 +190,12 @@ public class GachaTests
 		ItemData dress = new ItemData { idIi = 11, idIt = 3, idIn = "ドレス11", idInu = 1, idDp = 1 };
 		ItemData item = new ItemData { idIi = 101, idIt = 2, idIn = "試験の書", idInu = 2 };
 		dialog.Draw(new[] { dress, item });
-		m_out.WriteLine(Host.Show("Dialog_0213"));
 		Assert.True(TestWorld.Active("Dialog_0213/W_Dialog/ItemObject/I_ItemIcon1/PR_DressIcon"));
 		Assert.False(TestWorld.Active("Dialog_0213/W_Dialog/ItemObject/I_ItemIcon1/ItemIcon"));
 		Assert.True(TestWorld.Active("Dialog_0213/W_Dialog/ItemObject/I_ItemIcon2/ItemIcon"));
 	}
 
-	// Job 4: the rates dialog shows its title and one entry per section; the history dialog shows its text.
+	// Job 4: the rates dialog shows its title and one row per section; the history dialog shows its text.
 	[Fact]
 	public void InfoDialog_RatesAndHistory()
 	{
@@ -158,8 +204,15 @@ public class GachaTests
 		Host.Frames(1);
 		dialog.DrawDialog("提供割合", new[] { "SR", "R" }, "SR 10%", "R 90%");
 		Host.Frames(30);
-		m_out.WriteLine(Host.Show("Dialog_0214"));
-		Assert.Contains("提供割合", Host.Show("Dialog_0214"));
-		Assert.Contains("R 90%", Host.Show("Dialog_0214"));
+		Assert.Equal("提供割合", TestWorld.Text("Dialog_0214/W_Dialog/F_TitleText"));
+		string rows = Host.Show("Dialog_0214/W_Dialog/ScrollArea/Content");
+		Assert.Contains("\"SR 10%\"", rows);
+		Assert.Contains("\"R 90%\"", rows);
+		Host.Tap("Dialog_0214/W_Dialog/B_DialogClose");
+
+		dialog.DrawHistoryDialog("ガチャ履歴", "2026/12/13 ドレス41", null);
+		Host.Frames(30);
+		Assert.Equal("ガチャ履歴", TestWorld.Text("Dialog_0214/W_Dialog/F_TitleText"));
+		Assert.Equal("2026/12/13 ドレス41", TestWorld.Text("Dialog_0214/W_Dialog/ScrollArea/Content/F_Text1"));
 	}
 }

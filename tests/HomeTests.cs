@@ -112,6 +112,18 @@ public class HomeTests
 		if (numbers) Assert.Equal("" + (points + 5), TestWorld.Text("Dialog_Test/W_Dialog/RecoveryObject/F_Number_R"));
 	}
 
+	// Job 6 rule: the gem balance shows the total of paid and free gems, then each.
+	[Fact]
+	public void GemBalance_TotalPaidFree()
+	{
+		MessageCommonDialog d = CommonDialog(MessageCommonDialog.DialogType.DIALOG_015);
+		d.DrawDialogMySakuraJemInof(new UserData { udCj = 30, udCjs = 20 }, null);
+		Assert.Equal("50個", TestWorld.Text("Dialog_Test/W_Dialog/JemTotal/F_Number"));
+		Assert.Equal("有料桜ジェム", TestWorld.Text("Dialog_Test/W_Dialog/JemPay/F_SubName"));
+		Assert.Equal("30個", TestWorld.Text("Dialog_Test/W_Dialog/JemPay/F_Number"));
+		Assert.Equal("20個", TestWorld.Text("Dialog_Test/W_Dialog/JemFree/F_Number"));
+	}
+
 	// Job 6 rule: the web page dialog adds "http://" only when the address does not start with a scheme.
 	[Theory]
 	[InlineData("example.com/terms", "http://example.com/terms")]
@@ -257,16 +269,19 @@ public class HomeTests
 		Assert.True(done());
 	}
 
-	// Job 7: the calendar, today's reward and the idol's lines (item name and count, tomorrow's item), then Home.
-	[Fact]
-	public void LoginBonus_RewardCalendarLinesThenHome()
+	// Job 7: the calendar, today's reward and the idol's lines (item name and count, tomorrow's item), then Home;
+	// on a cycle's last day tomorrow's item is the next cycle's first.
+	[Theory]
+	[InlineData(3, "×2000", "×5", "コイン2000個もらったよ！\n明日は桜ジェムをもらえるよ")]
+	[InlineData(10, "×20", "×1000", "桜ジェム20個もらったよ！\n明日はコインをもらえるよ")]
+	public void LoginBonus_RewardCalendarLinesThenHome(int day, string today, string tomorrow, string lines)
 	{
-		TestWorld.Boot("LoginBonus");
+		TestWorld.Boot("LoginBonus", TestWorld.Data("login.loginBonusMethod", TestWorld.Edit("login.loginBonusMethod", j => j["lbresLbd"][0]["lbdGd"] = day)));
 		Host.Frames(150);
 		Assert.Equal("ItemIcon_005_003", Host.Find("m_loginBonusScreenData.itemListObj[3]/Icon/PR_ItemIcon/I_Item").GetComponent<SpriteRenderer>().sprite.name);
-		Assert.Equal("×2000", TestWorld.Text("GetItem/ItemIcon/PR_ItemIcon/F_Number"));
-		Assert.Equal("×5", TestWorld.Text("NextItem/ItemIcon/PR_ItemIcon/F_Number"));
-		TapUntil(() => TestWorld.Text("m_loginBonusTalkData.talkWindow/Text") == "コイン2000個もらったよ！\n明日は桜ジェムをもらえるよ");
+		Assert.Equal(today, TestWorld.Text("GetItem/ItemIcon/PR_ItemIcon/F_Number"));
+		Assert.Equal(tomorrow, TestWorld.Text("NextItem/ItemIcon/PR_ItemIcon/F_Number"));
+		TapUntil(() => TestWorld.Text("m_loginBonusTalkData.talkWindow/Text") == lines);
 		TapUntil(() => Application.loadedLevelName == "Home");
 	}
 

@@ -2,15 +2,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class IdolTests
 {
-	readonly ITestOutputHelper m_out;
-	public IdolTests(ITestOutputHelper o) { m_out = o; }
-
 	static GlobalManager Gm { get { return SingletonMonoBehaviour<GlobalManager>.Instance; } }
 
 	static string Name(int idol) { return IdolNameTextData.IdolName[idol]; }
@@ -40,7 +37,7 @@ public class IdolTests
 	public void Profile_TabsPagingSwipeToggleAndVoices()
 	{
 		BootIdol();
-		// The voice table no code of this program loads (GlobalManager.g_serihuData), one voice id per line.
+		// The line-to-voice table (GlobalManager.g_serihuData), which nothing in the program fills: line n plays voice n.
 		Gm.g_serihuData = new GlobalManager.SerihuData[4];
 		for (int i = 0; i < 4; i++) Gm.g_serihuData[i] = new GlobalManager.SerihuData { VoiceId = Enumerable.Range(1, 120).ToArray() };
 		Assert.Equal("6", TestWorld.Text("m_idolCommonObj[2]"));
@@ -69,7 +66,6 @@ public class IdolTests
 		Host.Tap("m_idolProfVoiceObj[0]");
 		Host.Tap("m_idolProfVoiceObj[1]");
 		List<string> voices = Host.Server.Requests.Skip(before).Select(r => r.Path).ToList();
-		m_out.WriteLine(string.Join("\n", voices));
 		Assert.Equal(2, voices.Count);
 		Assert.Contains(Gm.GetAssetFileName((int)GlobalManager.ASSET_FILE_NAME.VOICE, 1, 63), voices[0]);
 		Assert.Contains(Gm.GetAssetFileName((int)GlobalManager.ASSET_FILE_NAME.VOICE, 1, 64), voices[1]);
@@ -125,23 +121,23 @@ public class IdolTests
 		Host.Tap("m_idolCommonObj[8]");
 		TestWorld.RunUntil(() => Calls("idol.idolDressMethod").Count == 1 && TestWorld.Active("PR_DressList/DownObject/ScrollArea/Content/PR_DressIcon1"));
 		Assert.Contains("\"idreqDgt\":1", Calls("idol.idolDressMethod")[0].Params);
-		string list = Host.Show("PR_DressList");
-		m_out.WriteLine(list);
-		Assert.DoesNotContain("Icon_002", list);	// idol 2's dresses are left out
+		Assert.True(TestWorld.Active("PR_DressList/DownObject/ScrollArea/Content/PR_DressIcon2"));	// dresses 11 and 12; 21 and 31 are other idols'
+		Assert.Null(Host.Find("PR_DressList/DownObject/ScrollArea/Content/PR_DressIcon3"));
 		Assert.Equal(MenuTitleTextData.TitleText[(int)MenuTitleTextData.TextIndex.IDOL_DRESSLIST], TestWorld.Text("PR_DressList_Left/UpObject/SubtTitle/F_Title"));
 		Host.Tap("PR_DressList_Right/UpObject/B_Back");
 		Host.Frames(30);
 
 		Host.Tap("m_idolCommonObj[7]");
-		TestWorld.RunUntil(() => TestWorld.Active("CoordinateScript/m_baseObj"));
-		m_out.WriteLine(Host.Tap("CoordinateScript/m_backButton"));
+		TestWorld.RunUntil(() => TestWorld.Active("CoordinateScript/m_baseObj") && tk2dUIManager.Instance.InputEnabled);
+		Host.Tap("CoordinateScript/m_backButton");
 		Assert.False(TestWorld.Active("CoordinateScript/m_baseObj"));
 		Host.Frames(30);
 		Host.Tap("m_idolCommonObj[9]");	// the profile takes input again
 		TestWorld.RunUntil(() => TestWorld.Text("m_idolCommonObj[1]") == Name(2));
 	}
 
-	// FAILS: DressIconManager (core-assets) looks up its AssetBundleManager in Awake, which has not run for the icons Draw makes (Load throws NullReference); not mended (not an idol file).
+	// FAILS (engine stand-in): Draw first hides DressObj, then asks the dress icons under it for their DressIconManager; on those placeholders the
+	// component is added only then, while inactive, so its Awake (which finds the AssetBundleManager) has not run and LoadStart throws.
 	// Job 3: the detail dialog shows the idol's name and status numbers; its tabs switch between status and dresses.
 	[Fact]
 	public void StatusDialog_DrawAndTabs()
@@ -151,10 +147,8 @@ public class IdolTests
 		Host.Frames(1);
 		dialog.Draw(Gm.g_idolAllData[0]);
 		Host.Frames(30);
-		string shown = Host.Show("Dialog_0205");
-		m_out.WriteLine(shown);
 		Assert.Equal(Name(1), TestWorld.Text("Dialog_0205/W_Dialog/F_TitleText"));
-		Assert.Contains("\"331\"", shown);
+		Assert.Equal("331", TestWorld.Text("Dialog_0205/W_Dialog/StatusObj/ScrollArea/Content/AppealPoint/F_AppealPoint"));
 		Host.Tap("Dialog_0205/W_Dialog/B_Dress");
 		Assert.True(TestWorld.Active("Dialog_0205/W_Dialog/DressObj"));
 		Assert.False(TestWorld.Active("Dialog_0205/W_Dialog/StatusObj"));
@@ -174,6 +168,15 @@ public class IdolTests
 		TestWorld.RunUntil(() => TestWorld.Active("UICamera/Anchor/IdolTop"));
 	}
 
+	// Job 4: the unit preview's back returns to Idol.
+	[Fact]
+	public void UnitPreview_BackToIdol()
+	{
+		TestWorld.Boot("UnitPrevew");
+		Host.Tap("m_back");
+		TestWorld.RunUntil(() => Application.loadedLevelName == "Idol");
+	}
+
 	// Job 9 + rule: the sort dialog shows only the idol-list panel (also after another list's panel); bond level sorts descending, the order button flips it.
 	[Fact]
 	public void Sort_IdolListByBondLevel_AndFlipOrder()
@@ -184,7 +187,7 @@ public class IdolTests
 		SortDialog sort = Host.Find("m_dialog0203").GetComponent<SortDialog>();
 		sort.Draw((int)SortDialog.DRAW_TYPE.FRIEND_LIST, null);
 		Host.Tap("m_dialog0203/W_Dialog/B_DialogCancel");
-		Host.Tap("idolChangeCenterObj/DownObject/SortButton/B_Sort1");
+		TestWorld.RunUntil(() => { Host.Tap("idolChangeCenterObj/DownObject/SortButton/B_Sort1"); return Host.Show("m_dialog0203").Contains("DialogIn_AN"); });
 		Assert.True(TestWorld.Active("m_dialog0203/W_Dialog/IdolListSort"));
 		Assert.False(TestWorld.Active("m_dialog0203/W_Dialog/FriendSort"));
 		Assert.False(TestWorld.Active("m_dialog0203/W_Dialog/DressListSort"));
@@ -195,6 +198,40 @@ public class IdolTests
 		Host.Frames(30);
 		Host.Tap("idolChangeCenterObj/DownObject/SortButton/B_Sort2");
 		Assert.Equal(new[] { Name(1), Name(2), Name(3) }, new[] { 1, 2, 3 }.Select(i => TestWorld.Text("idolList_" + i + "/F_IdolName")));
+	}
+
+	// Rule: each idol-list sort key orders by its own value, highest first (the five attributes with bonus and bond, appeal, charm, bond level, rank).
+	[Theory]
+	[InlineData(1, 2)]
+	[InlineData(2, 3)]
+	[InlineData(3, 1)]
+	[InlineData(4, 2)]
+	[InlineData(5, 3)]
+	[InlineData(6, 1)]
+	[InlineData(7, 2)]
+	[InlineData(8, 3)]
+	[InlineData(9, 1)]
+	public void Sort_EachIdolKey_PutsItsTopIdolFirst(int key, int top)
+	{
+		BootIdol(TestWorld.Data("idol.idolMethod", TestWorld.Edit("idol.idolMethod", j =>
+		{
+			int[][] att = { new[] { 0, 0, 900, 0, 0 }, new[] { 900, 0, 0, 900, 0 }, new[] { 0, 900, 0, 0, 900 } };
+			for (int i = 0; i < 3; i++)
+			{
+				JsonNode idol = j["iresId"][i];
+				for (int k = 0; k < 5; k++) { idol["idIap"][k] = att[i][k]; idol["idIabp"][k] = 0; idol["idIalp"][k] = 0; }
+				idol["idItap"] = i == 0 ? 1000 : 100;
+				idol["idItch"] = i == 1 ? 99 : 10;
+				idol["idIr"] = i == 0 ? 5 : 2;
+			}
+		})));
+		ToTop();
+		Host.Tap("UICamera/Anchor/IdolTop/B_Unit");
+		// The sort button waits for the list's icons.
+		TestWorld.RunUntil(() => { Host.Tap("idolChangeCenterObj/DownObject/SortButton/B_Sort1"); return Host.Show("m_dialog0203").Contains("DialogIn_AN"); });
+		Host.Tap("IdolListSort/SortCategory1/Sort" + key);
+		Host.Tap("m_dialog0203/W_Dialog/B_DialogOK");
+		Assert.Equal(Name(top), TestWorld.Text("idolList_1/F_IdolName"));
 	}
 
 	// Job 5 + rules: rank-up list (a row without the conditions is covered, unit badges by flag), the confirm dialog, the request, the IdolTest scene with its rank-up dialogs, and back to Idol.
@@ -225,6 +262,27 @@ public class IdolTests
 		Host.Frames(30);
 		Host.Key("Mouse0");
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Idol");
+	}
+
+	// Rule: a rank-up needs the coins, the supporters and every item; the first one short is said and no confirm opens.
+	[Theory]
+	[InlineData("coins", 156)]
+	[InlineData("supporters", 158)]
+	[InlineData("items", 157)]
+	public void RankUpTest_ShortOfSomething_SaysWhat(string shortOf, int text)
+	{
+		BootIdol(TestWorld.Data("idol.idolRankupMethod", TestWorld.Edit("idol.idolRankupMethod", j =>
+		{
+			if (shortOf == "coins") j["gcresUd"]["udPm"] = 4999;
+			if (shortOf == "supporters") j["ideresIr"][0]["iadIrsn"][0] = 99;
+			if (shortOf == "items") j["ideresIr"][0]["irdIn"][1] = 2;	// item 102: 1 held
+		})));
+		ToTop();
+		Host.Tap("UICamera/Anchor/IdolTop/B_IdolTest");
+		TestWorld.RunUntil(() => TestWorld.Active("PR_IdolTestList1"));
+		Host.Tap("PR_IdolTestList1");
+		Assert.Equal(DialogTextData.TextData[text], TestWorld.Text("Dialog_0002/W_Dialog/F_DialogText"));
+		Assert.DoesNotContain("DialogIn_AN", Host.Show("Dialog_0207"));
 	}
 
 	// Job 6 + rule: the dress hub's sell: nothing marked says so; marked dresses are sent, leave the list, and the coins got are shown.
@@ -281,9 +339,9 @@ public class IdolTests
 		Host.Tap("m_improveCenter/DownObject/B_DressList");
 		TestWorld.RunUntil(() => TestWorld.Active("PR_DressList/DownObject/ScrollArea/Content/PR_DressIcon1"));
 		Assert.False(TestWorld.Active("PR_DressList/DownObject/B_Decide"));
-		Host.Tap("PR_DressList/DownObject/ScrollArea/Content/PR_DressIcon1");
-		m_out.WriteLine(Host.Show());
+		Host.Tap("PR_DressList/DownObject/ScrollArea/Content/PR_DressIcon1");	// dress 31, skill 1
 		Assert.Equal(SkillTextData.SkillNameData[1], TestWorld.Text("Contents/F_SkillName"));
+		Assert.Equal(SkillTextData.SkillCommentData[1], TestWorld.Text("Contents/F_SkillDetail"));
 	}
 
 	// Job 7: exchange office: banner, the idol, that idol's goods with shortage marks, the confirm dialog, the exchange request and the done text; an item short says so.
@@ -306,7 +364,7 @@ public class IdolTests
 
 		Host.Tap("PR_DressList/DownObject/ScrollArea/Content/PR_DressIcon1");	// eldIf 1: can exchange
 		TestWorld.RunUntil(() => Calls("exchang.exchangDetailMethod").Count == 1 && Host.Show("Dialog_0208").Contains("DialogIn_AN"));
-		Assert.Contains("\"ereqEi\":1,\"ereqEsi\":1,\"ereqEii\":1", Calls("exchang.exchangDetailMethod")[0].Params.Replace(" ", ""));
+		Assert.Contains("\"ereqEi\":1,\"ereqEsi\":1,\"ereqEii\":1", Calls("exchang.exchangDetailMethod")[0].Params);
 		Host.Tap("Dialog_0208/W_Dialog/B_DialogOK");
 		TestWorld.RunUntil(() => Calls("exchang.exchangMethod").Count == 1);
 		Host.Frames(5);
@@ -319,16 +377,21 @@ public class IdolTests
 		Assert.Equal(DialogTextData.TextData[199], TestWorld.Text("Dialog_0002/W_Dialog/F_DialogText"));
 	}
 
-	// Job 8: the item scene lists the items; use asks, then sends profileItemUse and reloads the list.
+	// Job 8 + rule: the item scene lists the items with their limit (0 = no limit) and a use button only for usable ones; use asks, sends profileItemUse and reloads the list.
 	[Fact]
 	public void Items_ListAndUse()
 	{
 		TestWorld.Boot("Item");
 		TestWorld.RunUntil(() => TestWorld.Active("ItemList_1/B_Use"));
-		m_out.WriteLine(Host.Show("ItemList_1"));
+		Assert.Equal("スタミナドリンク", TestWorld.Text("ItemList_1/F_ItemTitle"));
+		Assert.Equal(string.Format(ItemTextData.ITEM_TEXT[(int)ItemTextData.TEXT_INDEX.ITEM_MAX], 99), TestWorld.Text("ItemList_1/F_ItemMaximumNum"));
+		Assert.Equal(ItemTextData.ITEM_TEXT[(int)ItemTextData.TEXT_INDEX.ITEM_MAX_INFINITY], TestWorld.Text("ItemList_2/F_ItemMaximumNum"));
+		Assert.False(TestWorld.Active("ItemList_2/B_Use"));	// idDp 0: not usable here
 		Host.Tap("ItemList_1/B_Use");
+		Assert.Equal("スタミナドリンク", TestWorld.Text("Dialog_0004/W_Dialog/ItemObject/F_ItemName"));
 		Host.Tap("Dialog_0004/W_Dialog/B_DialogOK");
 		TestWorld.RunUntil(() => Calls("profile.profileItemMethod").Count == 2);
 		Assert.Contains("\"piureqIi\":201", Calls("profile.profileItemUseMethod")[0].Params);
+		Assert.True(TestWorld.Active("ItemList_1/B_Use"));
 	}
 }

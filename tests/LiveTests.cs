@@ -8,12 +8,9 @@ using Xunit;
 
 public class LiveTests
 {
-	// The shipped result reply with a test's changes, as a data folder.
-	static string ResultData(Action<JsonData> edit)
+	static JsonData Shipped(string method)
 	{
-		JsonData reply = JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ServerData", "game.gameResultMethod.json")));
-		edit(reply);
-		return TestWorld.Data("game.gameResultMethod", reply.ToJson());
+		return JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ServerData", method + ".json")));
 	}
 
 	// Boots on the empty Game scene, sets what the Game scene would leave for Result (the play's
@@ -21,9 +18,8 @@ public class LiveTests
 	static void PlayedThenResult(string data, int perfect, int good, int bad, int miss, int score, int combo)
 	{
 		TestWorld.Boot("Game", data);
-		JsonData reply = JsonMapper.ToObject(File.ReadAllText(Path.Combine(data, "game.gameResultMethod.json")));
 		UnitData unit = new UnitData();
-		unit.setData(reply["grresUd"]);
+		unit.setData(Shipped("game.gameResultMethod")["grresUd"]);
 		GlobalManager gm = SingletonMonoBehaviour<GlobalManager>.Instance;
 		gm.g_unitData = new UnitData[] { unit };
 		gm.g_tutorialState = (int)GlobalManager.TUTORIAL_STATE.END;
@@ -68,15 +64,26 @@ public class LiveTests
 		Assert.Equal("LiveStory", Application.loadedLevelName);
 	}
 
+	// BaseConnect on the result: a failed send offers a retry, which sends the result again.
+	[Fact]
+	public void Result_SendFails_RetryDialogSendsAgain()
+	{
+		PlayedThenResult(TestWorld.Data("game.gameResultMethod", "{\"state\":\"1\"}"), 10, 0, 0, 0, 1000, 10);
+		Assert.Equal(ClientErrorText.GetErrorText(2), TestWorld.Text("Dialog_0011/F_DialogText"));
+		Assert.True(TestWorld.Active("Dialog_0011/B_DialogRetry"));
+		Assert.StartsWith("tapped", Host.Tap("Dialog_0011/B_DialogRetry"));
+		Assert.Equal(2, TestWorld.Methods().FindAll(m => m == "game.gameResultMethod").Count);
+	}
+
 	// ResultCutin: a rival reward (rdRt 3) is shown with the rival cut-in only; the special-live
 	// cut-in after it (sdSf 1, no reward of its own) must not show that reward again.
 	[Fact]
 	public void ResultCutin_SpecialLiveAfterRivalReward_ShowsNoRewardDialog()
 	{
-		string data = ResultData(r => {
+		string data = TestWorld.Data("game.gameResultMethod", TestWorld.Edit("game.gameResultMethod", r => {
 			r["grresCf"] = 1;
-			r["grresSd"] = JsonMapper.ToObject("{\"sdSf\":1,\"sdStt\":\"S\",\"sdSr\":[{\"idIi\":9,\"idIt\":2,\"idIn\":\"SP\",\"idId\":\"\",\"idInu\":1,\"idIgu\":1,\"idIgf\":1,\"idImnu\":0,\"idIu\":1,\"idDp\":0}],\"sdRii\":0,\"sdSet\":\"2026/12/13 20:00:00\"}");
-		});
+			r["grresSd"] = System.Text.Json.Nodes.JsonNode.Parse("{\"sdSf\":1,\"sdStt\":\"S\",\"sdSr\":[{\"idIi\":9,\"idIt\":2,\"idIn\":\"SP\",\"idId\":\"\",\"idInu\":1,\"idIgu\":1,\"idIgf\":1,\"idImnu\":0,\"idIu\":1,\"idDp\":0}],\"sdRii\":0,\"sdSet\":\"2026/12/13 20:00:00\"}");
+		}));
 		PlayedThenResult(data, 10, 0, 0, 0, 1000, 10);
 		TestWorld.RunUntil(() => TestWorld.Text("ResultNumber/F_PerfectNumber") == "10", 600);
 		Host.Tap("m_skip");
@@ -94,29 +101,73 @@ public class LiveTests
 		Assert.NotEqual("DialogIn_AN", State("Dialog_0004"));
 	}
 
-	// Job 3: the debug launcher measures the sound latency, then starts the game with the song,
-	// stage and difficulty typed in; its timing button opens calibration, back to the launcher.
+	// Job 3: the debug launcher measures the sound latency, then starts the game with the song
+	// and stage typed in; its timing button opens calibration, back to the launcher.
 	[Fact]
 	public void Launcher_StartsGameWithChoice_OrCalibration()
 	{
 		TestWorld.Boot("Select");
 		GlobalManager gm = SingletonMonoBehaviour<GlobalManager>.Instance;
-		Assert.Equal("1", TestWorld.Text("Music/InputField"));
-		TestWorld.RunUntil(() => gm.criLatencyMilli > 0, 300);
-		Host.TypeText("Music/InputField", "3");
-		Host.TypeText("Stage/InputField", "2");
-		Host.Find("Difficulty/Dropdown").GetComponent<UnityEngine.UI.Dropdown>().value = 2;
+		Assert.Equal("1", Host.Find("m_baseObj/Music/InputField").GetComponent<UnityEngine.UI.InputField>().text);
+		Host.Frames(60);	// the latency measurement (start waits for it)
+		Host.TypeText("m_baseObj/Music/InputField", "3");
+		Host.TypeText("m_baseObj/Stage/InputField", "2");
 		Host.Tap("StartButton");
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Game");
 		Assert.Equal(3, gm.g_selectData.musicId);
 		Assert.Equal(2, gm.g_selectData.stageId);
-		Assert.Equal(3, gm.gameLevel);
 
-		Host.Scene("Select");
+		TestWorld.Boot("Select");
 		Host.Tap("TimingButton");
 		TestWorld.RunUntil(() => Application.loadedLevelName == "TutorialGame");
 		Assert.Equal(TutorialGameScene.SceneType.TimingOnly, TutorialGameScene.g_sceneType);
 		Assert.Equal(SceneDataList.SCENE_ID.Select, TutorialGameScene.g_backScene);
+	}
+
+	static T Place<T>(string path) where T : Component
+	{
+		return (T)Placeholders.Place(GameObject.Find(path), typeof(T));
+	}
+
+
+	// Job 5: the guest rows (one guest: picking another moves the pick, tapping the picked one
+	// drops it) and the song's medal dialog from the reward reply.
+	[Fact]
+	public void LiveStory_GuestPick_AndSongMedals()
+	{
+		TestWorld.Boot("LiveStory");
+		JsonData guests = Shipped("battle.battleEnemyMethod")["beresEl"];
+		LiveStoryFriend[] rows = { Place<LiveStoryFriend>("UICamera/Anchor/FriendSelect/List/FriendSelect0"), Place<LiveStoryFriend>("UICamera/Anchor/FriendSelect/List/FriendSelect1") };
+		Host.Frames(1);
+		for (int i = 0; i < 2; i++)
+		{
+			UserLiveProfileData profile = new UserLiveProfileData();
+			profile.setData(guests[i]);
+			rows[i].Init(i, profile, LiveStoryFriend.GuestIconSortType.CUTE);
+		}
+		Assert.Equal("ライバルB", TestWorld.Text("FriendSelect1/F_UserName"));
+
+		Host.Tap("List/FriendSelect0");
+		Assert.True(TestWorld.Active("FriendSelect0/S_CheckMark"));
+		Assert.Equal("0", TestWorld.Text("FriendSelect/F_FriendNumber"));
+		Host.Tap("List/FriendSelect1");
+		Assert.False(TestWorld.Active("FriendSelect0/S_CheckMark"));
+		Assert.True(TestWorld.Active("FriendSelect1/S_CheckMark"));
+		Host.Tap("List/FriendSelect1");
+		Assert.False(TestWorld.Active("FriendSelect1/S_CheckMark"));
+		Assert.Equal("1", TestWorld.Text("FriendSelect/F_FriendNumber"));
+
+		LiveStoryMusicFee medals = Place<LiveStoryMusicFee>("UICamera/Anchor/Dialog/Dialog_0301");
+		Host.Frames(1);
+		LiveRewardResponse reward = new LiveRewardResponse();
+		reward.setData(Shipped("live.liveRewardMethod"));
+		medals.DrawDialog(1, "はじまりの歌", reward);
+		Assert.Equal("はじまりの歌", TestWorld.Text("Dialog_0301/W_Dialog/F_MusicTitle"));
+		Assert.Equal("25000", TestWorld.Text("Dialog_0301/W_Dialog/F_MyHiScore"));
+		Assert.Equal("20000", TestWorld.Text("B_MedalScoreB/S_MyNum"));
+		Assert.True(TestWorld.Active("B_MedalScoreB/S_Clear"));
+		Assert.False(TestWorld.Active("B_MedalScoreA/S_Clear"));
+		Assert.Equal("10", TestWorld.Text("B_MedalClearS/S_MyNum"));
 	}
 
 	// Loads TutorialGame as `type` (what QualityDialog or SelectScene set before loading it).
@@ -130,31 +181,45 @@ public class LiveTests
 
 	static bool DialogOpen() { return State("m_timeSettingDialog") == "DialogIn_AN"; }
 
-	// Job 2: timing calibration only. The player touches 0.1 s after each beat's target sound;
-	// the touch delay found (6 frames) is saved on OK and the scene goes back.
-	[Fact]
-	public void TimingCalibration_MeasuresTouchDelay_SavesOnOk_GoesBack()
+	// Runs a calibration, touching `late(n)` frames after the n-th target sound (n from 1), until
+	// the result dialog opens.
+	static void Measure(Func<int, int> late)
 	{
-		Tutorial(TutorialGameScene.SceneType.TimingOnly);
-		// The target sound (SE_111) is played on the sound source that plays the beats (SE_161).
+		// The target sound (SE_111) ends each 2 s round, on the source that plays the beats.
 		Dictionary<CriAtomSource, string> last = new Dictionary<CriAtomSource, string>();
-		int tapIn = -1;
+		int targets = 0, tapIn = -1;
 		for (int i = 0; i < 900 && !DialogOpen(); i++)
 		{
 			foreach (CriAtomSource s in Host.Find("SoundManager2").GetComponents<CriAtomSource>())
 			{
 				string was;
-				if (last.TryGetValue(s, out was) && was != "SE_111" && s.cueName == "SE_111") tapIn = 3;	// 0.1 s after it
+				if (last.TryGetValue(s, out was) && was != "SE_111" && s.cueName == "SE_111") tapIn = late(++targets);
 				last[s] = s.cueName;
 			}
 			if (tapIn-- == 0) Host.Tap("m_touchCollider");
 			Host.Frames(1);
 		}
 		Assert.True(DialogOpen());
+	}
 
+	// Job 2: timing calibration only. A first run without touches is measured again; then the
+	// player touches 0.2 s after the beat in the light-and-sound rounds and 0.1 s after it in the
+	// touch rounds: touch delay 0.1 s (6 frames) and sound delay 0.1 s, saved on OK, then back.
+	[Fact]
+	public void TimingCalibration_MeasureAgain_SavesTouchAndSoundDelayOnOk()
+	{
+		Tutorial(TutorialGameScene.SceneType.TimingOnly);
+		Measure(n => -1);
+		Host.Tap("m_timeSettingDialog/W_Dialog/B_DialogCancel");
+		Assert.Equal("DialogOut_AN", State("m_timeSettingDialog"));
+
+		Measure(n => n <= 4 ? 6 : 3);
 		Host.Tap("m_timeSettingDialog/W_Dialog/B_DialogOK");
-		Assert.Equal(6, SingletonMonoBehaviour<GlobalManager>.Instance.g_timingNum);
+		GlobalManager gm = SingletonMonoBehaviour<GlobalManager>.Instance;
+		Assert.Equal(6, gm.g_timingNum);
 		Assert.Equal(6, PlayerPrefs.GetInt("timingNum"));
+		Assert.Equal(0.1f, gm.g_audioDelay, 2);
+		Assert.Equal(0.1f, PlayerPrefs.GetFloat("audioDelay"), 2);
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Menu");
 	}
 

@@ -38,6 +38,38 @@ public class StageTests
 		return r;
 	}
 
+	static CharacterProfile Profile(int id)
+	{
+		CharacterProfile p = new CharacterProfile();
+		p.init(id, "c", 1, 1.0f, Vector3.one, Vector3.one, Vector3.one, new int[] { 6, 2, 3, 4 });
+		return p;
+	}
+
+	static FashionCoordinate Coordinate()
+	{
+		CharacterPartsData body = new CharacterPartsData();
+		body.Initialize(CharacterDefinition.PARTS_TYPE_BODY, 1, 2);
+		FashionCoordinate f = new FashionCoordinate();
+		f.Initialize(null, body, null, null, 0);
+		return f;
+	}
+
+	static Animator Body(int id) { return Host.Find("GameCharacter_" + id).GetComponent<GameCharacter>()._body_parts.GetComponent<Animator>(); }
+	static int Status(Animator a) { return a.GetInteger("animation_status"); }
+
+	// The song movie of music 7 on stage 3 with charm series 4 (its data under stubs/Server/data), loaded; `placed` runs when it is (before any frame plays).
+	static GameMovieManager SongMovie(int friends, Action placed)
+	{
+		GameMovieManager movie = new GameObject("GameMovie").AddComponent<GameMovieManager>();
+		CharacterStatus status = new CharacterStatus();
+		status.Initialize(4, 1, 40, 2);
+		bool done = false;
+		movie.Initialize(Objects(), Resources3D(), Profile(1), Profile(2), Profile(3), Coordinate(), Coordinate(), Coordinate(), status,
+			new GameEffectTimeData(2, 4, 6), friends, 3, 7, (int)Config.GRAPHIC_QUALITY.HIGH, 1, () => { placed(); done = true; });
+		TestWorld.RunUntil(() => done);
+		return movie;
+	}
+
 	// Job 1: stage and sky dome come from the server stand-in; the stage has its cameras.
 	[Fact]
 	public void StageAndSkyDomeLoadWithCameras()
@@ -128,6 +160,70 @@ public class StageTests
 		Assert.Null(mat.GetTexture("_MainTex"));
 		for (int i = 0; i < 30; i++) { Host.Frames(1); screens.Update(); }	// 1.4 s
 		Assert.Same(last, mat.GetTexture("_MainTex"));
+	}
+
+	// Job 3: the song movie: its bundle's camera, dance controller, wait and main dances per performer and stage script (one friend appeal joined in), the appeal camera, then the charm at its time.
+	[Fact]
+	public void SongMoviePlaysDancesScriptAndPhases()
+	{
+		TestWorld.Boot("Empty");
+		StageAnimationManager light = null;
+		IdolStage idol = null;
+		GameMovieManager movie = SongMovie(1, () => { idol = Host.Find("Stage_1").GetComponent<IdolStage>(); light = Effect(idol, "Light", "x"); });
+		Assert.Contains(Paths(), p => p.EndsWith("dance_ac/game_music_dance_007"));
+		Assert.Contains(Paths(), p => p.EndsWith("charm_ac/charm_004"));
+		Assert.Equal("StageCamera_007_AC", idol._main_camera.GetComponent<Animator>().runtimeAnimatorController.name);
+		Assert.Equal("GameMusicDance_007_AC", Body(1).runtimeAnimatorController.name);
+		Assert.Equal("CharmTime_004_AC", Body(8).runtimeAnimatorController.name);
+		Animator lightAnim = light.GetComponent<Animator>();
+		Host.Frames(6);		// 0.2 s of the wait
+		Assert.Equal(new[] { 1, 2, 3 }, new[] { Status(Body(1)), Status(Body(2)), Status(Body(3)) });
+		Assert.Equal(1, Status(lightAnim));
+
+		movie.PlayAnimation();
+		Host.Frames(18);	// 0.6 s
+		Assert.Equal(new[] { 11, 12, 13 }, new[] { Status(Body(1)), Status(Body(2)), Status(Body(3)) });
+		Assert.Equal(2, Status(lightAnim));
+		Assert.True(idol._main_camera.activeSelf);
+		Host.Frames(30);	// 1.6 s: the appeal camera from 1.0 s, its script from 1.5 s
+		Assert.False(idol._main_camera.activeSelf);
+		Assert.Equal(3, Status(lightAnim));
+		Host.Frames(90);	// 4.6 s: no second appeal with one friend
+		Assert.Equal(3, Status(lightAnim));
+		Assert.False(Host.Find("CharmStage_2").activeSelf);
+		Host.Frames(45);	// 6.1 s: the charm
+		Assert.True(Host.Find("CharmStage_2").activeSelf);
+		Assert.Equal("CharmTime_004_AC", Body(1).runtimeAnimatorController.name);
+		Assert.Equal(21, Status(Body(1)));
+		movie.Remove();
+		Host.Frames(1);
+		Assert.Null(Host.Find("Stage_1"));
+	}
+
+	// Job 3 (light 2D mode): three performers posed on the stage's downloaded background; the 3D play calls do nothing.
+	[Fact]
+	public void LightWeightSongMovieShowsPosedPerformers()
+	{
+		TestWorld.Boot("Empty");
+		GameMovieManager movie = new GameObject("GameMovie").AddComponent<GameMovieManager>();
+		bool done = false;
+		movie.InitializeLightWeightMode(Objects(), Resources3D(), Profile(1), Profile(2), Profile(3), Coordinate(), Coordinate(), Coordinate(), 3, () => done = true);
+		TestWorld.RunUntil(() => done);
+		Assert.Contains(Paths(), p => p.EndsWith("sprites/light_stage_003"));
+		GameMovieManagerLightWeight light = Host.Find("GameStage2D(Clone)").GetComponent<GameMovieManagerLightWeight>();
+		Assert.Equal("LightStage_003", light._background_renderer.sprite.texture.name);
+		for (int i = 1; i <= 3; i++)
+		{
+			Assert.Equal("Model2DLightweightPose_001_AC", Body(i).runtimeAnimatorController.name);
+			Assert.Equal(i, Status(Body(i)));
+			Assert.True(Host.Find("GameCharacter_" + i).GetComponent<GameCharacter>()._body_parts._mesh_renderer.enabled);
+		}
+		Assert.Null(Host.Find("GameCharacter_4"));
+		movie.PlayAnimation();
+		movie.SetCharmResult(GameMovieManager.CHARM_FAILURE);
+		movie.Remove();
+		Host.Frames(1);
+		Assert.Null(Host.Find("GameStage2D(Clone)"));
 	}
 
 	// Rule: control text: block and line comments go (a brace in a comment makes no block), line breaks and tabs go, names match exactly.
@@ -301,6 +397,33 @@ public class StageTests
 		Host.Frames(30);	// 1.5 s
 		Assert.False(lose.activeSelf);
 		Assert.True(win.activeSelf);
+	}
+
+	// Job 4: charm time played alone: the charm bundle's controller, charm dance and script on the charm stage; judged a failure, the failure dance and branch at 8 s, the end callback at 15 s.
+	[Fact]
+	public void CharmTimePlaysJudgedBranchAndEnds()
+	{
+		TestWorld.Boot("Empty");
+		StageAnimationManager obj = null;
+		GameMovieManager movie = SongMovie(0, () => obj = Effect(Host.Find("CharmStage_2").GetComponent<IdolStage>(), "Charm", "x"));
+		Animator objAnim = obj.GetComponent<Animator>();
+		bool ended = false;
+		movie.SetCharmResult(GameMovieManager.CHARM_FAILURE);
+		movie.PlayCharmAnimation(() => ended = true);
+		Host.Frames(6);		// 0.2 s
+		Assert.True(Host.Find("CharmStage_2").activeSelf);
+		Assert.Equal("CharmTime_004_AC", Body(1).runtimeAnimatorController.name);
+		Assert.Equal(new[] { 21, 21 }, new[] { Status(Body(1)), Status(Body(8)) });
+		Assert.Equal(1, Status(objAnim));
+		Host.Frames(243);	// 8.3 s
+		Assert.Equal(23, Status(Body(1)));
+		Assert.Equal(21, Status(Body(8)));
+		Assert.Equal(1, Status(objAnim));
+		Host.Frames(9);		// 8.6 s
+		Assert.Equal(3, Status(objAnim));
+		Assert.False(ended);
+		Host.Frames(195);	// 15.1 s
+		Assert.True(ended);
 	}
 
 	// Rule: the charm stage builds a copy of each group's object for the card's rarity; brand and attribute groups only on a match.

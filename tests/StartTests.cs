@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -56,6 +58,17 @@ public class StartTests
 		Assert.Contains("\"lreqSui\":\"00000000-0000-0000-0000-000000001001\"", Host.Server.Requests.First(r => r.Method != null).Params);
 	}
 
+	// Job 1: a player still at the start of the tutorial goes to the opening instead of Home.
+	[Fact]
+	public void Start_TutorialAtOpening_LoadsOpening()
+	{
+		string reply = System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "ServerData", "make.makeMethod.json"));
+		reply = System.Text.RegularExpressions.Regex.Replace(reply, "\"lresTs\":\\s*0", "\"lresTs\": " + (int)GlobalManager.TUTORIAL_STATE.OP);
+		TestWorld.Boot("Title", TestWorld.Data("make.makeMethod", reply));
+		TestWorld.RunUntil(() => Application.loadedLevelName == "Opening");
+		Assert.Equal((int)GlobalManager.TUTORIAL_STATE.OP, Gm.g_tutorialState);
+	}
+
 	// Job 2: error states 1 and 4 and an unreachable server give their dialog; OK goes to Title or Maintenance.
 	[Theory]
 	[InlineData("1", 1, "Title")]
@@ -68,6 +81,7 @@ public class StartTests
 		TestWorld.RunUntil(() => DialogText() == ServerErrorText.GetErrorText(textId));
 		Assert.True(Active("Dialog_0011/B_DialogOK"));
 		Assert.False(Active("Dialog_0011/B_DialogRetry"));
+		Assert.Equal((int)BaseConnect.LOAD_STATE.LOAD_ERROR, ((makeMethodConnect)UnityEngine.Object.FindObjectOfType(typeof(makeMethodConnect))).GetLoadState());
 		UnityEngine.Object title = UnityEngine.Object.FindObjectOfType(typeof(TitleScene));
 
 		Host.Tap("Dialog_0011/B_DialogOK");
@@ -157,6 +171,18 @@ public class StartTests
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Title");
 	}
 
+	// Job 4 (the cut-in change): the cut-in plays, the scene loads, and the cut-out ends it.
+	[Fact]
+	public void CutInStart_PlaysInLoadsAndPlaysOut()
+	{
+		TestWorld.Boot("Maintenance");
+		FadeInOut.SceneChangeWaitFlagSetting(false);
+		FadeInOut.CutInStart("Report");
+		Assert.Contains("RaidLoadCutIn_AN", Host.Show("CutInObject"));
+		TestWorld.RunUntil(() => Application.loadedLevelName == "Report" && Host.Show("CutInObject").Contains("RaidLoadCutOut_AN"));
+		Assert.Contains("RaidStarSetOut_AN", Host.Show("CutInObject"));
+	}
+
 	// Job 4: LoadFade covers the screen, holds while its wait flag is set, then clears.
 	[Fact]
 	public void LoadFade_HoldsWhileWaitFlagIsSet()
@@ -224,6 +250,38 @@ public class StartTests
 		Assert.Contains(loaded[0].Substring(loaded[0].Length - 3), new[] { "001", "002", "003" });
 	}
 
+	// Rule: loading "Game", the gauge shows the share of assets loaded (1 - loading / max), never moves back, and fills at the end.
+	[Fact]
+	public void Gauge_ShowsShareOfAssetsLoaded()
+	{
+		TestWorld.Boot("Maintenance");
+		FadeInOut.setAssetLoadMax(8);
+		FadeInOut.SceneChangeWaitFlagSetting(true);
+		FadeInOut.LoadSceneFade("Game", 0.1f, Color.white);
+		TestWorld.RunUntil(() => Application.loadedLevelName == "Game");
+		AssetBundleManager abm = GameObject.Find("ResourceManager").GetComponent<AssetBundleManager>();
+		UnityEngine.UI.Image gauge = Host.Find("Gauge").GetComponent<UnityEngine.UI.Image>();
+		// A server that never answers keeps two loads going.
+		TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+		silent.Start();
+		try
+		{
+			string url = "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/AssetBundles/";
+			abm.BeginLoad(url + "a", "a", 1);
+			abm.BeginLoad(url + "b", "b", 1);
+			for (int i = 0; i < 5; i++) EngineHost.Frame();
+			Assert.True(Active("Gauge"));
+			Assert.Equal(0.75f, gauge.fillAmount);
+		}
+		finally { silent.Stop(); }
+		TestWorld.RunUntil(() => abm.GetLoadingNum() == 0);
+		Host.Frames(2);
+		Assert.Equal(0.75f, gauge.fillAmount);
+
+		FadeInOut.SceneChangeWaitFlagSetting(false);
+		TestWorld.RunUntil(() => gauge.fillAmount == 1f);
+	}
+
 	// Rule: SetAdId copies and shuffles; RandSelectAdId steps through the list, wraps, and restarts on a shorter list.
 	[Fact]
 	public void RandSelectAdId_WrapsAndRestartsOnShorterList()
@@ -239,7 +297,7 @@ public class StartTests
 		Assert.Equal(got[0], got[3]);
 
 		FadeInOut.SetAdId(new[] { 1, 2, 3, 4, 5 });
-		for (int i = 0; i < 4; i++) next();
+		for (int i = 0; i < 3; i++) next();	// the index was 1 after the wrap above: now 4
 		FadeInOut.SetAdId(new[] { 11, 12, 13 });
 		int[] shorter = (int[])typeof(FadeInOut).GetField("m_adIds", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 		Assert.Equal(shorter[0], next());

@@ -40,7 +40,27 @@ public static class TestWorld
 			Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
 			PlayerPrefs.DeleteAll();
 		}
+		ResetGameStatics();
 		return Host.Boot(dataDir ?? Data(), scene);
+	}
+
+	// The game keeps its state across scenes in static fields (GlobalManager and others); a process starts with their
+	// initial values, so each boot of a test puts back the values they had before the first boot.
+	static List<KeyValuePair<System.Reflection.FieldInfo, object>> s_statics;
+	static void ResetGameStatics()
+	{
+		if (s_statics == null)
+		{
+			s_statics = new List<KeyValuePair<System.Reflection.FieldInfo, object>>();
+			foreach (Type t in typeof(GlobalManager).Assembly.GetTypes())
+			{
+				if (t.ContainsGenericParameters) continue;
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+				foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+					if (!f.IsLiteral && !f.IsInitOnly) s_statics.Add(new KeyValuePair<System.Reflection.FieldInfo, object>(f, f.GetValue(null)));
+			}
+		}
+		foreach (KeyValuePair<System.Reflection.FieldInfo, object> kv in s_statics) kv.Key.SetValue(null, kv.Value);
 	}
 
 	/// <summary>Runs frames until `done` holds (or fails after maxFrames).</summary>

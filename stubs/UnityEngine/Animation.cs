@@ -5,22 +5,9 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-
-	public partial class AnimationClip : Object
-	{
-		public AnimationClip() { }
-		// A placeholder clip lasts 1 s.
-		public float length { get; set; } = 1f;
-		public WrapMode wrapMode { get; set; }
-	}
-
 	public partial class RuntimeAnimatorController : Object
 	{
 		public RuntimeAnimatorController() { }
-		// Clip length of a state (1 s unless set).
-		public readonly Dictionary<string, float> stateLengths = new Dictionary<string, float>();
-		internal float LengthOf(string state) { float l; return stateLengths.TryGetValue(state ?? "", out l) ? l : 1f; }
 	}
 
 	public partial struct AnimatorStateInfo
@@ -29,7 +16,6 @@ namespace UnityEngine
 		internal float m_time, m_length;
 		public bool IsName(string name) { return m_name != null && (name == m_name || name == "Base Layer." + m_name); }
 		public int fullPathHash { get { return Animator.StringToHash("Base Layer." + m_name); } }
-		public int shortNameHash { get { return Animator.StringToHash(m_name ?? ""); } }
 		public float normalizedTime { get { return m_length > 0 ? m_time / m_length : 0f; } }
 		public float length { get { return m_length; } }
 	}
@@ -70,7 +56,8 @@ namespace UnityEngine
 			return (int)~crc;
 		}
 		int L(int layer) { return layer < 0 ? 0 : layer; }
-		float Length(string state) { return m_controller != null ? m_controller.LengthOf(state) : 1f; }
+		// Every clip here is a placeholder's: 1 s long.
+		float Length(string state) { return 1f; }
 
 		public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
 		public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
@@ -102,11 +89,8 @@ namespace UnityEngine
 		public void SetFloat(string name, float value) { m_params[name] = value; }
 		public float GetFloat(string name) { return P<float>(name); }
 		public void SetBool(string name, bool value) { m_params[name] = value; }
-		public bool GetBool(string name) { return P<bool>(name); }
 		public void SetTrigger(string name) { m_params[name] = true; }
-		public void ResetTrigger(string name) { m_params[name] = false; }
 
-		public void StartPlayback() { m_playback = true; }
 		public void StopPlayback() { m_playback = false; }
 		public void Update(float deltaTime) { Advance(deltaTime); }
 
@@ -124,7 +108,7 @@ namespace UnityEngine
 		}
 	}
 
-	// Legacy Animation: Play runs a clip; a non-looping one stops after its length (1 s placeholder).
+	// Legacy Animation: Play runs a clip for its length (1 s, a placeholder's).
 	public partial class Animation : Behaviour
 	{
 		static readonly List<Animation> s_all = new List<Animation>();
@@ -132,25 +116,14 @@ namespace UnityEngine
 		float m_time;
 		public Animation() { lock (s_all) s_all.Add(this); }
 		internal override void OnDestroyedByEngine() { lock (s_all) s_all.Remove(this); }
-		public AnimationClip clip { get; set; }
-		public WrapMode wrapMode { get; set; }
 		public bool isPlaying { get { return m_playing != null; } }
-		public bool IsPlaying(string name) { return m_playing == name; }
-		public bool Play() { return Play(clip != null ? clip.name : ""); }
 		public bool Play(string animation) { m_playing = animation; m_time = 0; return true; }
 		public void Stop() { m_playing = null; m_time = 0; }
-		void Advance(float dt)
-		{
-			if (m_playing == null) return;
-			m_time += dt;
-			WrapMode w = wrapMode != WrapMode.Default ? wrapMode : (clip != null ? clip.wrapMode : WrapMode.Default);
-			if (w != WrapMode.Loop && w != WrapMode.PingPong && w != WrapMode.ClampForever && m_time >= (clip != null ? clip.length : 1f)) Stop();
-		}
 		internal static void AdvanceAll(float dt)
 		{
 			Animation[] all; lock (s_all) all = s_all.ToArray();
 			foreach (Animation a in all)
-				if (!a.m_destroyed && a.m_gameObject != null && a.m_enabled && a.m_gameObject.activeInHierarchy) a.Advance(dt);
+				if (!a.m_destroyed && a.m_gameObject != null && a.m_enabled && a.m_gameObject.activeInHierarchy && a.m_playing != null && (a.m_time += dt) >= 1f) a.Stop();
 		}
 	}
 
@@ -178,6 +151,5 @@ namespace UnityEngine
 		}
 		public void Play() { if (clip != null) { m_start = Time.s_unscaled - m_offset; m_offset = 0; } }
 		public void Stop() { m_start = -1; }
-		public void PlayOneShot(AudioClip clip) { }
 	}
 }

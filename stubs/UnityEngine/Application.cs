@@ -59,7 +59,7 @@ namespace UnityEngine
 		public Vector2 position;
 	}
 
-	// Keys come from EngineHost.PressKey (mouse buttons too, as Mouse0..); touch answers "nothing pressed".
+	// Keys come from EngineHost.PressKey (mouse buttons too, as Mouse0..); touch answers "nothing pressed" but during a host's tap (one touch there).
 	public static partial class Input
 	{
 		static readonly object s_lock = new object();
@@ -74,8 +74,9 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
-		public static Touch[] touches { get { return new Touch[0]; } }
-		public static int touchCount { get { return 0; } }
+		internal static Touch[] s_touches = new Touch[0];
+		public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
+		public static int touchCount { get { return s_touches.Length; } }
 	}
 
 	public static partial class Screen

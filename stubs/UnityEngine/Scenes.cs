@@ -6,49 +6,28 @@ using System.Text;
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single = 0, Additive = 1 }
-
 	public partial struct Scene
 	{
 		internal string m_name;
 		public string name { get { return m_name; } }
-		public string path { get { return "Assets/Scenes/" + m_name + ".unity"; } }
-		public bool isLoaded { get { return m_name != null; } }
-		public bool IsValid() { return m_name != null; }
-		public int buildIndex { get { return -1; } }
-		public int rootCount { get { return GetRootGameObjects().Length; } }
-		public GameObject[] GetRootGameObjects() { return EngineHost.RootObjects().FindAll(g => !g.m_dontDestroy).ToArray(); }
-		public static bool operator ==(Scene a, Scene b) { return a.m_name == b.m_name; }
-		public static bool operator !=(Scene a, Scene b) { return a.m_name != b.m_name; }
-		public override bool Equals(object o) { return o is Scene && this == (Scene)o; }
-		public override int GetHashCode() { return m_name == null ? 0 : m_name.GetHashCode(); }
 	}
 
 	public static partial class SceneManager
 	{
-		public static int sceneCount { get { return 1; } }
 		public static Scene GetActiveScene() { return new Scene { m_name = SceneLoader.s_active }; }
-		public static Scene GetSceneByName(string name) { return name == SceneLoader.s_active ? GetActiveScene() : new Scene(); }
 		public static void LoadScene(string sceneName) { SceneLoader.Request(sceneName, null); }
-		public static void LoadScene(string sceneName, LoadSceneMode mode) { SceneLoader.Request(sceneName, null); }
-		public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+		public static AsyncOperation LoadSceneAsync(string sceneName)
 		{
 			AsyncOperation op = new AsyncOperation();
 			SceneLoader.Request(sceneName, op);
 			return op;
 		}
 		// Only one scene is ever loaded here, and the engine refuses to unload the last one.
-		[Obsolete] public static bool UnloadScene(string sceneName) { return Unload(sceneName); }
-		public static AsyncOperation UnloadSceneAsync(string sceneName) { Unload(sceneName); return null; }
-		static bool Unload(string sceneName)
+		[Obsolete] public static bool UnloadScene(string sceneName)
 		{
 			Debug.LogError("Unloading the last loaded scene " + sceneName + " is not supported");
 			return false;
 		}
-		public static bool SetActiveScene(Scene scene) { return scene.m_name == SceneLoader.s_active; }
-		public static event Action<Scene, LoadSceneMode> sceneLoaded;
-		internal static void RaiseLoaded(Scene s) { Action<Scene, LoadSceneMode> h = sceneLoaded; if (h != null) h(s, LoadSceneMode.Single); }
 	}
 }
 
@@ -109,7 +88,6 @@ namespace UnityEngine
 			if (op != null) op.Complete();
 			foreach (AsyncOperation w in s_waiting) w.Complete();
 			s_waiting.Clear();
-			SceneManager.RaiseLoaded(SceneManager.GetActiveScene());
 		}
 	}
 
@@ -140,19 +118,14 @@ namespace UnityEngine
 			s_cache[key] = o;
 			return o;
 		}
-		public static Object[] LoadAll(string path) { return new Object[0]; }
-		public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
-		public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-		public static ResourceRequest LoadAsync(string path, Type type)
+		public static ResourceRequest LoadAsync(string path)
 		{
 			ResourceRequest r = new ResourceRequest();
-			r.m_asset = Load(path, type == typeof(Object) ? null : type);
+			r.m_asset = Load(path);
 			r.Complete();
 			return r;
 		}
 		public static AsyncOperation UnloadUnusedAssets() { AsyncOperation op = new AsyncOperation(); op.Complete(); return op; }
-		public static void UnloadAsset(Object assetToUnload) { }
 
 		// A shipped file <base>/Resources/<path>.<any ext>.
 		static string FindFile(string path)

@@ -14,7 +14,6 @@ namespace UnityEngine.Events
 	[Serializable] public partial class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { m_calls.Add(call); }
-		public void RemoveListener(UnityAction call) { m_calls.Remove(call); }
 		// A listener that throws is logged; the others still run.
 		public void Invoke()
 		{
@@ -61,21 +60,14 @@ namespace UnityEngine.UI
 
 	public partial class Slider : Selectable
 	{
-		float m_value, m_min = 0f, m_max = 1f;
-		public float minValue { get { return m_min; } set { m_min = value; this.value = m_value; } }
-		public float maxValue { get { return m_max; } set { m_max = value; this.value = m_value; } }
-		public float value { get { return m_value; } set { m_value = Mathf.Clamp(value, Math.Min(m_min, m_max), Math.Max(m_min, m_max)); } }
+		float m_value;
+		public float value { get { return m_value; } set { m_value = Mathf.Clamp01(value); } }
 	}
 
 	public partial class InputField : Selectable
 	{
 		string m_text = "";
-		public int characterLimit { get; set; }
-		public string text
-		{
-			get { return m_text; }
-			set { string v = value ?? ""; m_text = characterLimit > 0 && v.Length > characterLimit ? v.Substring(0, characterLimit) : v; }
-		}
+		public string text { get { return m_text; } set { m_text = value ?? ""; } }
 	}
 
 	public partial class Dropdown : Selectable

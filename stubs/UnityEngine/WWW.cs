@@ -48,7 +48,7 @@ namespace UnityEngine
 				string shortName = name.Substring(name.LastIndexOf('/') + 1);
 				int dot = shortName.LastIndexOf('.');
 				if (dot > 0) shortName = shortName.Substring(0, dot);
-				if (type == typeof(TextAsset) && m_bytes != null && m_bytes.Length > 0) { o = new TextAsset(m_bytes); o.name = shortName; }
+				if (type == typeof(TextAsset) && m_bytes != null && m_bytes.Length > 0) { o = new TextAsset(Section(shortName)); o.name = shortName; }
 				else o = Placeholders.MakeAsset(type, shortName);
 				m_assets[key] = o;
 			}
@@ -57,10 +57,25 @@ namespace UnityEngine
 		// Bundle URL path and downloaded bytes (a text asset of a bundle whose file the server stand-in serves holds those bytes).
 		internal string m_path = "";
 		internal byte[] m_bytes;
-		// An untyped load: the kind this game keeps there (the 2D art under the asset URL is textures; the *_ac/ bundles hold controllers and timeline texts).
+		// A bundle file with `## <assetName>` lines holds one text per asset: the lines below its own such line (none: empty); a file without them is every asset's text.
+		byte[] Section(string name)
+		{
+			string[] lines = Encoding.UTF8.GetString(m_bytes).Split('\n');
+			if (!Array.Exists(lines, l => l.StartsWith("## "))) return m_bytes;
+			StringBuilder b = new StringBuilder();
+			bool on = false;
+			foreach (string l in lines)
+			{
+				if (l.StartsWith("## ")) on = l.Substring(3).Trim() == name;
+				else if (on) b.Append(l).Append('\n');
+			}
+			return Encoding.UTF8.GetBytes(b.ToString());
+		}
+		// An untyped load: the kind this game keeps there (the 2D art under the asset URL is textures; the *_ac/ bundles hold controllers, the charm stage and battle effect prefabs (_PR) and timeline texts).
 		Type GuessType(string name)
 		{
 			if (name.EndsWith("_AC")) return typeof(RuntimeAnimatorController);
+			if (m_path.Contains("_ac/") && (name.Contains("Stage_") || name.StartsWith("BattleEffectData_") || name.EndsWith("_PR"))) return typeof(GameObject);
 			if (name.EndsWith(".txt") || m_path.Contains("/CRC/") || m_path.Contains("/Sound/") || m_path.Contains("_ac/")) return typeof(TextAsset);
 			if (m_path.Contains("/sprites/")) return typeof(Texture2D);
 			if (m_path.Contains("/3DCharacter/") || m_path.Contains("/Story/Char/")) return typeof(GameObject);

@@ -14,9 +14,14 @@ public class tk2dUIItem : MonoBehaviour
 		tk2dUIManager manager = tk2dUIManager.Instance;
 		if (!enabled || !gameObject.activeInHierarchy) return false;
 		if (manager != null && (!manager.InputEnabled || !manager.gameObject.activeInHierarchy)) return false;
-		if (OnDown != null) OnDown();
-		if (OnClick != null) OnClick();
-		if (OnUp != null) OnUp();
+		Input.s_touches = new Touch[] { new Touch { fingerId = 0, position = new Vector2(transform.position.x, transform.position.y) } };
+		try
+		{
+			if (OnDown != null) OnDown();
+			if (OnClick != null) OnClick();
+			if (OnUp != null) OnUp();
+		}
+		finally { Input.s_touches = new Touch[0]; }
 		return true;
 	}
 }
