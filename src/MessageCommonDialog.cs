@@ -473,11 +473,15 @@ public class MessageCommonDialog : MonoBehaviour
 		m_textMesh[(int)DialogSakuraInfoTextType.SAKURA_NEXT].text = (_max - argUseSakuraNumber)+ CommonTextData.TextData[5];
 
 		// The layout is reset to the default on every call, because case 2 hides these parts and
-		// moves them. A reused dialog would otherwise keep case 2's layout.
+		// moves them and case 1 may hide the numbers. A reused dialog would otherwise keep that layout.
 		this.transform.FindChild("W_Dialog/RepletionBase").gameObject.SetActive(true);
 		this.transform.FindChild("W_Dialog/F_RepletionText1").gameObject.SetActive(true);
 		this.transform.FindChild("W_Dialog/FallObjecta").transform.localPosition = new Vector3(0, 0.77f, 0);
 		this.transform.FindChild("W_Dialog/RecoveryObject").transform.localPosition = new Vector3(0, 0.29f, 0);
+		this.transform.FindChild("W_Dialog/RecoveryObject/Arrow").gameObject.SetActive(true);
+		this.transform.FindChild("W_Dialog/RecoveryObject/F_Number_L").gameObject.SetActive(true);
+		this.transform.FindChild("W_Dialog/RecoveryObject/F_Number_R").gameObject.SetActive(true);
+		this.transform.FindChild("W_Dialog/RecoveryObject/F_Number").gameObject.SetActive(false);
 		
 		switch(argType)
 		{

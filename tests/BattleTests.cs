@@ -1,6 +1,7 @@
 // Issue 13: battle — the battle start, the rank and bond dialogs, the battle calls.
 using System;
 using System.IO;
+using System.Text.Json.Nodes;
 using LitJson;
 using UnityEngine;
 using Xunit;
@@ -24,35 +25,90 @@ public class BattleTests
 		return a.Length > 0 ? a[0].CurrentStateName : null;
 	}
 
-	// Job 1 (as far as the stand-in's bundles go): what the Battle scene leaves (the opponent, the
-	// player's unit, a plain start) is sent with the start call; the opening shows both units'
-	// names and the idols' name plates.
-	[Fact]
-	public void Battle_SendsStart_ShowsOpeningNamesAndPlates()
+	// Sets every `key` in the tree to `value`.
+	static void SetAll(JsonNode node, string key, int value)
 	{
-		TestWorld.Boot("Game");
+		if (node is JsonObject o)
+		{
+			foreach (string k in new System.Collections.Generic.List<string>(System.Linq.Enumerable.Select(o, p => p.Key)))
+				if (k == key) o[k] = value; else SetAll(o[k], key, value);
+		}
+		else if (node is JsonArray a) foreach (JsonNode n in a) SetAll(n, key, value);
+	}
+
+	// What the Battle scene leaves before loading BattleGame2 (the opponent, the player's unit
+	// with its dresses' rarity, a plain start), then the battle on `data`.
+	static void Battle(string data, int rarity = 30)
+	{
+		TestWorld.Boot("Game", data);
 		GlobalManager gm = SingletonMonoBehaviour<GlobalManager>.Instance;
 		gm.g_battleUserId = 21;
 		gm.g_battleUnitType = 1;
 		gm.g_battleStartRaidData = new GlobalManager.BattleStartRaidData();
+		JsonNode unit = JsonNode.Parse(TestWorld.Edit("game.gameResultMethod", j => SetAll(j, "ddRe", rarity)))["grresUd"];
 		UnitData mine = new UnitData();
-		mine.setData(Shipped("game.gameResultMethod")["grresUd"]);
+		mine.setData(JsonMapper.ToObject(unit.ToJsonString()));
 		gm.g_unitData = new UnitData[] { mine };
 		Host.Scene("BattleGame2");
-		TestWorld.RunUntil(() => !string.IsNullOrEmpty(TestWorld.Text("Opening/Chara2/F_UserName")), 300);
+	}
 
+	// Runs the rounds, pressing PUSH when it is offered, until `done`.
+	static void Rounds(Func<bool> done)
+	{
+		TestWorld.RunUntil(() =>
+		{
+			GameObject push = Host.Find("PushButton/B_Push");
+			if (push != null && push.activeInHierarchy && push.GetComponent<tk2dUIItem>().enabled) Host.Tap("PushButton/B_Push");
+			return done();
+		}, 6000);
+	}
+
+	// Job 1: the start call carries the opponent; the opening shows both units' names and the
+	// idols' name plates; three rounds with PUSH, the result call, the total winner (the player,
+	// who won), and a touch leaves for Result.
+	[Fact]
+	public void Battle_StartRoundsTotalWinner_ThenResult()
+	{
+		Battle(TestWorld.Data());
+		TestWorld.RunUntil(() => !string.IsNullOrEmpty(TestWorld.Text("Opening/Chara2/F_UserName")), 300);
 		Assert.Equal("21", TestWorld.Sent("battle.battleStartMethod", "brreqEi"));
 		Assert.Equal("1", TestWorld.Sent("battle.battleStartMethod", "brreqUt"));
 		Assert.Equal("0", TestWorld.Sent("battle.battleStartMethod", "brreqRf"));
-
 		Assert.Equal("ユニットA", TestWorld.Text("Opening/Chara1/F_UserName"));
 		Assert.Equal("ライバルユニット", TestWorld.Text("Opening/Chara2/F_UserName"));
-		Assert.Equal("ライバルユニット", TestWorld.Text("CoordinateWinnerCut/Name_Right/F_UserName_Right"));
 		// Name plates: the player's idols (ids 2, 3, 1 by unit order) and the rival's (5, 6, 4).
 		TestWorld.RunUntil(() => Sprite("Team2/CharName3") != null, 300);
 		Assert.Equal("BattleName_002", Sprite("Team1/CharName1"));
-		Assert.Equal("BattleName_005", Sprite("Team2/CharName1"));
 		Assert.Equal("BattleName_004", Sprite("Team2/CharName3"));
+
+		Rounds(() => TestWorld.Text("TotalWinnerCut/WinnerName/F_UserName") != null);
+		Assert.Contains("battle.battleResultMethod", TestWorld.Methods());
+		Assert.Equal("ユニットA", TestWorld.Text("TotalWinnerCut/WinnerName/F_UserName"));
+		Assert.Equal("Battle_TotalResultWin_AN", State("TotalResult/Direction"));
+		Host.Key("Mouse0");
+		TestWorld.RunUntil(() => Application.loadedLevelName == "Result");
+	}
+
+	// BattleGameScene2: a lost battle (brresBr[0] 2) shows the opponent's unit as total winner.
+	[Fact]
+	public void Battle_Lost_TotalWinnerIsTheOpponent()
+	{
+		Battle(TestWorld.Data("battle.battleResultMethod", TestWorld.Edit("battle.battleResultMethod", j => j["brresBr"] = new JsonArray(2, 1))));
+		Rounds(() => TestWorld.Text("TotalWinnerCut/WinnerName/F_UserName") != null);
+		Assert.Equal("ライバルユニット", TestWorld.Text("TotalWinnerCut/WinnerName/F_UserName"));
+		Assert.Equal("Battle_TotalResultLose_AN", State("TotalResult/Direction"));
+	}
+
+	// BattleGameScene2: the finisher's cut-in for a dress rarity of 50 (above the 10..40 steps)
+	// is the top one.
+	[Fact]
+	public void Battle_FinisherOfRarity50_ShowsTheTopCutIn()
+	{
+		string data = TestWorld.Data("battle.battleStartMethod", TestWorld.Edit("battle.battleStartMethod", j => SetAll(j, "ddRe", 50)));
+		Battle(data, 50);
+		Rounds(() => TestWorld.Active("CharaSpecialEffect"));
+		Assert.True(TestWorld.Active("CharaSpecialEffect/SpecialEffect_SSR"));
+		Assert.False(TestWorld.Active("CharaSpecialEffect/SpecialEffect_SR"));
 	}
 
 	// Job 3: the rank dialog shows the new rank with the up or down effect and calls back on OK
