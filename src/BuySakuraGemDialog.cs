@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Gem shop dialog: shows the player's gems and the gem packs of the shop reply (id, name, price,
-/// gem count). A pack is bought through the app store; here the store answers "unpaid", so no
-/// charge is sent to the server and no gems are granted. Close runs the callback.
+/// gem count). A pack is bought through the app store (Billing.Store); only a paid purchase sends its
+/// receipt to the server (shopBuyChargeMethodConnect), whose reply holds the new gem count. Close runs the callback.
 /// </summary>
 public class BuySakuraGemDialog : MonoBehaviour
 {
@@ -83,7 +83,29 @@ public class BuySakuraGemDialog : MonoBehaviour
 			return;
 		}
 		m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename(2), false, 100, 0);
-		// ストアでの支払い: この環境では未払いのまま終わる。サーバーへの購入通知もジェムの付与もしない。
-		Debug.Log("BuySakuraGemDialog: purchase of " + m_chargeId[index] + " not paid");
+		// ストアでの支払い: 支払われた時だけレシートをサーバーへ送り、ジェムはサーバーの返答で増える
+		int chargeId = m_chargeId[index];
+		Billing.Store.Purchase(chargeId.ToString(), delegate(string receipt, string signature) {
+			PlayerPrefs.SetString("receipt", receipt);
+			PlayerPrefs.SetString("signature", signature);
+			GlobalManager gm = SingletonMonoBehaviour<GlobalManager>.Instance;
+			shopBuyChargeMethodConnect connect = GameObject.Find("Connect").GetComponent<shopBuyChargeMethodConnect>();
+			connect.m_data.creqUi = gm.UserId;
+			connect.m_data.creqSi = gm.SessionId;
+			connect.m_data.creqWi = gm.WorldId;
+			connect.m_data.sbcreqCi = chargeId;
+			connect.m_data.sbcreqTi = receipt;
+			connect.m_data.sbcreqAsk = signature;
+			connect.connect(delegate() {
+				PlayerPrefs.SetString("receipt", string.Empty);
+				PlayerPrefs.SetString("signature", string.Empty);
+				GameCommonResponse response = new GameCommonResponse();
+				response.setData(connect.resultData);
+				m_mySakuraJam = response.gcresUd.udCj + response.gcresUd.udCjs;
+				transform.FindChild("W_Dialog/F_MySakura").GetComponent<TextMesh>().text = DialogTextData.TextData[(int)DialogTextData.DialogTextIndex.DIALOG_SAKURAJEM] + " " + m_mySakuraJam;
+			}, true);
+		}, delegate(string reason) {
+			Debug.Log("BuySakuraGemDialog: purchase of " + chargeId + " " + reason);
+		});
 	}
 }

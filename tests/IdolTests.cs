@@ -17,8 +17,6 @@ public class IdolTests
 	// Boots the Idol scene and waits for the profile of the first idol.
 	static void BootIdol(string data = null)
 	{
-		// GlobalManager keeps the idol list in a static, which a fresh process starts without; an earlier boot's list would replace this reply's.
-		typeof(GlobalManager).GetField("m_idolAllData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		TestWorld.Boot("Idol", data);
 		TestWorld.RunUntil(() => TestWorld.Text("m_idolCommonObj[1]") == Name(1) && !FadeInOut.Fading);
 		Host.Tap("Dialog_0902/W_Dialog/B_DialogClose");
