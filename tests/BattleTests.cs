@@ -64,8 +64,8 @@ public class BattleTests
 	}
 
 	// Job 1: the start call carries the opponent; the opening shows both units' names and the
-	// idols' name plates; three rounds with PUSH, the result call, the total winner (the player,
-	// who won), and a touch leaves for Result.
+	// idols' name plates; three rounds with PUSH (their movies play without a fault: job 2), the
+	// result call, the total winner (the player, who won), and a touch leaves for Result.
 	[Fact]
 	public void Battle_StartRoundsTotalWinner_ThenResult()
 	{
@@ -81,7 +81,13 @@ public class BattleTests
 		Assert.Equal("BattleName_002", Sprite("Team1/CharName1"));
 		Assert.Equal("BattleName_004", Sprite("Team2/CharName3"));
 
-		Rounds(() => TestWorld.Text("TotalWinnerCut/WinnerName/F_UserName") != null);
+		// Job 2 rides along: the charm and coordinate movies of the rounds play without a fault.
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { Rounds(() => TestWorld.Text("TotalWinnerCut/WinnerName/F_UserName") != null); }
+		finally { Console.SetOut(console); }
+		Assert.DoesNotContain("[Exception]", log.ToString());
 		Assert.Contains("battle.battleResultMethod", TestWorld.Methods());
 		Assert.Equal("ユニットA", TestWorld.Text("TotalWinnerCut/WinnerName/F_UserName"));
 		Assert.Equal("Battle_TotalResultWin_AN", State("TotalResult/Direction"));

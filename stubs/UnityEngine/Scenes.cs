@@ -278,6 +278,8 @@ namespace UnityEngine
 			Component c = EngineHost.AddComponent(go, type, go.m_placeholderDepth);
 			// The asset's component has been there since the scene loaded: once the scene runs, it has had its Start too.
 			MonoBehaviour mb = c as MonoBehaviour;
+			// Placeholders are made active, so the asset's component woke before the code hid its object.
+			if (mb != null && !mb.m_awoken) { mb.m_awoken = true; EngineHost.CallMessage(mb, "Awake"); }
 			// (Not on an instance made this frame: the engine starts that one's components next frame.)
 			if (mb != null && Time.s_time > Time.s_levelLoad && go.m_bornFrame < Time.frameCount && mb.m_awoken && !mb.m_started && mb.isActiveAndEnabled)
 			{
@@ -377,13 +379,20 @@ namespace UnityEngine
 
 		static bool ObjectType(Type t) { return typeof(Object).IsAssignableFrom(t); }
 
+		// Dialogs found by a name with no number: their layout number (only the asset could say).
+		public static readonly Dictionary<string, int> DialogNumbers = new Dictionary<string, int>
+		{
+			{ "m_buyQuestionDialog", 16 },  // GachaDirectionScene: OK/cancel question
+		};
+
 		// A dialog prefab's layout is set in its asset; here it follows the number its name ends in ("Dialog_0003" -> 3):
 		// the bool fields m_dialogNNN are true only for that number, an enum field with a member DIALOG_NNN takes it.
 		static void DialogLayout(Component c)
 		{
+			int n;
 			System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(c.gameObject.name, @"(\d+)$");
-			if (!m.Success) return;
-			int n = int.Parse(m.Groups[1].Value);
+			if (m.Success) n = int.Parse(m.Groups[1].Value);
+			else if (!DialogNumbers.TryGetValue(c.gameObject.name, out n)) return;
 			List<System.Reflection.FieldInfo> flags = new List<System.Reflection.FieldInfo>();
 			foreach (System.Reflection.FieldInfo f in c.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
 			{
