@@ -193,9 +193,11 @@ public class TakeOverStartDialog : MonoBehaviour
     /// </summary>
     private void DialogLoginInheritingStartMethodConnectEndEvent()
     {
-        // The parsed response is kept in a field.
+        // The taken-over account's uuid is what Title logs in with.
         m_loginResponse = new LoginResponse();
         m_loginResponse.setData(m_loginInheritingStartMethodConnect.resultData);
+        PlayerPrefs.SetString("uuid", m_loginResponse.lresSui);
+        PlayerPrefs.Save();
 
         // Loading Title again restarts that scene after the transfer.
         SceneManager.LoadScene("Title");

@@ -1,4 +1,4 @@
-// Issue 13: battle — the battle start, the rank and bond dialogs, the battle calls.
+// Issue 13: battle — start, rounds with PUSH, total winner, finisher cut-in, skip, the rank and bond dialogs, the battle calls.
 using System;
 using System.IO;
 using System.Text.Json.Nodes;
@@ -69,25 +69,26 @@ public class BattleTests
 	[Fact]
 	public void Battle_StartRoundsTotalWinner_ThenResult()
 	{
-		Battle(TestWorld.Data());
-		TestWorld.RunUntil(() => !string.IsNullOrEmpty(TestWorld.Text("Opening/Chara2/F_UserName")), 300);
-		Assert.Equal("21", TestWorld.Sent("battle.battleStartMethod", "brreqEi"));
-		Assert.Equal("1", TestWorld.Sent("battle.battleStartMethod", "brreqUt"));
-		Assert.Equal("0", TestWorld.Sent("battle.battleStartMethod", "brreqRf"));
-		Assert.Equal("ユニットA", TestWorld.Text("Opening/Chara1/F_UserName"));
-		Assert.Equal("ライバルユニット", TestWorld.Text("Opening/Chara2/F_UserName"));
-		// Name plates: the player's idols (ids 2, 3, 1 by unit order) and the rival's (5, 6, 4).
-		TestWorld.RunUntil(() => Sprite("Team2/CharName3") != null, 300);
-		Assert.Equal("BattleName_002", Sprite("Team1/CharName1"));
-		Assert.Equal("BattleName_004", Sprite("Team2/CharName3"));
-
-		// Job 2 rides along: the charm and coordinate movies of the rounds play without a fault.
 		TextWriter console = Console.Out;
 		StringWriter log = new StringWriter();
 		Console.SetOut(log);
-		try { Rounds(() => TestWorld.Text("TotalWinnerCut/WinnerName/F_UserName") != null); }
+		try
+		{
+			Battle(TestWorld.Data());
+			TestWorld.RunUntil(() => !string.IsNullOrEmpty(TestWorld.Text("Opening/Chara2/F_UserName")), 300);
+			Assert.Equal("21", TestWorld.Sent("battle.battleStartMethod", "brreqEi"));
+			Assert.Equal("1", TestWorld.Sent("battle.battleStartMethod", "brreqUt"));
+			Assert.Equal("0", TestWorld.Sent("battle.battleStartMethod", "brreqRf"));
+			Assert.Equal("ユニットA", TestWorld.Text("Opening/Chara1/F_UserName"));
+			Assert.Equal("ライバルユニット", TestWorld.Text("Opening/Chara2/F_UserName"));
+			// Name plates: the player's idols (ids 2, 3, 1 by unit order) and the rival's (5, 6, 4).
+			TestWorld.RunUntil(() => Sprite("Team2/CharName3") != null, 300);
+			Assert.Equal("BattleName_002", Sprite("Team1/CharName1"));
+			Assert.Equal("BattleName_004", Sprite("Team2/CharName3"));
+			Rounds(() => TestWorld.Text("TotalWinnerCut/WinnerName/F_UserName") != null);
+		}
 		finally { Console.SetOut(console); }
-		Assert.DoesNotContain("[Exception]", log.ToString());
+		Assert.DoesNotContain("[Exception]", log.ToString());	// job 2: the rounds' movies played without a fault
 		Assert.Contains("battle.battleResultMethod", TestWorld.Methods());
 		Assert.Equal("ユニットA", TestWorld.Text("TotalWinnerCut/WinnerName/F_UserName"));
 		Assert.Equal("Battle_TotalResultWin_AN", State("TotalResult/Direction"));
@@ -103,6 +104,16 @@ public class BattleTests
 		Rounds(() => TestWorld.Text("TotalWinnerCut/WinnerName/F_UserName") != null);
 		Assert.Equal("ライバルユニット", TestWorld.Text("TotalWinnerCut/WinnerName/F_UserName"));
 		Assert.Equal("Battle_TotalResultLose_AN", State("TotalResult/Direction"));
+	}
+
+	// BattleGameScene2: skip leaves at once; after a raid attack it goes back to the event.
+	[Fact]
+	public void Battle_RaidSkipped_BackToEvent()
+	{
+		Battle(TestWorld.Data("battle.battleStartMethod", TestWorld.Edit("battle.battleStartMethod", j => j["bsresRs"] = 1)));
+		TestWorld.RunUntil(() => TestWorld.Active("m_BattleObjRight/B_Skip"), 600);
+		Host.Tap("m_BattleObjRight/B_Skip");
+		TestWorld.RunUntil(() => Application.loadedLevelName == "Event");
 	}
 
 	// BattleGameScene2: the finisher's cut-in for a dress rarity of 50 (above the 10..40 steps)

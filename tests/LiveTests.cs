@@ -1,4 +1,4 @@
-// Issue 12: live — the result scene, timing calibration, notes judging and scoring.
+// Issue 12: live — the tutorial game, timing calibration, notes judging and scoring, the result scene, the launcher's timing button, the guest rows.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -101,22 +101,11 @@ public class LiveTests
 		Assert.NotEqual("DialogIn_AN", State("Dialog_0004"));
 	}
 
-	// Job 3: the debug launcher measures the sound latency, then starts the game with the song
-	// and stage typed in; its timing button opens calibration, back to the launcher.
+	// SelectScene (job 3; its start is in LiveStoryTests): the timing button opens calibration
+	// only, coming back to the launcher.
 	[Fact]
-	public void Launcher_StartsGameWithChoice_OrCalibration()
+	public void Launcher_TimingButton_OpensCalibrationBackToLauncher()
 	{
-		TestWorld.Boot("Select");
-		GlobalManager gm = SingletonMonoBehaviour<GlobalManager>.Instance;
-		Assert.Equal("1", Host.Find("m_baseObj/Music/InputField").GetComponent<UnityEngine.UI.InputField>().text);
-		Host.Frames(60);	// the latency measurement (start waits for it)
-		Host.TypeText("m_baseObj/Music/InputField", "3");
-		Host.TypeText("m_baseObj/Stage/InputField", "2");
-		Host.Tap("StartButton");
-		TestWorld.RunUntil(() => Application.loadedLevelName == "Game");
-		Assert.Equal(3, gm.g_selectData.musicId);
-		Assert.Equal(2, gm.g_selectData.stageId);
-
 		TestWorld.Boot("Select");
 		Host.Tap("TimingButton");
 		TestWorld.RunUntil(() => Application.loadedLevelName == "TutorialGame");
@@ -174,6 +163,7 @@ public class LiveTests
 	static GameObject Tutorial(TutorialGameScene.SceneType type)
 	{
 		TestWorld.Boot("Game");
+		SingletonMonoBehaviour<GlobalManager>.Instance.g_tutorialState = (int)GlobalManager.TUTORIAL_STATE.END;
 		TutorialGameScene.SetSceneType(type, SceneDataList.SCENE_ID.Menu);
 		Host.Scene("TutorialGame");
 		return UnityEngine.Object.FindObjectOfType<TutorialGameScene>().gameObject;
@@ -236,6 +226,59 @@ public class LiveTests
 		setting.TimeSettingStop();
 		setting.TimeSettingStartEx();
 		TestWorld.RunUntil(DialogOpen, 900);
+	}
+
+	// Plays `frames` frames of the tutorial game, tapping a lane when one of its notes reaches
+	// the line, except the notes named in `skip` (Notes0..Notes7).
+	static void Play(int frames, params string[] skip)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			for (int lane = 0; lane < 2; lane++)
+			{
+				GameObject hide = Host.Find(lane == 0 ? "m_leftAnchor/HideObject_Left" : "m_rightAnchor/HideObject_Right");
+				for (int k = 0; hide != null && k < hide.transform.childCount; k++)
+				{
+					GameObject note = hide.transform.GetChild(k).gameObject;
+					if (note.activeSelf && note.name.StartsWith("Notes") && note.transform.localPosition.y <= 0f && Array.IndexOf(skip, note.name) < 0)
+						Host.Tap(lane == 0 ? "m_tapNotesLeft" : "m_tapNotesRight");
+				}
+			}
+			Host.Frames(1);
+		}
+	}
+
+	// Job 1: practice from the options (tutorial game alone): after the question, the taps fall
+	// in two lanes; hitting all eight on the line scores them with the combo bonus, and a full
+	// combo moves on to the next step's guide.
+	[Fact]
+	public void TutorialGame_Practice_FullComboScoresAndMovesOn()
+	{
+		Tutorial(TutorialGameScene.SceneType.GameOnly);
+		Assert.Equal(DialogTextData.TextData[78], TestWorld.Text("m_dialog0003/W_Dialog/F_DialogText"));
+		Host.Tap("m_dialog0003/W_Dialog/B_DialogOK");
+		Play(600);
+		NotesScript notes = UnityEngine.Object.FindObjectOfType<NotesScript>();
+		Assert.Equal(8, notes.GetComboNum());
+		// 8 x (1250 base + 625 charm) + the combo bonus ceil(0.3 + (combo - 1) x 0.6), 23 in all.
+		Assert.Equal("15023", notes.GetComponent<ScoreScript>().m_scoreNum.GetComponent<tk2dTextMesh>().text);
+		Assert.Equal("DialogIn_AN", State("m_dialog0902"));
+		Assert.Equal("TutorialGuide_02_01", Host.Find("m_dialog0902/W_Dialog/I_Image").GetComponent<SpriteRenderer>().sprite.name);
+	}
+
+	// TutorialGameScene: a round without a full combo asks to play it again; yes replays it.
+	[Fact]
+	public void TutorialGame_MissedNote_AsksToReplay_ReplaysTheRound()
+	{
+		Tutorial(TutorialGameScene.SceneType.GameOnly);
+		Host.Tap("m_dialog0003/W_Dialog/B_DialogOK");
+		Play(600, "Notes3");
+		Assert.Equal(DialogTextData.TextData[79], TestWorld.Text("m_dialog0003/W_Dialog/F_DialogText"));
+		Assert.Equal("DialogIn_AN", State("m_dialog0003"));
+		Host.Tap("m_dialog0003/W_Dialog/B_DialogOK");
+		Play(600);
+		Assert.Equal(8, UnityEngine.Object.FindObjectOfType<NotesScript>().GetComboNum());
+		Assert.Equal("DialogIn_AN", State("m_dialog0902"));
 	}
 
 	static NotesScript.NotesTimeList Press(int lane, int ms)

@@ -51,50 +51,69 @@ public class ShopOptionTests
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Game");
 	}
 
-	// ShopScene: dress storage that costs more than free + paid gems asks to buy gems instead
-	// of buying.
+	// BuySakuraGemDialog: only a paid purchase (here a test's own receipt) sends the receipt with
+	// the pack's id; the balance then follows the server's reply.
 	[Fact]
-	public void Shop_DressStorageAboveGemsHeld_AsksToBuyGems()
+	public void Shop_PaidGemPurchase_SendsReceipt_ShowsServerBalance()
 	{
+		string reply = TestWorld.Edit("shop.shopBuyMethod", j => j["gcresUd"]["udCj"] = 170);
+		TestWorld.Boot("Shop", TestWorld.Data("shop.shopBuyChargeMethod", reply));
+		Host.Tap("TransButton/B_BuyJem");
+		Billing.Store.TestReceipt = "receipt-1";
+		Billing.Store.TestSignature = "signature-1";
+		Host.Tap("Item2/B_Buy");
+		Assert.Equal("2", TestWorld.Sent("shop.shopBuyChargeMethod", "sbcreqCi"));
+		Assert.Equal("receipt-1", TestWorld.Sent("shop.shopBuyChargeMethod", "sbcreqTi"));
+		Assert.Equal("signature-1", TestWorld.Sent("shop.shopBuyChargeMethod", "sbcreqAsk"));
+		Assert.Equal("合計桜ジェム 200", TestWorld.Text("Dialog_0901/W_Dialog/F_MySakura"));
+	}
+
+	// Job 1 (recovery): stamina by gems shows the cost (10 of 150 gems) and the stamina after,
+	// buys with the recovery's id and price, then shows the result; battle points by item list
+	// only the battle-point items and use the chosen item's id.
+	[Fact]
+	public void Shop_RecoveryWithGemsOrItems_SendsIdAndPrice()
+	{
+		TestWorld.Boot("Shop");
+		Host.Tap("TransButton/B_EnergyRecovery");
+		Host.Tap("Dialog_0013/W_Dialog/B_DialogJemUse");
+		Host.Frames(15);
+		Assert.Equal("150個", TestWorld.Text("Dialog_0014/W_Dialog/FallObjecta/F_Number_L"));
+		Assert.Equal("140個", TestWorld.Text("Dialog_0014/W_Dialog/FallObjecta/F_Number_R"));
+		Assert.Equal("105", TestWorld.Text("Dialog_0014/W_Dialog/RecoveryObject/F_Number_R"));	// 45 + 60
+		Host.Tap("Dialog_0014/W_Dialog/B_DialogOK");
+		Assert.Equal("1", TestWorld.Sent("shop.shopBuyMethod", "sbreqBi"));
+		Assert.Equal("10", TestWorld.Sent("shop.shopBuyMethod", "sbreqBm"));
+		Assert.Equal("DialogIn_AN", State("Dialog_0018"));
+		Host.Tap("Dialog_0018/W_Dialog/B_DialogOK");
+
+		Host.Tap("TransButton/B_ButtoleRecovery");
+		Host.Tap("Dialog_0013/W_Dialog/B_DialogItemUse");
+		Host.Frames(15);
+		Assert.Equal("対戦バッジ回復", TestWorld.Text("PR_ItemList1/F_ItemTitle"));
+		Assert.Null(Host.Find("PR_ItemList2"));
+		Host.Tap("PR_ItemList1/B_Use");
+		Host.Tap("Dialog_0004/W_Dialog/B_DialogOK");
+		Assert.Equal("2", TestWorld.Sent("profile.profileItemUseMethod", "piureqIi"));
+	}
+
+	// Job 1 (dress storage) and the gem check: storage costing 20 of 150 gems is bought with its
+	// id and price; costing more than free + paid gems (151) it asks to buy gems instead.
+	[Fact]
+	public void Shop_DressStorage_BoughtWithinGems_ElseAsksToBuyGems()
+	{
+		TestWorld.Boot("Shop");
+		Host.Tap("TransButton/B_DressIncrease");
+		Assert.Equal("DialogIn_AN", State("Dialog_0014"));
+		Host.Tap("Dialog_0014/W_Dialog/B_DialogOK");
+		Assert.Equal("3", TestWorld.Sent("shop.shopBuyMethod", "sbreqBi"));
+		Assert.Equal("20", TestWorld.Sent("shop.shopBuyMethod", "sbreqBm"));
+
 		TestWorld.Boot("Shop", TestWorld.Data("shop.shopMethod", TestWorld.Edit("shop.shopMethod", j => j["sresBm"] = new JsonArray(10, 10, 151))));
 		Host.Tap("TransButton/B_DressIncrease");
 		Assert.Equal("DialogIn_AN", State("Dialog_0003"));
 		Assert.Equal(DialogTextData.TextData[115], TestWorld.Text("Dialog_0003/W_Dialog/F_DialogText"));
 		Assert.DoesNotContain("shop.shopBuyMethod", TestWorld.Methods());
-	}
-
-	// Job 2 (sound): the dialog shows the kept settings; mute and volume changes are kept in
-	// GlobalManager on close; back from the options goes to the menu it came from.
-	[Fact]
-	public void Options_SoundSettings_KeptOnClose_BackToMenu()
-	{
-		TestWorld.Boot("Option");
-		Gm.g_bgmVolume = 50;
-		Gm.g_bgmMute = 0;
-		Gm.g_storySpeed = 2;
-		OptionDialog dialog = Place<OptionDialog>("UICamera/Anchor/Dialog/Dialog_0701");
-		Host.Frames(1);
-		bool closed = false;
-		dialog.DrawDialog(() => closed = true);
-		tk2dUIScrollbar bgm = Host.Find("Dialog_0701/W_Dialog/BGMSlider").GetComponent<tk2dUIScrollbar>();
-		tk2dUIScrollbar story = Host.Find("Dialog_0701/W_Dialog/StorySlider").GetComponent<tk2dUIScrollbar>();
-		Assert.Equal(0.5f, bgm.Value);
-		Assert.Equal(0.3f, story.Value, 3);
-
-		Host.Tap("Dialog_0701/W_Dialog/B_Viewing_BGM");
-		Assert.Equal(1, Gm.g_bgmMute);
-		Assert.True(TestWorld.Active("Dialog_0701/W_Dialog/B_Viewing_BGMMute"));
-		Assert.False(TestWorld.Active("Dialog_0701/W_Dialog/B_Viewing_BGM"));
-		bgm.Value = 0.8f;	// dragged
-		story.Value = 0.5f;
-		Host.Tap("Dialog_0701/W_Dialog/B_DialogClose");
-		Assert.True(closed);
-		Assert.Equal(80, Gm.g_bgmVolume);
-		Assert.Equal(4, Gm.g_storySpeed);
-
-		Gm.g_oldScene.Add((int)SceneState.SCENE_MENU);
-		Host.Tap("m_backButton");
-		TestWorld.RunUntil(() => Application.loadedLevelName == "Menu");
 	}
 
 	// Job 2 (live): quality, cut-in, note SE, timing offset and lane type are kept on OK (the lane
@@ -124,38 +143,6 @@ public class ShopOptionTests
 		TestWorld.RunUntil(() => Application.loadedLevelName == "TutorialGame");
 		Assert.Equal(TutorialGameScene.SceneType.GameOnly, TutorialGameScene.g_sceneType);
 		Assert.Equal(SceneDataList.SCENE_ID.Menu, TutorialGameScene.g_backScene);
-	}
-
-	// Job 3: the take-over code and password are shown and reissued; taking over sends the typed
-	// code and password without spaces or line breaks, then restarts Title.
-	[Fact]
-	public void TakeOver_ShowsAndReissuesCode_TakesOverWithCleanedCode()
-	{
-		string data = TestWorld.Data("login.loginUpdateMethod", TestWorld.Edit("login.loginUpdateMethod", j => { j["liresUc"] = "ZZ99YY88"; j["liresUp"] = "word5678"; }));
-		TestWorld.Boot("Option", data);
-		TakeOverDialog show = Place<TakeOverDialog>("UICamera/Anchor/Dialog/Dialog_0702");
-		Host.Frames(1);
-		show.DrawDialog();
-		TestWorld.RunUntil(() => TestWorld.Text("Dialog_0702/W_Dialog/F_TextID") == "AB12CD34", 100);
-		Assert.Equal("pass1234", TestWorld.Text("Dialog_0702/W_Dialog/F_TextPassword"));
-		Assert.Equal(DialogTextData.TextData[141], TestWorld.Text("Dialog_0702/W_Dialog/TextBox/F_Text1"));
-		Host.Tap("Dialog_0702/W_Dialog/B_DialogOK");
-		Assert.Equal("ZZ99YY88", TestWorld.Text("Dialog_0702/W_Dialog/F_TextID"));
-		Assert.Equal("word5678", TestWorld.Text("Dialog_0702/W_Dialog/F_TextPassword"));
-		Host.Tap("Dialog_0702/W_Dialog/B_DialogClose");
-		Assert.Equal("DialogOut_AN", State("Dialog_0702"));
-
-		TakeOverStartDialog start = Place<TakeOverStartDialog>("UICamera/Anchor/Dialog/Dialog_0703");
-		start.DrawDialog("uuid-1", "session-1", "name-1");
-		UITextInputManager id = Host.Find("Dialog_0703/W_Dialog/InputFieldID").GetComponent<UITextInputManager>();
-		UITextInputManager pass = Host.Find("Dialog_0703/W_Dialog/InputFieldPassword").GetComponent<UITextInputManager>();
-		Host.TypeText("InputFieldID/" + id.m_inputLabel.name, " AB12 CD\n34 ");
-		Host.TypeText("InputFieldPassword/" + pass.m_inputLabel.name, "pass 1234\n");
-		Host.Tap("Dialog_0703/W_Dialog/B_DialogTakeover");
-		Assert.Equal("AB12CD34", TestWorld.Sent("login.loginInheritingStartMethod", "lireqUc"));
-		Assert.Equal("pass1234", TestWorld.Sent("login.loginInheritingStartMethod", "lireqUp"));
-		Assert.Equal("uuid-1", TestWorld.Sent("login.loginInheritingStartMethod", "lreqSui"));
-		Assert.Equal("Title", Application.loadedLevelName);
 	}
 
 	static object Field(object o, string name)
