@@ -140,6 +140,14 @@ public class MessageDialog : MonoBehaviour
 
     private void ButtonClick(string name)
     {
+        // The count is lowered before the callbacks run, so a callback that opens another dialog
+        // sees its own increment counted on top of a balanced count, and one that changes scene
+        // (which resets the count) does not leave it at -1.
+        if (this.OpenFlg)
+        {
+            this.OpenFlg = false;
+            SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount--;
+        }
         if (this.m_dialog001)
         {
             if (name == "close")
@@ -177,13 +185,6 @@ public class MessageDialog : MonoBehaviour
                     this.m_canselCallback();
                 }
             }
-        }
-        // The count is lowered before the out animation plays, so a callback that opens another
-        // dialog sees its own increment counted on top of a balanced count.
-        if (this.OpenFlg)
-        {
-            this.OpenFlg = false;
-            SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount--;
         }
         // The out animation plays even when the dialog was already closed, so a late second click
         // replays it.

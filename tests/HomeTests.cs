@@ -76,7 +76,7 @@ public class HomeTests
 		if (state != null) Assert.Equal(state, Host.Find(part).GetComponent<Animator>().CurrentStateName);
 	}
 
-	// Job 2 + 6: tweet asks first in the message dialog (the OK path needs the asset's OK/cancel layout flag, which no stand-in gives).
+	// Job 2 + 6: tweet asks first in the message dialog.
 	[Fact]
 	public void Tweet_AsksInMessageDialog()
 	{
@@ -85,6 +85,20 @@ public class HomeTests
 		Host.Tap("B_TwitterUp");
 		Assert.Equal(DialogTextData.TextData[107], TestWorld.Text("Dialog_0003/W_Dialog/F_DialogText"));
 		Assert.Equal("DialogIn_AN", Host.Find("Dialog_0003").GetComponent<Animator>().CurrentStateName);
+	}
+
+	// Job 6 rule: OK on a message dialog whose callback changes scene leaves no dialog counted open in the next scene.
+	[Fact]
+	public void MessageDialog_OkChangingScene_LeavesNoDialogOpen()
+	{
+		BootHome();
+		MessageDialog dialog = GameObject.Find("UICamera/Anchor/Dialog/Dialog_0002").GetComponent<MessageDialog>();
+		Host.Frames(1);
+		dialog.DrawDialog(DialogTextData.TextData[107], () => FadeInOut.LoadSceneFade("Friend", 0.5f, Color.white), null);
+		Host.Tap("Dialog_0002/W_Dialog/B_DialogOK");
+		WaitScene("Friend");
+		Assert.Equal(0, SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount);
+		Assert.False(SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenFlg);
 	}
 
 	static MessageCommonDialog CommonDialog(MessageCommonDialog.DialogType type)
