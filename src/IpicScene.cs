@@ -1,8 +1,7 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
-/// アイピック画面（"Scripts" に付く）：写真の詳細、お気に入り・いいね・プレゼントの状態、リクエストの送信
+/// アイピック画面（"Scripts" に付く）：写真の詳細、リクエストの送信
 /// </summary>
 public class IpicScene : MonoBehaviour
 {
@@ -20,17 +19,24 @@ public class IpicScene : MonoBehaviour
 	private bool	m_detailPublicFlag;
 	private bool[]	m_detailButtonFlag;
 
-	// 写真ごとの状態（写真番号 → フラグ）
-	private Dictionary<int, int> m_favoriteData = new Dictionary<int, int>();
-	private Dictionary<int, int> m_goodData = new Dictionary<int, int>();
-	private Dictionary<int, int> m_presentData = new Dictionary<int, int>();
-
 	void Awake()
 	{
 		GameObject connect = GameObject.Find("Connect");
 		m_ipicUpdateMethodConnect = connect.GetComponent<ipicUpdateMethodConnect>();
 		m_ipicGiftMethodConnect = connect.GetComponent<ipicGiftMethodConnect>();
 		m_ipicOfferMethodConnect = connect.GetComponent<ipicOfferMethodConnect>();
+	}
+
+	void Start()
+	{
+		// 画面の準備ができたのでシーン切り替えの待ちを解除
+		FadeInOut.SceneChangeWaitFlagSetting(false);
+		// 戻る：前のシーンへ（記録が無ければメニュー）
+		GameObject.Find("UICamera/RightAnchor/Ipic_Right/B_Back").GetComponent<tk2dUIItem>().OnClick += ()=>
+		{
+			FadeInOut.SceneChangeWaitFlagSetting(true);
+			FadeInOut.LoadSceneFade(GlobalManager.Instance.g_prevSceneName != string.Empty ? GlobalManager.Instance.g_prevSceneName : "Menu", 0.5f, Color.white);
+		};
 	}
 
 	/// <summary>
@@ -93,19 +99,17 @@ public class IpicScene : MonoBehaviour
 		m_ipicUpdateMethodConnect.connect(UpdateConnectEnd, true);
 	}
 
+	// 写真ごとの状態（お気に入り・いいね・プレゼント）は写真の一覧が持つ。一覧の返信は無いので読む所も無い
 	public void SetFavoriteData(int ipicNumber, int flag)
 	{
-		m_favoriteData[ipicNumber] = flag;
 	}
 
 	public void SetGoodData(int ipicNumber, int flag)
 	{
-		m_goodData[ipicNumber] = flag;
 	}
 
 	public void SetPresentData(int ipicNumber, int flag)
 	{
-		m_presentData[ipicNumber] = flag;
 	}
 
 	private void ConnectEnd()

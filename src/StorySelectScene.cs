@@ -8,6 +8,18 @@ public class StorySelectScene : MonoBehaviour
 	// 選択済み（二重タップでシーン移動を重ねない）
 	private bool m_selectFlag = false;
 
+	void Start()
+	{
+		// 画面の準備ができたのでシーン切り替えの待ちを解除
+		FadeInOut.SceneChangeWaitFlagSetting(false);
+		// 戻る：前のシーンへ（記録が無ければメニュー）
+		GameObject.Find("UICamera/RightAnchor/StorySelect_Right/B_Back").GetComponent<tk2dUIItem>().OnClick += ()=>
+		{
+			FadeInOut.SceneChangeWaitFlagSetting(true);
+			FadeInOut.LoadSceneFade(GlobalManager.Instance.g_prevSceneName != string.Empty ? GlobalManager.Instance.g_prevSceneName : "Menu", 0.5f, Color.white);
+		};
+	}
+
 	/// <summary>
 	/// アイドルのタイルを選択：そのアイドルのストーリーへ
 	/// </summary>
@@ -28,7 +40,7 @@ public class StorySelectScene : MonoBehaviour
 	/// </summary>
 	public void DrawCharIconEvent(int objectNumber)
 	{
-		Debug.Log("[DrawCharIconEvent] : " + objectNumber);
+		GameObject.Find("PR_IdolStorySelect" + objectNumber).GetComponent<StorySelectCharChose>().m_idolIconScript.DrawIcon();
 	}
 
 	/// <summary>

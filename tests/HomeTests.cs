@@ -62,6 +62,18 @@ public class HomeTests
 		WaitScene(scene);
 	}
 
+	// Issue 20: Ipic and story select release the loading overlay once ready (no time-out back to Title).
+	[Theory]
+	[InlineData("m_popButton[3]", "Ipic")]
+	[InlineData("B_MenuStory", "StorySelect")]
+	public void Screen_ReleasesLoadingOverlay(string button, string scene)
+	{
+		BootHome();
+		Host.Tap(button);
+		WaitScene(scene);
+		TestWorld.RunUntil(() => !FadeInOut.Fading, 300);
+	}
+
 	// Job 2: the home buttons that open a part of the screen: hide UI, tweet mode, coordinate (room edit: see Room_).
 	[Theory]
 	[InlineData("m_hideButton", "m_hideObj[0]", "PositionMenuOut_AN")]

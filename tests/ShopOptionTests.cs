@@ -198,6 +198,8 @@ public class ShopOptionTests
 		idol.SetIdolName("鳳京 奏");
 		idol.SetStoryNumber(3);
 		idol.SetNotOpenImage(true);
+		idol.SetCharIconLoad(4);	// the loaded icon is drawn on the tile
+		TestWorld.RunUntil(() => !idol.m_idolIconScript.transform.FindChild("S_Element").gameObject.activeSelf, 100);
 		Assert.StartsWith("tapped", Host.Tap("PR_IdolStorySelect1/B_Button"));
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Story");
 		Assert.Equal(4, Gm.g_storySelectIdolIndex);
