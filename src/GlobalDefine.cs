@@ -83,12 +83,12 @@ public class GlobalDefine
 	}
 
 	/// <summary>
-	/// レイド応援状態
+	/// レイド応援状態（ersresUs の値）
 	/// </summary>
 	public enum RaidSupportStatus
 	{
-		RAID_SUPPORT_NONE = 0,		//未参戦
-		RAID_SUPPORT_COMPLETE = 1,	//応援済み
+		RAID_SUPPORT_NONE = 1,		//未参戦（new）
+		RAID_SUPPORT_COMPLETE = 2,	//応援済み
 	}
 
 	/// <summary>

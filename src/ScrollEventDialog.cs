@@ -1,16 +1,18 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
 /// Event ranking and event reward dialogs. The ranking rows are made once (SetRankingPrefabInit)
 /// and filled from event.eventRankingMethod; the reward dialog lists the rank borders of
-/// event.eventRewardMethod with their rewards and the player's points and rank.
+/// event.eventRewardMethod with their rewards, then the bonus rows, and the player's points and rank.
 /// </summary>
 public class ScrollEventDialog : MonoBehaviour
 {
 	private const float ROW_HEIGHT = 1.22f;
 
 	private List<ScrollEventDialogRankingMainView> m_rankingRow = new List<ScrollEventDialogRankingMainView>();
+	private List<ScrollDialogMusicInfoItem> m_rewardRow = new List<ScrollDialogMusicInfoItem>();
 	private bool m_prefabLoadingFlag;
 	private bool m_initFlag;
 	private BGMEffectManager m_soundManager;
@@ -91,6 +93,9 @@ public class ScrollEventDialog : MonoBehaviour
 			m_rankingRow[i].SetScore(m_eventRankingResponse.erresRsl[i], true);
 			m_rankingRow[i].SetUserName(user.updUn);
 			m_rankingRow[i].SetUserID(user.updUi);
+			m_rankingRow[i].SetPRank(user.updUr);
+			m_rankingRow[i].SetVsRank(user.updBr);
+			StartCoroutine(m_rankingRow[i].SetClassNumber(i + 1));
 			count++;
 		}
 		transform.FindChild("W_Dialog/ScrollArea").GetComponent<tk2dUIScrollableArea>().ContentLength = ROW_HEIGHT * count;
@@ -108,31 +113,63 @@ public class ScrollEventDialog : MonoBehaviour
 		m_eventRewardMethodConnect.connect(EventRewardMethodConnectEnd, true);
 	}
 
-	/// <summary>
-	/// One line per rank border: "up to rank N: reward names".
-	/// </summary>
 	private void EventRewardMethodConnectEnd()
 	{
 		m_eventRewardResponse = new EventRewardResponse();
 		m_eventRewardResponse.setData(m_eventRewardMethodConnect.resultData);
-
-		string text = string.Empty;
-		for (int i = 0; m_eventRewardResponse.erresBr != null && i < m_eventRewardResponse.erresBr.Length; i++)
-		{
-			text += m_eventRewardResponse.erresBr[i] + CommonTextData.TextData[32] + " :";
-			for (int j = 0; m_eventRewardResponse.erresRrl != null && i < m_eventRewardResponse.erresRrl.GetLength(0) && j < m_eventRewardResponse.erresRrl.GetLength(1); j++)
-			{
-				if (m_eventRewardResponse.erresRrl[i, j] != null)
-				{
-					text += " " + m_eventRewardResponse.erresRrl[i, j].idIn + "x" + m_eventRewardResponse.erresRrl[i, j].idInu;
-				}
-			}
-			text += "\n";
-		}
-		transform.FindChild("W_Dialog/F_RewardList").GetComponent<TextMesh>().text = text;
 		transform.FindChild("W_Dialog/F_MyRank").GetComponent<TextMesh>().text = string.Empty + m_eventRewardResponse.erresEr + CommonTextData.TextData[32];
 		transform.FindChild("W_Dialog/F_MyPoint").GetComponent<TextMesh>().text = string.Empty + m_eventRewardResponse.erresEp + CommonTextData.TextData[18];
+		StartCoroutine(DrawRewardRows());
+	}
+
+	/// <summary>
+	/// One reward row per rank border (erresBr rank, erresRrp points, erresRrl items), then one per bonus
+	/// (erresBrb rank, erresRrbb number, erresRrbl items).
+	/// </summary>
+	private IEnumerator DrawRewardRows()
+	{
+		EventRewardResponse res = m_eventRewardResponse;
+		int rankNum = res.erresBr == null ? 0 : res.erresBr.Length;
+		int rowNum = rankNum + (res.erresBrb == null ? 0 : res.erresBrb.Length);
+		GameObject rowPrefab = (GameObject)Resources.Load("Prefabs/List/PR_EventRewardList");
+		while (m_rewardRow.Count < rowNum)
+		{
+			GameObject row = Instantiate(rowPrefab) as GameObject;
+			row.name = "PR_EventRewardList" + (m_rewardRow.Count + 1);
+			row.transform.SetParent(transform.FindChild("W_Dialog/ScrollArea/Content"));
+			row.transform.localPosition = new Vector3(0.0f, -ROW_HEIGHT * m_rewardRow.Count, 0.0f);
+			m_rewardRow.Add(row.GetComponent<ScrollDialogMusicInfoItem>());
+		}
+		// The rows look up their parts in Start.
+		yield return null;
+		for (int i = 0; i < m_rewardRow.Count; i++)
+		{
+			m_rewardRow[i].gameObject.SetActive(i < rowNum);
+			if (i < rankNum)
+			{
+				m_rewardRow[i].Init(null, res.erresBr[i] + CommonTextData.TextData[32], res.erresRrp[i] + CommonTextData.TextData[18], RewardItems(res.erresRrl, i));
+			}
+			else if (i < rowNum)
+			{
+				m_rewardRow[i].Init(null, res.erresBrb[i - rankNum] + CommonTextData.TextData[32], res.erresRrbb[i - rankNum] + CommonTextData.TextData[5], RewardItems(res.erresRrbl, i - rankNum));
+			}
+		}
+		transform.FindChild("W_Dialog/ScrollArea").GetComponent<tk2dUIScrollableArea>().ContentLength = ROW_HEIGHT * rowNum;
 		OpenDialog();
+	}
+
+	// The items of row `index` of a reward list (empty cells left out).
+	private ItemData[] RewardItems(ItemData[,] list, int index)
+	{
+		List<ItemData> items = new List<ItemData>();
+		for (int j = 0; list != null && index < list.GetLength(0) && j < list.GetLength(1); j++)
+		{
+			if (list[index, j] != null)
+			{
+				items.Add(list[index, j]);
+			}
+		}
+		return items.ToArray();
 	}
 
 	private void OpenDialog()

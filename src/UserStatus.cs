@@ -18,8 +18,11 @@ public class UserStatus : MonoBehaviour {
 	private string m_serverTime;
 	// バトルポイント表示フラグ
 	private bool m_vsPointFlg;
-	// 討伐ポイント回復までの時間(秒)、レイドボスの残り時間(秒)：ユーザーデータに無いので 0
-	private float m_subdueTime = 0.0f;
+	// 討伐ポイント1つの回復時間(秒)
+	public static float SUBDUE_RECOVERY_TIME = 1800.0f;
+	// 討伐ポイント回復までの時間(秒)：最大未満の間数える(シーンをまたいで続く)
+	private static float m_subdueTime = 0.0f;
+	// レイドボスの残り時間(秒)：ホームの応答に無いので 0
 	private float m_raidBossTime = 0.0f;
 
 	/// <summary>
@@ -38,7 +41,30 @@ public class UserStatus : MonoBehaviour {
 	{
 		m_userData = userData;
 		m_serverTime = serverTime;
+		if(m_userData.udBp >= VS_POINT_MAX){
+			m_subdueTime = 0.0f;
+		}else if(m_subdueTime <= 0.0f){
+			m_subdueTime = SUBDUE_RECOVERY_TIME;
+		}
 		Draw();
+	}
+
+	/// <summary>
+	/// 討伐ポイントの回復時間を数え、終わったら1つ回復する
+	/// </summary>
+	private void Update()
+	{
+		if(m_subdueTime <= 0.0f){
+			return;
+		}
+		m_subdueTime -= Time.deltaTime;
+		if(m_subdueTime <= 0.0f){
+			m_userData.udBp++;
+			if(m_userData.udBp < VS_POINT_MAX){
+				m_subdueTime += SUBDUE_RECOVERY_TIME;
+			}
+			Draw();
+		}
 	}
 
 	public UserData GetUserData()

@@ -28,6 +28,8 @@ public class EventTests
 
 	static string Title() { return Host.Find("Dialog_0415/W_Dialog/F_Title").GetComponent<tk2dSprite>().CurrentSprite.name; }
 
+	static string Sprite(string path) { return Host.Find(path).GetComponent<tk2dSprite>().CurrentSprite.name; }
+
 	static bool Open(string dialog) { return TestWorld.Active(dialog) && Host.Show(dialog).Split('\n')[0].Contains("DialogIn_AN"); }
 
 	static void ToEventTop()
@@ -53,12 +55,16 @@ public class EventTests
 		TestWorld.RunUntil(() => Count("event.eventRankingMethod") == 1);
 		TestWorld.RunUntil(() => TestWorld.Text("PR_EventRankingList2/F_UserName") == "プレイヤーB");
 		Assert.Equal("9000pt", TestWorld.Text("PR_EventRankingList1/F_Score"));
+		Assert.Equal("ProducerRank_003_I", Sprite("PR_EventRankingList1/I_PRank"));
+		Assert.Equal("VersusRank_001_I", Sprite("PR_EventRankingList1/I_VSRank"));
 		Assert.Equal("42" + CommonTextData.TextData[32], TestWorld.Text("Dialog_0414/W_Dialog/F_MyRank"));
 		Host.Tap("Dialog_0414/W_Dialog/B_Close");
 		Host.Tap("m_leftObj/EventTop/B_Reward");
 		TestWorld.RunUntil(() => Count("event.eventRewardMethod") == 1);
 		TestWorld.RunUntil(() => Host.Show("Dialog_0401Reward").Contains("DialogIn_AN"));
-		Assert.StartsWith("1位 : イベントメダルx50\n", TestWorld.Text("Dialog_0401Reward/W_Dialog/F_RewardList"));
+		Assert.Equal("10位", TestWorld.Text("PR_EventRewardList2/F_MusicTitleText"));
+		Assert.Equal("500pt", TestWorld.Text("PR_EventRewardList2/F_MusicInfoText"));
+		TestWorld.RunUntil(() => Host.Show("PR_EventRewardList4").Contains("sprite=ItemIcon_002_201"));	// the bonus row
 		Host.Tap("Dialog_0401Reward/W_Dialog/B_Close");
 		Host.Tap("m_rightObj/EventTop/B_Help");
 		Assert.Equal(DialogTextData.TextData[202], TestWorld.Text("Dialog_Event/W_Dialog/F_DialogText"));
@@ -130,7 +136,7 @@ public class EventTests
 	[InlineData("2026-12-13 18:30:00", 5, "Event")]	// ended 30 minutes before the server time
 	public void SupportListAttack_X4(string end, int badges, string scene)
 	{
-		BootEvent(Reply(j => { j["gcresUd"]["udBp"] = badges; }), "event.eventRaidSupportMethod", TestWorld.Edit("event.eventRaidSupportMethod", j => { j["ersresSt"][0] = end; }));
+		BootEvent(Reply(j => { j["gcresUd"]["udBp"] = badges; }), "event.eventRaidSupportMethod", TestWorld.Edit("event.eventRaidSupportMethod", j => { j["ersresSt"][0] = end; j["ersresUs"][0] = 2; }));
 		Host.Tap("m_raidLeftObj/B_SupportList");
 		TestWorld.RunUntil(() => TestWorld.Active("Dialog_0416/W_Dialog/ScrollArea/Content/PR_SupportList(Clone)"));
 		Host.Tap("Dialog_0416/W_Dialog/ScrollArea/Content/PR_SupportList(Clone)");
@@ -149,6 +155,41 @@ public class EventTests
 			Assert.Equal((int)GlobalDefine.BattleType.EVENT_RAID_RIP_QUADRUPLE_ATK, Gm.g_battleStartRaidData.raidAtkType);
 			Assert.Equal(9002L, Gm.g_battleStartRaidData.m_raidId);
 		}
+	}
+
+	// Rule: the support status of the reply: 1 (new) opens the free first attack with the new mark, 2 (joined) the normal/x4 buttons with the joined mark.
+	[Theory]
+	[InlineData(1, "FirstAttack", "S_New", "AttackButton")]
+	[InlineData(2, "AttackButton", "S_Support", "FirstAttack")]
+	public void SupportRow_StatusPicksThePanel(int status, string panel, string mark, string hidden)
+	{
+		BootEvent(null, "event.eventRaidSupportMethod", TestWorld.Edit("event.eventRaidSupportMethod", j => { j["ersresUs"][0] = status; }));
+		Host.Tap("m_raidLeftObj/B_SupportList");
+		TestWorld.RunUntil(() => TestWorld.Active("Dialog_0416/W_Dialog/ScrollArea/Content/PR_SupportList(Clone)/" + mark));
+		Host.Tap("Dialog_0416/W_Dialog/ScrollArea/Content/PR_SupportList(Clone)");
+		TestWorld.RunUntil(() => Host.Show("Dialog_0906").Contains("DialogIn_AN"));
+		Assert.True(TestWorld.Active("Dialog_0906/W_Dialog/" + panel));
+		Assert.True(TestWorld.Active("Dialog_0906/W_Dialog/ListObject/PR_SupportList(Clone)/" + mark));
+		Assert.False(TestWorld.Active("Dialog_0906/W_Dialog/" + hidden));
+	}
+
+	// Rule: below 5 badges the recovery time counts down and gives a badge back when it ends, then starts again until 5 show the max mark.
+	[Fact]
+	public void Badges_CountDownAndComeBack()
+	{
+		TestWorld.Boot("Maintenance", TestWorld.Data("event.eventMethod", Reply(j => { j["gcresUd"]["udBp"] = 3; })));
+		UserStatus.SUBDUE_RECOVERY_TIME = 20.0f;	// 1800 s in the game
+		Gm.setConfigData("EVENT_GUID,1,2\nEVENT_TREND,1,1");
+		Host.Scene("Event");
+		string gauge = "m_raidLeftObj/RaidInfo/BadgeGauge/";
+		TestWorld.RunUntil(() => TestWorld.Text(gauge + "BattleTime/F_Time") == "00:15");
+		Assert.False(TestWorld.Active(gauge + "S_BattleMax"));
+		Assert.Equal("UserStatus_BattleCircle_001", Sprite(gauge + "I_Circle4"));
+		TestWorld.RunUntil(() => Sprite(gauge + "I_Circle4") == "UserStatus_BattleCircle_003");
+		Assert.Equal("00:19", TestWorld.Text(gauge + "BattleTime/F_Time"));
+		TestWorld.RunUntil(() => TestWorld.Active(gauge + "S_BattleMax"));
+		Assert.Equal("UserStatus_BattleCircle_003", Sprite(gauge + "I_Circle5"));
+		Assert.False(TestWorld.Active(gauge + "BattleTime"));
 	}
 
 	// Job 4: ask for support sends the raid id and turns the button into "sent"; the support list and the subjugation history fetch and list their rows.
