@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using LitJson;
 using UnityEngine;
 using Xunit;
@@ -112,11 +111,6 @@ public class GachaTests
 	public void DrawAgain_TooFewGems_OpensBuyPrompt_Unpaid()
 	{
 		Direction(inu: 100, ic: 10);	// 300 held, 1000 needed
-		// The question dialog's layout (DIALOG_016, OK and cancel) is a value of the scene asset; set it and let its Start wire it.
-		MessageCommonDialog question = ((GachaDirectionScene)UnityEngine.Object.FindObjectOfType(typeof(GachaDirectionScene))).m_buyQuestionDialog;
-		question.m_dialogType = MessageCommonDialog.DialogType.DIALOG_016;
-		question.m_dialog16BtnType = MessageCommonDialog.Dialog0016SettingType.ALL_BTN;
-		typeof(MessageCommonDialog).GetMethod("Start", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(question, null);
 		SkipToResult();
 		Assert.True(TestWorld.Active(Right + "DownObject/B_RareGachaAgain/S_NotOpen"));
 		Host.Tap(Right + "DownObject/B_RareGachaAgain");
@@ -154,6 +148,22 @@ public class GachaTests
 		Host.Tap(Right + "DownObject/B_NormalGachaAgain");
 		Assert.Equal(0, Count("gacha.gachaRunMethod"));
 		Assert.Equal(DialogTextData.TextData[154], TestWorld.Text("m_messageDialog/W_Dialog/F_DialogText"));
+	}
+
+	// Gacha top: Home's menu opens the gacha top with the listed gachas; a buy button sends that gacha's values and GachaDirection plays the reply.
+	[Fact]
+	public void Top_ListsGachas_BuyDrawsAndPlays()
+	{
+		TestWorld.Boot("Home");
+		Host.Frames(10);
+		Host.Tap("B_MenuGatya");
+		TestWorld.RunUntil(() => !FadeInOut.Fading && TestWorld.Text("GachaList/Gacha2/F_Title") == "フレンドポイントガチャ");
+		Assert.Equal("桜ジェム 300", TestWorld.Text("GachaList/Gacha1/B_Buy2/F_Price"));
+		Host.Tap("GachaList/Gacha1/B_Buy2");
+		Assert.Contains("\"greqGi\":1,\"greqBt\":0,\"greqIt\":1,\"greqIi\":1,\"greqIc\":3,\"greqInu\":100", Host.Server.Requests.First(r => r.Method == "gacha.gachaRunMethod").Params);
+		TestWorld.RunUntil(() => Application.loadedLevelName == "GachaDirection");
+		SkipToResult();
+		Assert.Equal("300", TestWorld.Text(Right + "DownObject/B_RareGachaAgain/F_JemExpenditure"));
 	}
 
 	// Job 3: back goes to the gacha top (Gacha).

@@ -382,11 +382,12 @@ namespace UnityEngine
 		// Dialogs found by a name with no number: their layout number (only the asset could say).
 		public static readonly Dictionary<string, int> DialogNumbers = new Dictionary<string, int>
 		{
-			{ "m_buyQuestionDialog", 16 },  // GachaDirectionScene: OK/cancel question
+			{ "m_buyQuestionDialog", 16 },  // GachaDirectionScene, GachaScene: OK/cancel question
 		};
 
 		// A dialog prefab's layout is set in its asset; here it follows the number its name ends in ("Dialog_0003" -> 3):
-		// the bool fields m_dialogNNN are true only for that number, an enum field with a member DIALOG_NNN takes it.
+		// the bool fields m_dialogNNN are true only for that number, an enum field with a member DIALOG_NNN takes it;
+		// an enum field with a member ALL_BTN (the layout's button setting) takes it: the asset shows the layout's buttons.
 		static void DialogLayout(Component c)
 		{
 			int n;
@@ -399,6 +400,7 @@ namespace UnityEngine
 				System.Text.RegularExpressions.Match fm = System.Text.RegularExpressions.Regex.Match(f.Name, @"^m_dialog(\d+)$");
 				if (f.FieldType == typeof(bool) && fm.Success) flags.Add(f);
 				else if (f.FieldType.IsEnum && Enum.IsDefined(f.FieldType, "DIALOG_" + n.ToString("D3"))) f.SetValue(c, Enum.Parse(f.FieldType, "DIALOG_" + n.ToString("D3")));
+				else if (f.FieldType.IsEnum && Enum.IsDefined(f.FieldType, "ALL_BTN")) f.SetValue(c, Enum.Parse(f.FieldType, "ALL_BTN"));
 			}
 			if (flags.Exists(f => int.Parse(f.Name.Substring(8)) == n))
 				foreach (System.Reflection.FieldInfo f in flags) f.SetValue(c, int.Parse(f.Name.Substring(8)) == n);
