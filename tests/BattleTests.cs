@@ -96,6 +96,36 @@ public class BattleTests
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Result");
 	}
 
+	// Issue 19: the Battle top from Home's menu bar shows the unit, ranking and rewards on their
+	// replies and the opponent the search finds; the start fights that opponent in BattleGame2, and
+	// Result goes back to the top, which shows the rank change of the battle's reply.
+	[Fact]
+	public void BattleTop_FindsOpponent_BattlesIt_BackToTopWithRankChange()
+	{
+		TestWorld.Boot("Home", TestWorld.Data(
+			"battle.battleEnemyMethod", TestWorld.Edit("battle.battleEnemyMethod", j => { j["beresEl"][0]["updUi"] = 77; j["beresEl"][0]["updUn"] = "強敵X"; }),
+			"battle.battleResultMethod", TestWorld.Edit("battle.battleResultMethod", j => j["brresBru"] = new JsonArray(2, 3))));
+		Host.Frames(10);
+		Host.Tap("B_MenuBattle");
+		TestWorld.RunUntil(() => TestWorld.Text("Battle/Unit/F_UnitName") == "ユニットA");
+		Host.Frames(30);
+		Host.Tap("Battle/B_Ranking");
+		Host.Tap("Battle/B_Reward");
+		Assert.Equal("ランカーA", TestWorld.Text("Battle/Ranking/Item0/F_UserName"));
+		Assert.Equal("コイン x300", TestWorld.Text("Battle/Reward/Item0/F_ItemName"));
+		Host.Tap("Battle/B_Search");
+		Assert.Equal("強敵X", TestWorld.Text("Battle/Enemy/F_UserName"));
+		Host.Tap("Battle/B_Start");
+		Rounds(() => TestWorld.Text("TotalWinnerCut/WinnerName/F_UserName") != null);
+		Assert.Equal("77", TestWorld.Sent("battle.battleStartMethod", "brreqEi"));
+		Host.Key("Mouse0");
+		TestWorld.RunUntil(() => Application.loadedLevelName == "Result");
+		Host.Frames(120);
+		foreach (string tap in new[] { "m_skip", "m_skip", "Dialog_0413/W_Dialog/B_DialogOK", "m_skip", "m_skip" }) { Host.Tap(tap); Host.Frames(40); }
+		TestWorld.RunUntil(() => State("Dialog_0410/W_Dialog/BattleRankUp") == "DialogBattleRankUp_AN");
+		Assert.Equal("Battle", Application.loadedLevelName);
+	}
+
 	// BattleGameScene2: a lost battle (brresBr[0] 2) shows the opponent's unit as total winner.
 	[Fact]
 	public void Battle_Lost_TotalWinnerIsTheOpponent()
