@@ -12,6 +12,12 @@ public class AssetBundleManager : MonoBehaviour
 	private AssetBundleLoadManager _load_manager;
 	
 	private const int CACHE_LOADER_NUM = 4;
+
+	// BeginLoad の第3引数（ダウンロードの種類）
+	public enum DownType
+	{
+		TEXTURE2D = 1,
+	}
 	private AssetBundleCacheLoader[] _cache_loader;
 	
 	

@@ -990,6 +990,18 @@ public class GlobalManager : SingletonMonoBehaviour<GlobalManager>
 		return minStr;
 	}
 
+	//シーン移動の戻り値：[0] 遷移先
+	public enum TransScene
+	{
+		NewsDialog = 3,	//お知らせダイアログ（ホーム）
+	}
+
+	//シーン移動の戻り値：[1] リンクの開き方
+	public enum eTransLinkMode
+	{
+		ClickOpen = 1,	//クリックで開く
+	}
+
 	//シーン移動
 	public int[] MoveSceneChange( int id, int subId )
 	{

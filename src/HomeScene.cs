@@ -1891,7 +1891,7 @@ public class HomeScene : MonoBehaviour
 				// Copy captured by the load callback so each banner fills its own slot.
 				int index = i;
 				m_bannerSprite[index] = new Sprite();
-				m_bannerAssetData[index] = m_resouceManager.transform.GetComponent<AssetBundleManager>().BeginLoad(SingletonMonoBehaviour<GlobalManager>.Instance.assetUrl+SingletonMonoBehaviour<GlobalManager>.Instance.GetAssetFileName(45,tmpIndex[index]),SingletonMonoBehaviour<GlobalManager>.Instance.GetPrefabFilename(45,tmpIndex[index]),1,delegate(){BannerLoadEnd(index);});
+				m_bannerAssetData[index] = m_resouceManager.transform.GetComponent<AssetBundleManager>().BeginLoad(SingletonMonoBehaviour<GlobalManager>.Instance.assetUrl+SingletonMonoBehaviour<GlobalManager>.Instance.GetAssetFileName(45,tmpIndex[index]),SingletonMonoBehaviour<GlobalManager>.Instance.GetPrefabFilename(45,tmpIndex[index]),(int)AssetBundleManager.DownType.TEXTURE2D,delegate(){BannerLoadEnd(index);});
 			}
 		}
 	}

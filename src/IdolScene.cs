@@ -131,18 +131,18 @@ public class IdolScene : MonoBehaviour
 		for (int i = 0; i < num; i++)
 		{
 			IdolAllData idol = m_idolResponse.iresId[i];
-			// プロフィールの文言（IdolProfTextData の1行）
+			// プロフィールの文言（IdolProfTextData の1行、行の無いアイドルは0行目の空欄）
 			if (idol.ipdresPt == null)
 			{
 				idol.ipdresPt = new string[(int)IdolProfTextData.PROF_ID.MAX];
 				for (int j = 0; j < idol.ipdresPt.Length; j++)
 				{
-					idol.ipdresPt[j] = IdolProfTextData.IdolProfText[idol.idIi, j];
+					idol.ipdresPt[j] = IdolProfTextData.IdolProfText[idol.idIi < IdolProfTextData.IdolProfText.GetLength(0) ? idol.idIi : 0, j];
 				}
 			}
 			m_fashonCoordinate[i] = new FashionCoordinate();
 			m_characterProfile[i] = new CharacterProfile();
-			m_characterProfile[i].init(idol.idIi, IdolNameTextData.IdolName[idol.idIi], idol.idMd.mdPi, 1.0f, Vector3.one, Vector3.one, Vector3.one, null);
+			m_characterProfile[i].init(idol.idIi, IdolNameTextData.IdolName[idol.idIi], idol.idMd.mdPi, 1.0f, Vector3.one, Vector3.one, Vector3.one, idol.idMd.mdIst);
 		}
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_idolAllData = m_idolResponse.iresId;
 
@@ -234,11 +234,14 @@ public class IdolScene : MonoBehaviour
 	}
 
 	/// <summary>
-	/// After a skin change: the list entry of the idol at index takes the new skin.
+	/// The list entry at index takes the new skin (type 1, a skin change) or, for another type, the idol and its skin.
 	/// </summary>
 	public void UpdateCharImage(int index, int idolId, int skinId, int type)
 	{
-		m_idolResponse.iresId[index].idIi = idolId;
+		if (type != 1)
+		{
+			m_idolResponse.iresId[index].idIi = idolId;
+		}
 		m_idolResponse.iresId[index].idIs = skinId;
 		m_profileChangeFlg = true;
 		SingletonMonoBehaviour<GlobalManager>.Instance.GlobalIdolAllDataUpdate(new IdolAllData[] { m_idolResponse.iresId[index] });

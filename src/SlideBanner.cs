@@ -348,7 +348,7 @@ public class SlideBanner : MonoBehaviour {
 					int[] returnInit = SingletonMonoBehaviour<GlobalManager>.Instance.MoveSceneChange (linkId, m_subLinkId[m_nowPage]);
 					// The news dialog opens only when the scene change resolves to the news dialog
 					// in click-open mode.
-					if (returnInit [0] == (int)SceneDataList.SCENE_ID.Home && returnInit [1] == 1) {
+					if (returnInit [0] == (int)GlobalManager.TransScene.NewsDialog && returnInit [1] == (int)GlobalManager.eTransLinkMode.ClickOpen) {
 						m_newsResponse = new NewsResponse ();
 						m_newsResponse.setData (m_newsMethodConnect.resultData);
 						GameObject.Find ("Dialog_0101").GetComponent<NewsDialog> ().DrawDialog (m_newsResponse, null);

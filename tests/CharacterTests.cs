@@ -274,46 +274,25 @@ public class CharacterTests
 		Assert.Equal(50f, Weight(face, "Morph.O_01"), 1);
 	}
 
-	// Rule: the motion tables: (scene, personality, idol) with the idol's own row before the common row (idol 0), (id, personality); else neutral.
+	// Rule: the shipped motion tables: (scene, personality, idol or the common idol 0) and (id, personality) give {body, face}; else neutral.
 	[Fact]
-	public void MotionTablesPickIdolRowThenCommonRow()
+	public void MotionTablesAnswerFromTheShippedRows()
 	{
-		// the tables are not shipped: this test's own, in the Resources folder for the run
-		string dir = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "TextAsset", "MotionSelect");
-		Assert.False(System.IO.Directory.Exists(dir), "shipped motion tables: test them instead");
-		System.IO.Directory.CreateDirectory(dir);
-		System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "MotionData.txt"), "scene,personality,idol,body,face\r\n33,2,5,11,12\r\n33,2,0,21,22\r\n");
-		System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "MotionPersonalityData.txt"), "id,personality,body,face\n1,2,31,32\n");
-		Action reset = () => {
-			foreach (string f in new[] { "_motion_table", "_personality_table" })
-				typeof(MotionSelectScript).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-		};
-		try
-		{
-			reset();
-			TestWorld.Boot("Empty");
-			Load3dCharAdapter adapter = new Load3dCharAdapter();
-			adapter.Init();
-			bool done = false;
-			adapter.Load(null, Vector3.zero, null, () => done = true);
-			TestWorld.RunUntil(() => done);
-			GameCharacter chara = Body(adapter.getGameCharacterManager());
-			Func<int[]> shown = () => new[] { chara._body_parts.GetComponent<Animator>().GetInteger("animation_status"), chara._face_parts.GetComponent<Animator>().GetInteger("facial_animation_status") };
-			MotionSelectScript.Set3DCharMotion(adapter, 33, 2, 5);
-			Assert.Equal(new[] { 11, 12 }, shown());
-			MotionSelectScript.Set3DCharMotion(adapter, 33, 2, 9);
-			Assert.Equal(new[] { 21, 22 }, shown());
-			MotionSelectScript.Set3DCharMotion(adapter, 33, 5, 2);
-			Assert.Equal(new[] { 0, 0 }, shown());
-			MotionSelectScript.Set3DCharPersonalityMotion(adapter, 1, 2);
-			Assert.Equal(new[] { 31, 32 }, shown());
-			Assert.Equal(new[] { 0, 0 }, MotionSelectScript.getMotionPersonalityData(2, 1));
-		}
-		finally
-		{
-			System.IO.Directory.Delete(dir, true);
-			reset();
-		}
+		TestWorld.Boot("Empty");
+		Load3dCharAdapter adapter = new Load3dCharAdapter();
+		adapter.Init();
+		bool done = false;
+		adapter.Load(null, Vector3.zero, null, () => done = true);
+		TestWorld.RunUntil(() => done);
+		GameCharacter chara = Body(adapter.getGameCharacterManager());
+		Func<int[]> shown = () => new[] { chara._body_parts.GetComponent<Animator>().GetInteger("animation_status"), chara._face_parts.GetComponent<Animator>().GetInteger("facial_animation_status") };
+		MotionSelectScript.Set3DCharMotion(adapter, 33, 2, 5);
+		Assert.Equal(new[] { 33, 1 }, shown());
+		MotionSelectScript.Set3DCharMotion(adapter, 33, 5, 2);
+		Assert.Equal(new[] { 0, 0 }, shown());
+		MotionSelectScript.Set3DCharPersonalityMotion(adapter, 1, 2);
+		Assert.Equal(new[] { 1, 1 }, shown());
+		Assert.Equal(new[] { 0, 0 }, MotionSelectScript.getMotionPersonalityData(2, 1));
 	}
 
 	// Job 5: the dance timeline runs each step at its time (animation now, position at 1.5 s, a move).

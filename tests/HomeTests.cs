@@ -263,6 +263,20 @@ public class HomeTests
 		Assert.Equal("3500", TestWorld.Text("UserStatus/F_Coin"));
 	}
 
+	// Job 3: the reply's three idols are built with their parts (mdDst sub-types) and play the shipped motion table's rows.
+	[Fact]
+	public void Home_IdolsHaveTheirPartsAndTableMotions()
+	{
+		BootHome();
+		for (int i = 1; i <= 3; i++)
+		{
+			GameCharacter c = Host.Find("GameCharacter_" + i).GetComponent<GameCharacter>();
+			Assert.True(c._hair_parts != null && c._face_parts != null && c._body_parts != null && c._leg_parts != null && c._shoes_parts != null);
+			TestWorld.RunUntil(() => c._body_parts.GetComponent<Animator>().GetInteger("animation_status") != 0);
+			Assert.Equal(1, c._face_parts.GetComponent<Animator>().GetInteger("facial_animation_status"));
+		}
+	}
+
 	// Job 7: a login bonus on the home reply: its notice, then the login bonus scene.
 	[Fact]
 	public void Home_LoginBonusOccurred_MovesToLoginBonus()

@@ -83,9 +83,9 @@ public class IdolTests
 		Assert.Equal(1f, Host.Find("m_statusAttBaner[1]").GetComponent<tk2dUIProgressBar>().Value, 3);
 	}
 
-	// Rule: the profile tab reads the idol's own text row, for every idol with a name (the last included).
+	// Rule: the profile tab reads the idol's own text row; the last named idol has none and shows the empty row 0, not another idol's.
 	[Fact]
-	public void ProfileText_LastIdolHasItsRow()
+	public void ProfileText_IdolWithoutRowShowsEmptyRow()
 	{
 		int last = IdolNameTextData.IdolName.Length - 1;
 		BootIdol(TestWorld.Data("idol.idolMethod", TestWorld.Edit("idol.idolMethod", j => { j["iresId"][1]["idIi"] = last; })));
@@ -93,7 +93,8 @@ public class IdolTests
 		TestWorld.RunUntil(() => TestWorld.Text("m_idolCommonObj[1]") == Name(last));
 		Host.Frames(30);
 		Host.Tap("m_idolProfTabObj[2]/Button");
-		Assert.Equal(IdolProfTextData.IdolProfText[last, 0], TestWorld.Text("m_idolProfObj[0]"));
+		Assert.Equal(last, IdolProfTextData.IdolProfText.GetLength(0));
+		Assert.Equal("", TestWorld.Text("m_idolProfObj[0]"));
 	}
 
 	// Job 2: the skin button fetches this idol's skins into the list; picking another sends the update and the idol takes the skin.

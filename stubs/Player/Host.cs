@@ -199,7 +199,7 @@ public static class Host
 		if (c is UnityEngine.UI.Image) { Sprite s = ((UnityEngine.UI.Image)c).sprite; return s == null ? null : "sprite=" + s.name; }
 		if (c is SpriteRenderer) { Sprite s = ((SpriteRenderer)c).sprite; return s == null ? null : "sprite=" + s.name; }
 		if (c is MediaPlayerCtrl) return "state=" + ((MediaPlayerCtrl)c).GetCurrentState();
-		if (c is Animator) { string s = ((Animator)c).CurrentStateName; return s == null ? null : "state=" + s; }
+		if (c is Animator) { string s = ((Animator)c).CurrentStateName, p = ((Animator)c).IntParameters; s = s == null ? null : "state=" + s; return p == null ? s : s == null ? p : s + " " + p; }
 		return null;
 	}
 

@@ -76,6 +76,8 @@ namespace UnityEngine
 
 		// For the host: the state last played on layer 0 (null if none).
 		public string CurrentStateName { get { string s; return m_states.TryGetValue(0, out s) ? s : null; } }
+		// For the host: the integer parameters set (a controller's state picks), "name=value" apart by spaces (null if none).
+		public string IntParameters { get { List<string> l = new List<string>(); foreach (KeyValuePair<string, object> kv in m_params) if (kv.Value is int) l.Add(kv.Key + "=" + kv.Value); return l.Count == 0 ? null : string.Join(" ", l); } }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			string s; m_states.TryGetValue(L(layerIndex), out s);
