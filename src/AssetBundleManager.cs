@@ -13,7 +13,7 @@ public class AssetBundleManager : MonoBehaviour
 	
 	private const int CACHE_LOADER_NUM = 4;
 
-	// BeginLoad の第3引数（ダウンロードの種類）
+	// ダウンロードの種類（BeginLoad の version に渡す）
 	public enum DownType
 	{
 		TEXTURE2D = 1,
