@@ -28,6 +28,8 @@ public class DressIconManager : MonoBehaviour {
 	private onComplete m_callback;
 	// 長押しコールバック
 	private onComplete m_holdCallback;
+	// 長押しが成立したか(成立した押下のクリックは無視する)
+	private bool m_holdFlg;
 
 	void Awake()
 	{
@@ -133,7 +135,13 @@ public class DressIconManager : MonoBehaviour {
 	public void HoldButtonSetting(int type, onComplete callback = null)
 	{
 		m_holdCallback = callback;
-		GetComponent<tk2dUIItem>().OnDown += delegate() { StartCoroutine("HoldCheck"); };
+		GetComponent<tk2dUIItem>().OnDown += delegate() { m_holdFlg = false; StartCoroutine("HoldCheck"); };
+		GetComponent<tk2dUIItem>().OnUp += delegate() { StopCoroutine("HoldCheck"); };
+	}
+
+	public bool GetHoldFlg()
+	{
+		return m_holdFlg;
 	}
 
 	private IEnumerator HoldCheck()
@@ -147,6 +155,7 @@ public class DressIconManager : MonoBehaviour {
 			}
 			yield return 0;
 		}
+		m_holdFlg = true;
 		if(m_holdCallback != null){
 			m_holdCallback();
 		}

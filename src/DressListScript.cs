@@ -2,16 +2,18 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The dress list panel ("PR_DressList") shared by the dress hub, the idol profile's album and the
-/// exchange office. Modes: 2 album (one idol's dresses), 3 improve (a tap improves that dress and
-/// plays the DressImprove scene), 4 sell (taps select, the decide button sells), 5 list (a tap
-/// shows the dress skill), 6 exchange (the exchange goods of one idol; a tap opens the exchange
+/// The dress list panel ("PR_DressList") shared by the dress hub, the idol profile's album, the
+/// coordinate screen and the exchange office. Modes: 1 coordinate (one idol's dresses; a tap picks
+/// the dress for the caller), 2 album (one idol's dresses), 3 improve (a tap asks, then improves
+/// that dress and plays the DressImprove scene), 4 sell (taps select, the decide button asks, then
+/// sells), 5 list (a tap shows the dress skill), 6 exchange (the exchange goods of one idol; a tap opens the exchange
 /// dialog). Back slides the panel out and runs the caller's callback.
 /// </summary>
 public class DressListScript : MonoBehaviour
 {
 	public delegate void onComplete();
 
+	private const int MODE_COORDINATE = 1;
 	private const int MODE_ALBUM = 2;
 	private const int MODE_IMPROVE = 3;
 	private const int MODE_SELL = 4;
@@ -30,6 +32,7 @@ public class DressListScript : MonoBehaviour
 	private List<GameObject> m_iconObj = new List<GameObject>();
 	private List<bool> m_selectFlag = new List<bool>();
 	private IdolAllData m_idolData;
+	private DressData m_selectDress;		// コーディネートで選んだドレス
 
 	// 交換
 	private int m_exchangeEventId;
@@ -88,7 +91,7 @@ public class DressListScript : MonoBehaviour
 		{
 			for (int i = 0; i < argResponse.idresDl.Length; i++)
 			{
-				if (argMode == MODE_ALBUM && argIdol != null && argResponse.idresDl[i].ddIi != argIdol.idIi)
+				if ((argMode == MODE_ALBUM || argMode == MODE_COORDINATE) && argIdol != null && argResponse.idresDl[i].ddIi != argIdol.idIi)
 				{
 					continue;
 				}
@@ -142,6 +145,10 @@ public class DressListScript : MonoBehaviour
 		else if (m_mode == MODE_SELL)
 		{
 			title = (int)MenuTitleTextData.TextIndex.IDOL_DRESS_SELL;
+		}
+		else if (m_mode == MODE_COORDINATE)
+		{
+			title = (int)MenuTitleTextData.TextIndex.COORD;
 		}
 		string text = MenuTitleTextData.TitleText[title];
 		if (m_mode == MODE_EXCHANGE)
@@ -240,15 +247,25 @@ public class DressListScript : MonoBehaviour
 		m_dressSkillDialog.draw(SkillTextData.SkillNameData[dress.ddDst], SkillTextData.SkillCommentData[dress.ddDst]);
 	}
 
+	public DressData GetSelectDress()
+	{
+		return m_selectDress;
+	}
+
 	private void IconClick(int index)
 	{
-		if (m_connectFlag)
+		// 長押しで詳細を出した押下はクリックにしない
+		if (m_connectFlag || m_iconObj[index].GetComponent<DressIconManager>().GetHoldFlg())
 		{
 			return;
 		}
 		m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename(2), false, 100, 0);
 		switch (m_mode)
 		{
+		case MODE_COORDINATE:
+			m_selectDress = m_dressData[index];
+			m_changeCallback();
+			break;
 		case MODE_IMPROVE:
 			DressImprovementConnect(m_dressData[index]);
 			break;
@@ -275,10 +292,24 @@ public class DressListScript : MonoBehaviour
 		m_improvementMethodConnect.m_data.ireqIi = dress.ddIi;
 		m_improvementMethodConnect.m_data.idireqDpt = dress.ddPt;
 		m_improvementMethodConnect.m_data.idireqDi = dress.ddDi;
+		// 確認(実行フラグ0)：返答が生成したIDを実行で送る
 		m_improvementMethodConnect.m_data.idiresIt = 0;
 		m_improvementMethodConnect.m_data.idiresIv = 0;
-		m_improvementMethodConnect.m_data.idiresUp = 1;
-		m_improvementMethodConnect.connect(DressImprovementConnectEnd, true);
+		m_improvementMethodConnect.m_data.idiresUp = 0;
+		m_improvementMethodConnect.connect(DressImprovementConfirmEnd, true);
+	}
+
+	private void DressImprovementConfirmEnd()
+	{
+		IdolDressImprovementResponse response = new IdolDressImprovementResponse();
+		response.setData(m_improvementMethodConnect.resultData);
+		GameObject.Find("UICamera/Anchor/Dialog/Dialog_0003").GetComponent<MessageDialog>().DrawDialog(DialogTextData.TextData[(int)DialogTextData.DialogTextIndex.DIALOG_IMPROVE_CHECK], delegate()
+		{
+			m_improvementMethodConnect.m_data.idiresIt = response.idiresIt;
+			m_improvementMethodConnect.m_data.idiresIv = response.idiresIv;
+			m_improvementMethodConnect.m_data.idiresUp = 1;
+			m_improvementMethodConnect.connect(DressImprovementConnectEnd, true);
+		}, delegate() { m_connectFlag = false; });
 	}
 
 	private void DressImprovementConnectEnd()
@@ -317,9 +348,22 @@ public class DressListScript : MonoBehaviour
 		m_saleMethodConnect.m_data.idireqDpt = sell.ConvertAll(d => d.ddPt).ToArray();
 		m_saleMethodConnect.m_data.idireqDi = sell.ConvertAll(d => d.ddDi).ToArray();
 		m_saleMethodConnect.m_data.idireqIi = sell.ConvertAll(d => d.ddIi).ToArray();
+		// 確認(売却フラグ0)：返答の売却情報IDを実行で送る
 		m_saleMethodConnect.m_data.idiresIt = 0;
 		m_saleMethodConnect.m_data.idiresUp = 0;
-		m_saleMethodConnect.connect(DressSaleConnectEnd, true);
+		m_saleMethodConnect.connect(DressSaleConfirmEnd, true);
+	}
+
+	private void DressSaleConfirmEnd()
+	{
+		IdolDressSaleResponse response = new IdolDressSaleResponse();
+		response.setData(m_saleMethodConnect.resultData);
+		GameObject.Find("UICamera/Anchor/Dialog/Dialog_0003").GetComponent<MessageDialog>().DrawDialog(DialogTextData.TextData[(int)DialogTextData.DialogTextIndex.DIALOG_SELL], delegate()
+		{
+			m_saleMethodConnect.m_data.idiresIt = response.idiresIt;
+			m_saleMethodConnect.m_data.idiresUp = 1;
+			m_saleMethodConnect.connect(DressSaleConnectEnd, true);
+		}, delegate() { m_connectFlag = false; });
 	}
 
 	private void DressSaleConnectEnd()

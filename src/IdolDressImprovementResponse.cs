@@ -16,6 +16,8 @@ public class IdolDressImprovementResponse : CommonResponse
 	public int[] idiresCh;	// チャームボーナス
 	public int idiresMf;	// 最大フラグ
 	public int idiresMfp;	// 最大時のボーナス
+	public int idiresIt;	// 生成された情報ID(確認の返答、実行で送る)
+	public int idiresIv;	// 生成された固有ID(確認の返答、実行で送る)
 
 	private bool dataCheck = false;
 
@@ -36,6 +38,8 @@ public class IdolDressImprovementResponse : CommonResponse
 		idiresCh = JsonDataConverter.ComvertIntArr(data["idiresCh"]);
 		idiresMf = (int)data["idiresMf"];
 		idiresMfp = (int)data["idiresMfp"];
+		idiresIt = (int)data["idiresIt"];
+		idiresIv = (int)data["idiresIv"];
 
 		base.setData(data);
 		dataCheck = true;

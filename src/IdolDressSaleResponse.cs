@@ -2,6 +2,8 @@ public class IdolDressSaleResponse : GameCommonResponse
 {
 
     public int idiresSp;
+    //売却情報ID(確認の返答、実行で送る)
+    public int idiresIt;
 
     //ダータ取得チェック
     private bool dataCheck = false;
@@ -26,6 +28,7 @@ public class IdolDressSaleResponse : GameCommonResponse
 
         // The cast throws if idiresSp is missing or not an integer.
         idiresSp = (int)data["idiresSp"];
+        idiresIt = (int)data["idiresIt"];
 
         //継承元
         base.setData(data);

@@ -76,6 +76,24 @@ public class HomeTests
 		if (state != null) Assert.Equal(state, Host.Find(part).GetComponent<Animator>().CurrentStateName);
 	}
 
+	// Job 2 (issue 22): coordinate lists the idol's dresses; a pick sends the update and dresses the idol; after Back, Home reloads the idol in it.
+	[Fact]
+	public void Coordinate_PickDressSendsAndHomeShowsIt()
+	{
+		BootHome();
+		Host.Tap("m_popButton[5]");
+		TestWorld.RunUntil(() => TestWorld.Active("PR_DressList/DownObject/ScrollArea/Content/PR_DressIcon2") && tk2dUIManager.Instance.InputEnabled);
+		Assert.Equal("1", TestWorld.Sent("idol.idolDressMethod", "ireqIi"));
+		Assert.Null(Host.Find("PR_DressList/DownObject/ScrollArea/Content/PR_DressIcon3"));	// dresses 11 and 12; 21 and 31 are other idols'
+		Host.Tap("PR_DressList/DownObject/ScrollArea/Content/PR_DressIcon2");	// dress 12, part 2 (body)
+		Assert.Equal("2", TestWorld.Sent("idol.idolDressUpdateMethod", "idreqDpt"));
+		Assert.Equal("12", TestWorld.Sent("idol.idolDressUpdateMethod", "idreqDi"));
+		TestWorld.RunUntil(() => Host.Show().Contains("ModelBody_0012"));
+		Host.Tap("CoordinateScript/m_backButton");
+		TestWorld.RunUntil(() => Host.Find("m_hideObj[1]").GetComponent<Animator>().CurrentStateName == "StatusIn_AN");
+		Assert.Contains("ModelBody_0012", Host.Show());
+	}
+
 	// Job 2 + 6: tweet asks first in the message dialog.
 	[Fact]
 	public void Tweet_AsksInMessageDialog()

@@ -283,7 +283,7 @@ public class IdolTests
 		Assert.DoesNotContain("DialogIn_AN", Host.Show("Dialog_0207"));
 	}
 
-	// Job 6 + rule: the dress hub's sell: nothing marked says so; marked dresses are sent, leave the list, and the coins got are shown.
+	// Job 6 + rule: the dress hub's sell: nothing marked says so; marked dresses are asked about (flag 0), sold with the reply's id (flag 1), leave the list, and the coins got are shown.
 	[Fact]
 	public void DressHub_Sell()
 	{
@@ -297,13 +297,16 @@ public class IdolTests
 		Host.Tap("PR_DressList/DownObject/ScrollArea/Content/PR_DressIcon1");
 		Host.Tap("PR_DressList/DownObject/B_Decide");
 		TestWorld.RunUntil(() => Calls("idol.idolDressSaleMethod").Count == 1);
-		Assert.Contains("\"idireqDpt\":[4],\"idireqDi\":[31],\"idireqIi\":[3]", Calls("idol.idolDressSaleMethod")[0].Params);
+		Assert.Contains("\"idireqDpt\":[4],\"idireqDi\":[31],\"idireqIi\":[3],\"idiresIt\":0,\"idiresUp\":0", Calls("idol.idolDressSaleMethod")[0].Params);
+		Assert.Equal(DialogTextData.TextData[(int)DialogTextData.DialogTextIndex.DIALOG_SELL], TestWorld.Text("Dialog_0003/W_Dialog/F_DialogText"));
+		Host.Tap("Dialog_0003/W_Dialog/B_DialogOK");
+		Assert.Contains("\"idireqDi\":[31],\"idireqIi\":[3],\"idiresIt\":601,\"idiresUp\":1", Calls("idol.idolDressSaleMethod")[1].Params);
 		Host.Frames(10);
 		Assert.Null(Host.Find("PR_DressList/DownObject/ScrollArea/Content/PR_DressIcon4"));
 		Assert.Equal(string.Format(DialogTextData.TextData[(int)DialogTextData.DialogTextIndex.DIALOG_DRESS_ALLSELL], 40), TestWorld.Text("Dialog_0002/W_Dialog/F_DialogText"));
 	}
 
-	// Job 6 + rule: improve sends the dress's ids, plays DressImprove; its dialog shows the numbers and, when the dress is maxed, the max mark and bonus; a tap returns to Idol.
+	// Job 6 + rule: improve asks with the dress's ids (flag 0), improves with the reply's ids (flag 1), plays DressImprove; its dialog shows the numbers and, when the dress is maxed, the max mark and bonus; a tap returns to Idol.
 	[Fact]
 	public void DressHub_ImproveEffectAndBack()
 	{
@@ -314,8 +317,11 @@ public class IdolTests
 		TestWorld.RunUntil(() => TestWorld.Active("PR_DressList/DownObject/ScrollArea/Content/PR_DressIcon1"));
 		Assert.Equal(MenuTitleTextData.TitleText[(int)MenuTitleTextData.TextIndex.IDOL_DRESS_IMPROVE], TestWorld.Text("PR_DressList_Left/UpObject/SubtTitle/F_Title"));
 		Host.Tap("PR_DressList/DownObject/ScrollArea/Content/PR_DressIcon1");
+		Assert.Contains("\"ireqIi\":3,\"idireqDpt\":4,\"idireqDi\":31,\"idiresIt\":0,\"idiresIv\":0,\"idiresUp\":0", Calls("idol.idolDressImprovementMethod")[0].Params);	// first = rarest (ddRe 40)
+		Assert.Equal(DialogTextData.TextData[(int)DialogTextData.DialogTextIndex.DIALOG_IMPROVE_CHECK], TestWorld.Text("Dialog_0003/W_Dialog/F_DialogText"));
+		Host.Tap("Dialog_0003/W_Dialog/B_DialogOK");
 		TestWorld.RunUntil(() => Application.loadedLevelName == "DressImprove" && !FadeInOut.Fading);
-		Assert.Contains("\"ireqIi\":3,\"idireqDpt\":4,\"idireqDi\":31", Calls("idol.idolDressImprovementMethod")[0].Params);	// first = rarest (ddRe 40)
+		Assert.Contains("\"idireqDi\":31,\"idiresIt\":501,\"idiresIv\":502,\"idiresUp\":1", Calls("idol.idolDressImprovementMethod")[1].Params);
 		Host.Key("Mouse0");	// skips the opening
 		TestWorld.RunUntil(() => Host.Show("m_dialog0210").Contains("DialogIn_AN"));
 		Assert.Equal("150(30)" + CommonTextData.TextData[18], TestWorld.Text("m_dialog0210/W_Dialog/DressImprovement/Appeal/F_Number"));
@@ -327,7 +333,7 @@ public class IdolTests
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Idol");
 	}
 
-	// Job 6: in the dress list a tap on a dress opens its skill popup.
+	// Job 6: in the dress list a tap on a dress opens its skill popup, once (the hold timer stops on release).
 	[Fact]
 	public void DressHub_ListSkillPopup()
 	{
@@ -340,6 +346,8 @@ public class IdolTests
 		Host.Tap("PR_DressList/DownObject/ScrollArea/Content/PR_DressIcon1");	// dress 31, skill 1
 		Assert.Equal(SkillTextData.SkillNameData[1], TestWorld.Text("Contents/F_SkillName"));
 		Assert.Equal(SkillTextData.SkillCommentData[1], TestWorld.Text("Contents/F_SkillDetail"));
+		Host.Frames(20);
+		Assert.Equal(1, Gm.g_dialogOpenCount);
 	}
 
 	// Job 7: exchange office: banner, the idol, that idol's goods with shortage marks, the confirm dialog, the exchange request and the done text; an item short says so.
