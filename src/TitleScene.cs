@@ -1,5 +1,7 @@
 using UnityEngine;
+using System;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// タイトル
@@ -35,6 +37,8 @@ public class TitleScene : MonoBehaviour
 				SingletonMonoBehaviour<GlobalManager>.Instance.setConfigData(www.text);
 			}
 		}
+		//アイドル会話データ（セリフ・ボイス・モーション）
+		yield return StartCoroutine(LoadSerihuData());
 
 		string uuid = PlayerPrefs.GetString("uuid");
 		if(string.IsNullOrEmpty(uuid)){
@@ -51,6 +55,45 @@ public class TitleScene : MonoBehaviour
 			m_loginMethodConnect.m_data.lreqSun = "test";
 			m_loginMethodConnect.connect(LoginConnectEnd, true);
 		}
+	}
+
+	/// <summary>
+	/// アイドル会話データをアセットバンドルから読み、アイドルIDの位置に入れる
+	/// IdolSpeak_NNN.txt の n 行目がセリフ番号 n：「ボイスID,モーションID,セリフ」
+	/// </summary>
+	private IEnumerator LoadSerihuData()
+	{
+		GlobalManager gm = SingletonMonoBehaviour<GlobalManager>.Instance;
+		int fileType = (int)GlobalManager.ASSET_FILE_NAME.IDOL_SERIHU_DATA;
+		string[] names = new string[IdolNameTextData.IdolName.Length - 1];
+		for(int i = 0; i < names.Length; i++){
+			names[i] = gm.GetPrefabFilename(fileType, i + 1);
+		}
+		bool loaded = false;
+		List<AssetBundleData> data = GameObject.Find("ResourceManager").GetComponent<AssetBundleManager>().BeginMultiLoad(gm.assetUrl + gm.GetAssetFileName(fileType), names, 1, delegate(){ loaded = true; });
+		while(!loaded){
+			yield return null;
+		}
+		GlobalManager.SerihuData[] serihuData = new GlobalManager.SerihuData[names.Length + 1];
+		for(int i = 0; i < names.Length; i++){
+			TextAsset text = data[i]._asset as TextAsset;
+			if(text == null){
+				continue;
+			}
+			string[] lines = text.text.Split(new char[]{'\r', '\n'}, StringSplitOptions.RemoveEmptyEntries);
+			GlobalManager.SerihuData serihu = new GlobalManager.SerihuData();
+			serihu.Serihu = new string[lines.Length];
+			serihu.VoiceId = new int[lines.Length];
+			serihu.MotionId = new int[lines.Length];
+			for(int j = 0; j < lines.Length; j++){
+				string[] values = lines[j].Split(new char[]{','}, 3);
+				serihu.VoiceId[j] = int.Parse(values[0]);
+				serihu.MotionId[j] = int.Parse(values[1]);
+				serihu.Serihu[j] = values[2];
+			}
+			serihuData[i + 1] = serihu;
+		}
+		gm.g_serihuData = serihuData;
 	}
 
 	/// <summary>

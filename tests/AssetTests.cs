@@ -244,9 +244,8 @@ public class AssetTests
 		Assert.Equal(CriAtomSource.Status.Playing, Source(sm, "SE_011").status);
 
 		sm.BGMAudioDownloadAndPlayOfURL(Gm.assetUrl, "Sound/BGM/bgm_001", Gm.GetBgmFilename(1), true);
-		Gm.g_serihuData = new[] { null, new GlobalManager.SerihuData { VoiceId = new[] { 7 }, MotionId = new[] { 1 } } };
-		Gm.SerihuVoicePlay(sm, 1, 1);
 		string voice = Gm.GetPrefabFilename((int)GlobalManager.ASSET_FILE_NAME.VOICE, 1, 7);
+		sm.VoiceAudioDownloadAndPlayOfURL(Gm.assetUrl, Gm.GetAssetFileName((int)GlobalManager.ASSET_FILE_NAME.VOICE, 1, 7), voice, true, false, 1);
 		TestWorld.RunUntil(() => Source(sm, "BGM_001") != null && Source(sm, voice) != null);
 		Assert.Equal(CriAtomSource.Status.Playing, Source(sm, "BGM_001").status);
 		Assert.True(Source(sm, "BGM_001").loop);

@@ -14,10 +14,11 @@ public class IdolTests
 
 	static List<Server.GameServer.Request> Calls(string method) { return Host.Server.Requests.Where(r => r.Method == method).ToList(); }
 
-	// Boots the Idol scene and waits for the profile of the first idol.
-	static void BootIdol(string data = null)
+	// Boots the Idol scene (through Title and Home when `title`, as the Player does) and waits for the profile of the first idol.
+	static void BootIdol(string data = null, bool title = false)
 	{
-		TestWorld.Boot("Idol", data);
+		TestWorld.Boot(title ? "Title" : "Idol", data);
+		if (title) { TestWorld.RunUntil(() => Application.loadedLevelName == "Home"); Host.Scene("Idol"); }
 		TestWorld.RunUntil(() => TestWorld.Text("m_idolCommonObj[1]") == Name(1) && !FadeInOut.Fading);
 		Host.Tap("Dialog_0902/W_Dialog/B_DialogClose");
 		Host.Frames(30);
@@ -34,10 +35,7 @@ public class IdolTests
 	[Fact]
 	public void Profile_TabsPagingSwipeToggleAndVoices()
 	{
-		BootIdol();
-		// The line-to-voice table (GlobalManager.g_serihuData), which nothing in the program fills: line n plays voice n.
-		Gm.g_serihuData = new GlobalManager.SerihuData[4];
-		for (int i = 0; i < 4; i++) Gm.g_serihuData[i] = new GlobalManager.SerihuData { VoiceId = Enumerable.Range(1, 120).ToArray() };
+		BootIdol(title: true);	// Title reads the line table (the shipped one: line n plays voice n)
 		Assert.Equal("6", TestWorld.Text("m_idolCommonObj[2]"));
 		Assert.Equal("115(+5)", TestWorld.Text("m_statusAttBaner[0]/Point"));
 		Assert.Equal("331", TestWorld.Text("m_idolStatusObj[5]"));

@@ -158,7 +158,7 @@ public static class Host
 		return "no text input at " + path;
 	}
 
-	/// <summary>The active tree below PATH (all roots without one): names, components, texts, sprite names, animator and video states.</summary>
+	/// <summary>The active tree below PATH (all roots without one): names, components, texts, sprite names, animator and video states, sound cues.</summary>
 	public static string Show(string path = null)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -200,6 +200,7 @@ public static class Host
 		if (c is SpriteRenderer) { Sprite s = ((SpriteRenderer)c).sprite; return s == null ? null : "sprite=" + s.name; }
 		if (c is MediaPlayerCtrl) return "state=" + ((MediaPlayerCtrl)c).GetCurrentState();
 		if (c is Animator) { string s = ((Animator)c).CurrentStateName; return s == null ? null : "state=" + s; }
+		if (c is CriAtomSource) { CriAtomSource a = (CriAtomSource)c; return a.cueName == "" ? null : "cue=" + a.cueName + " " + a.status; }
 		return null;
 	}
 
