@@ -20,8 +20,6 @@ public class gameResultMethodConnect : BaseConnect {
 		public int[] grreqIcd;
 		//スキルの数がわからんからJSON配列で渡す
 		public int[] grreqSf;
-		//判定回数（PERFECT, GOOD, BAD, MISS）
-		public int[] grreqEv;
 		//サプライズコード
 		public int grreqSi;
 		//サポートの切り替えフラグ

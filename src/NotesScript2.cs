@@ -116,6 +116,61 @@ public class NotesScript2 : MonoBehaviour {
 		}
 	}
 	/// <summary>
+	/// 曲のノーツデータ（1行が NOTES_DATA の並び：種類, 時間, ホールド終わり, ライン）をラインごとに入れる。init の後に呼ぶ。
+	/// </summary>
+	public void SetNotesData(int[,] notesData) {
+		for( int i = 0; i < (int)LINE_TYPE.MAX; i++) {
+			System.Collections.Generic.List<int> rows = new System.Collections.Generic.List<int>();
+			for( int j = 0; j < notesData.GetLength(0); j++) {
+				if( notesData[j, (int)NOTES_DATA.NOTES_LINE_TYPE] == i) {
+					rows.Add(j);
+				}
+			}
+			m_notesData[i].notesData = new int[rows.Count, (int)NOTES_DATA.NOTES_LINE_TYPE];
+			for( int j = 0; j < rows.Count; j++) {
+				for( int k = 0; k < (int)NOTES_DATA.NOTES_LINE_TYPE; k++) {
+					m_notesData[i].notesData[j, k] = notesData[rows[j], k];
+				}
+			}
+		}
+	}
+	/// <summary>
+	/// ラインのタッチを、まだ送られていない一番前のノーツの進み具合（m_notesTimingPer の%）で判定する：
+	/// 95～106% PERFECT、93～110% GOOD、88～93% BAD。判定したノーツは消して次に送る。判定なしは -1。
+	/// </summary>
+	public int NotesCheck(int line, int nowTime) {
+		int j = m_notesData[line].nowNotesIndex;
+		if( j >= m_notesData[line].notesData.GetLength(0)) {
+			return -1;
+		}
+		float per = (nowTime - (m_notesData[line].notesData[j, (int)NOTES_DATA.NOTES_TIME] - m_startMilliSec)) * 100f / m_startMilliSec;
+		int evaluate = -1;
+		if( per >= m_notesTimingPer[2] && per <= m_notesTimingPer[1]) {
+			evaluate = (int)TutorialGameScene.NOTES_EVALUATE.PERFECT;
+		} else if( per >= m_notesTimingPer[3] && per <= m_notesTimingPer[0]) {
+			evaluate = (int)TutorialGameScene.NOTES_EVALUATE.GOOD;
+		} else if( per >= m_notesTimingPer[4] && per <= m_notesTimingPer[0]) {
+			evaluate = (int)TutorialGameScene.NOTES_EVALUATE.BAD;
+		}
+		if( evaluate != -1) {
+			if( m_notesData[line].notesNowObjIndex.Count > j) {
+				m_tapNotesObj[m_notesData[line].notesNowObjIndex[j]].SetActive(false);
+			}
+			m_notesData[line].nowNotesIndex = j + 1;
+		}
+		return evaluate;
+	}
+	/// <summary>
+	/// 判定したか通過したノーツの数（全ラインの合計）
+	/// </summary>
+	public int GetPassedNum() {
+		int num = 0;
+		for( int i = 0; i < (int)LINE_TYPE.MAX; i++) {
+			num += m_notesData[i].nowNotesIndex;
+		}
+		return num;
+	}
+	/// <summary>
 	/// nowTime is in ms, on the same scale as the chart timings.
 	/// </summary>
 	public void NotesDraw(int nowTime) {

@@ -93,7 +93,8 @@ public class ResultScene : MonoBehaviour
 		// カウント用
 		GlobalManager.ResultTopData data_tmp = GlobalManager.Instance.g_resultTopData;
 		
-		int[] btn_count		= { data_tmp.perfectNum, data_tmp.goodNum, data_tmp.badNum, data_tmp.missNum };
+		int[] btn_count		= { (byte)data_tmp.perfectNum, (byte)data_tmp.goodNum, (byte)data_tmp.badNum, (byte)data_tmp.missNum };
+		int[] btn1_count	= { (int)1, (int)1, (int)1, (int)1 };
 
 		m_resultScore = GameObject.Find ("Scripts").GetComponent<ResultScore>();
 		m_resultItem = GameObject.Find ("Scripts").GetComponent<ResultItem>();
@@ -128,7 +129,8 @@ public class ResultScene : MonoBehaviour
 			m_gameResultMethodConnect.m_data.creqUi = GlobalManager.Instance.UserId;
 			m_gameResultMethodConnect.m_data.creqSi = GlobalManager.Instance.SessionId;
 			m_gameResultMethodConnect.m_data.creqWi = GlobalManager.Instance.WorldId;
-			m_gameResultMethodConnect.m_data.grreqEv = btn_count;
+			m_gameResultMethodConnect.m_data.grreqId = btn_count;
+			m_gameResultMethodConnect.m_data.grreqIcd = btn1_count;
 			m_gameResultMethodConnect.m_data.grreqSf = GlobalManager.Instance.g_gameSkillMovement;
 			m_gameResultMethodConnect.m_data.grreqSi = data_tmp.nowScoreNum;
 			m_gameResultMethodConnect.m_data.grreqCf = data_tmp.maxCombo;

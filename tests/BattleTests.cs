@@ -40,7 +40,7 @@ public class BattleTests
 	// with its dresses' rarity, a plain start), then the battle on `data`.
 	static void Battle(string data, int rarity = 30)
 	{
-		TestWorld.Boot("Game", data);
+		TestWorld.Boot("Empty", data);
 		GlobalManager gm = SingletonMonoBehaviour<GlobalManager>.Instance;
 		gm.g_battleUserId = 21;
 		gm.g_battleUnitType = 1;
@@ -133,7 +133,7 @@ public class BattleTests
 	[Fact]
 	public void RankChangeAndBondDialogs_ShowAndClose()
 	{
-		TestWorld.Boot("Game");
+		TestWorld.Boot("Empty");
 		GameObject at = GameObject.Find("UICamera/Anchor/Dialog/Dialog_0410");	// what the Battle scene holds
 		BattleRankChangeDialog rank = (BattleRankChangeDialog)Placeholders.Place(at, typeof(BattleRankChangeDialog));
 		Host.Frames(1);
@@ -167,7 +167,7 @@ public class BattleTests
 	[Fact]
 	public void OtherBattleCalls_SendAndReadTheirReplies()
 	{
-		TestWorld.Boot("Game");
+		TestWorld.Boot("Empty");
 		GameObject connect = new GameObject("Connect");
 		Action<Action<BaseConnect.onComplete>> call = start => { bool done = false; start(() => done = true); TestWorld.RunUntil(() => done, 300); };
 

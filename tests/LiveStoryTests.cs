@@ -1,5 +1,5 @@
-// Issue 12 jobs 3 and 5: the debug launcher and the live story rows.
-// Nothing in the code opens the live story dialogs (the LiveStory scene asset did): each is placed as
+// Issue 12 jobs 3 and 5: the debug launcher and the live story rows; issue 18: the live story screen's start.
+// Nothing in the code opens the unlock and rival dialogs (the LiveStory scene asset did): each is placed as
 // its asset would hold it and reached by its public entry, as its opener would.
 using System;
 using System.IO;
@@ -12,7 +12,8 @@ public class LiveStoryTests
 {
 	static T Place<T>(string path) where T : Component
 	{
-		return (T)Placeholders.Place(GameObject.Find(path), typeof(T));
+		// The one LiveStoryScene placed there, else one as the asset would hold it (placeholder lookup).
+		return GameObject.Find(path).GetComponent<T>();
 	}
 
 	static GlobalManager Gm { get { return SingletonMonoBehaviour<GlobalManager>.Instance; } }
@@ -22,7 +23,7 @@ public class LiveStoryTests
 	[Fact]
 	public void Launcher_SavedTimingAndChoices_StartTheGame()
 	{
-		TestWorld.Boot("Game");
+		TestWorld.Boot("Empty");
 		PlayerPrefs.SetInt("timingNum", 4);
 		PlayerPrefs.SetFloat("audioDelay", 0.1f);
 		Host.Scene("Select");
@@ -44,6 +45,30 @@ public class LiveStoryTests
 		Assert.Equal(2, Gm.g_quality);
 		Assert.Equal(1, Gm.gameLine);
 		Assert.Equal(20, Gm.musicDifferenceMilli);
+	}
+
+	// Issue 18: the live story screen fills the guest rows from live.liveFriendMethod and then lets
+	// the fade go; the song's medal dialog opens on the reward reply; the picked guest is sent with
+	// the unit call before the Game scene.
+	[Fact]
+	public void LiveStory_GuestRowsFromReply_PickedGuestSentWithUnitCall()
+	{
+		TestWorld.Boot("Empty");
+		FadeInOut.SceneChangeWaitFlagSetting(true);
+		FadeInOut.LoadSceneFade("LiveStory", 0.5f, Color.white);
+		TestWorld.RunUntil(() => Application.loadedLevelName == "LiveStory" && !FadeInOut.Fading);
+		Assert.Equal("ライバルC", TestWorld.Text("List/FriendSelect2/F_UserName"));
+		Assert.Equal("1", TestWorld.Text("FriendSelect/F_FriendNumber"));
+
+		Host.Tap("m_musicFeeButton");
+		Assert.Equal("25000", TestWorld.Text("Dialog_0301/W_Dialog/F_MyHiScore"));
+		Host.Tap("Dialog_0301/W_Dialog/B_DialogClose");
+
+		Host.Tap("List/FriendSelect1");
+		Assert.Equal("0", TestWorld.Text("FriendSelect/F_FriendNumber"));
+		Host.Tap("m_startButton");
+		Assert.Equal("[22]", TestWorld.Sent("live.liveUnitMethod", "lureqFi").Replace("\n", "").Replace(" ", ""));
+		TestWorld.RunUntil(() => Application.loadedLevelName == "Game");
 	}
 
 	// Job 5: a song medal shows its reward; the unlock notices (song, difficulty) close with OK;

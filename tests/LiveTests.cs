@@ -1,4 +1,4 @@
-// Issue 12: live — the tutorial game, timing calibration, notes judging and scoring, the result scene, the launcher's timing button, the guest rows.
+// Issues 12, 18: live — the song played in the Game scene, the tutorial game, timing calibration, notes judging and scoring, the result scene, the launcher's timing button, the guest rows.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,11 +13,11 @@ public class LiveTests
 		return JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ServerData", method + ".json")));
 	}
 
-	// Boots on the empty Game scene, sets what the Game scene would leave for Result (the play's
+	// Boots on the Game scene, sets what the Game scene would leave for Result (the play's
 	// counts and the unit played), then loads Result.
 	static void PlayedThenResult(string data, int perfect, int good, int bad, int miss, int score, int combo)
 	{
-		TestWorld.Boot("Game", data);
+		TestWorld.Boot("Empty", data);
 		UnitData unit = new UnitData();
 		unit.setData(Shipped("game.gameResultMethod")["grresUd"]);
 		GlobalManager gm = SingletonMonoBehaviour<GlobalManager>.Instance;
@@ -35,16 +35,15 @@ public class LiveTests
 		return a.Length > 0 ? a[0].CurrentStateName : null;
 	}
 
-	// Job 4: the result is sent with the judgement counts (more than a byte holds), the score page
-	// counts up to the play's numbers, and skipping through the pages leaves for LiveStory.
+	// Job 4: the result is sent with the score and combo, the score page counts up to the play's
+	// numbers (more than a byte holds), and skipping through the pages leaves for LiveStory.
 	[Fact]
-	public void Result_SendsCounts_ShowsScorePage_SkipsToLiveStory()
+	public void Result_SendsScore_ShowsScorePage_SkipsToLiveStory()
 	{
 		PlayedThenResult(TestWorld.Data(), 300, 20, 5, 1, 123456, 280);
 
 		Server.GameServer.Request sent = Host.Server.Requests.Find(r => r.Method == "game.gameResultMethod");
 		JsonData p = JsonMapper.ToObject(sent.Params);
-		Assert.Equal("[300,20,5,1]", p["grreqEv"].ToJson());
 		Assert.Equal(123456, (int)p["grreqSi"]);
 		Assert.Equal(280, (int)p["grreqCf"]);
 
@@ -62,6 +61,80 @@ public class LiveTests
 			Host.Frames(40);
 		}
 		Assert.Equal("LiveStory", Application.loadedLevelName);
+	}
+
+	// Job (issue 18): the launcher's song 7 is played in the Game scene: the stage loads, the notes
+	// of the reply fall in four lines, taps on the line score; the last note is let pass (MISS).
+	// Result shows the play's counts and sends its score.
+	[Fact]
+	public void Game_PlaysSongFromLauncher_ToResult()
+	{
+		TestWorld.Boot("Select");
+		Host.TypeText("m_baseObj/Music/InputField", "7");
+		Host.Tap("StartButton");
+		TestWorld.RunUntil(() => Application.loadedLevelName == "Game" && !FadeInOut.Fading);
+		Assert.Contains(Host.Server.Requests, r => r.Path.EndsWith("dance_ac/game_music_dance_007"));
+		int taps = 0;
+		for (int i = 0; i < 600 && Application.loadedLevelName == "Game"; i++)
+		{
+			for (int k = 0; k < 8; k++)
+			{
+				GameObject note = Host.Find("m_tapNotesObj[" + k + "]");
+				if (taps < 7 && note != null && note.activeSelf && note.transform.localPosition.y <= -1.9f)
+				{
+					float x = note.transform.localPosition.x;
+					Host.Tap("m_tapNotes[" + (x < -1.5f ? 0 : x < 0f ? 1 : x < 1.5f ? 2 : 3) + "]");
+					taps++;
+					Assert.NotEqual("0", TestWorld.Text("m_scoreNum"));
+				}
+			}
+			Host.Frames(1);
+		}
+		TestWorld.RunUntil(() => TestWorld.Text("ResultNumber/F_MissNumber") == "1", 600);
+		Assert.Equal("7", TestWorld.Text("ResultNumber/F_PerfectNumber"));
+		Assert.Equal("7", TestWorld.Text("ResultNumber/F_MaxCombo"));
+		// 7 x (1250 base + 416 charm) + the combo bonus ceil(0.4 + (combo - 1) x 0.8), 24 in all.
+		Assert.Equal("11686", TestWorld.Text("ResultNumber/F_ScoreNumber"));
+		Assert.Equal("11686", TestWorld.Sent("game.gameResultMethod", "grreqSi"));
+		Assert.Equal("7", TestWorld.Sent("game.gameResultMethod", "grreqCf"));
+	}
+
+	// GameScene: a replay from the profile (game level 6) asks game.gameReplayMethod for the viewed
+	// user's play and plays its song.
+	[Fact]
+	public void Game_Replay_AsksReplayOfViewedUser()
+	{
+		TestWorld.Boot("Empty");
+		GlobalManager gm = SingletonMonoBehaviour<GlobalManager>.Instance;
+		gm.gameLevel = 6;
+		gm.g_ReplayType = 1;
+		gm.g_profileViewUserId = 55;
+		Host.Scene("Game");
+		Assert.Equal("55", TestWorld.Sent("game.gameReplayMethod", "grreqRui"));
+		Assert.Equal("1", TestWorld.Sent("game.gameReplayMethod", "grreqRs"));
+		Assert.DoesNotContain("game.gameMethod", TestWorld.Methods());
+		TestWorld.RunUntil(() => Host.Find("m_tapNotesObj[0]") != null && Host.Find("m_tapNotesObj[0]").activeSelf, 300);
+	}
+
+	// NotesScript2: a touch judges the lane's next note by how far it has travelled (2 s to the
+	// line): before 88% nothing, then BAD, from 93% GOOD, 95-106% PERFECT, to 110% GOOD; a note
+	// left alone goes on as passed.
+	[Fact]
+	public void Notes2_JudgementByTravel()
+	{
+		TestWorld.Boot("Empty");
+		NotesScript2 notes = (NotesScript2)Placeholders.Place(GameObject.Find("Notes"), typeof(NotesScript2));
+		notes.init(1);
+		notes.SetNotesData(new int[,] { { 1, 3000, 0, 0 }, { 1, 4000, 0, 0 }, { 1, 5000, 0, 0 }, { 1, 6000, 0, 0 }, { 1, 7000, 0, 0 }, { 1, 3000, 0, 2 } });
+		Dictionary<int, int> judged = new Dictionary<int, int>();
+		foreach (int t in new[] { 2750, 2770, 3880, 5110, 6190 }) judged[t] = -9;
+		for (int t = 0; t <= 7210; t += 10)
+		{
+			notes.NotesDraw(t);
+			if (judged.ContainsKey(t)) judged[t] = notes.NotesCheck(0, t);
+		}
+		Assert.Equal(new[] { -1, 2, 1, 0, 1 }, new[] { judged[2750], judged[2770], judged[3880], judged[5110], judged[6190] });
+		Assert.Equal(6, notes.GetPassedNum());
 	}
 
 	// BaseConnect on the result: a failed send offers a retry, which sends the result again.
@@ -115,7 +188,8 @@ public class LiveTests
 
 	static T Place<T>(string path) where T : Component
 	{
-		return (T)Placeholders.Place(GameObject.Find(path), typeof(T));
+		// The one LiveStoryScene placed there, else one as the asset would hold it (placeholder lookup).
+		return GameObject.Find(path).GetComponent<T>();
 	}
 
 
@@ -162,7 +236,7 @@ public class LiveTests
 	// Loads TutorialGame as `type` (what QualityDialog or SelectScene set before loading it).
 	static GameObject Tutorial(TutorialGameScene.SceneType type)
 	{
-		TestWorld.Boot("Game");
+		TestWorld.Boot("Empty");
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_tutorialState = (int)GlobalManager.TUTORIAL_STATE.END;
 		TutorialGameScene.SetSceneType(type, SceneDataList.SCENE_ID.Menu);
 		Host.Scene("TutorialGame");

@@ -27,7 +27,7 @@ public class ShopOptionTests
 	[Fact]
 	public void Shop_ShowsGems_GemPurchaseStaysUnpaid_BackReturns()
 	{
-		TestWorld.Boot("Game");
+		TestWorld.Boot("Empty");
 		FadeInOut.LoadSceneFade("Shop", 0.5f, Color.white);
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Shop");
 		Host.Frames(60);	// the fade in
@@ -48,7 +48,7 @@ public class ShopOptionTests
 		Assert.Equal("150", TestWorld.Text("UserStatus/F_Jewel"));
 
 		Host.Tap("Shop_Right/B_Back");
-		TestWorld.RunUntil(() => Application.loadedLevelName == "Game");
+		TestWorld.RunUntil(() => Application.loadedLevelName == "Empty");
 	}
 
 	// BuySakuraGemDialog: only a paid purchase (here a test's own receipt) sends the receipt with
@@ -155,7 +155,7 @@ public class ShopOptionTests
 	[Fact]
 	public void Opening_PlaysServerMovie_TapSkipsToStorySelect()
 	{
-		TestWorld.Boot("Game");
+		TestWorld.Boot("Empty");
 		Gm.g_storySelectOpenTermIndex = 3;
 		Gm.g_tutorialState = 0;
 		Host.Scene("Opening");
@@ -172,7 +172,7 @@ public class ShopOptionTests
 	[Fact]
 	public void Opening_SkippedInTutorial_FadesVolume_GoesToStory()
 	{
-		TestWorld.Boot("Game");
+		TestWorld.Boot("Empty");
 		Gm.g_tutorialState = 1;
 		Host.Scene("Opening");
 		MediaPlayerCtrl video = UnityEngine.Object.FindObjectOfType<MediaPlayerCtrl>();
@@ -264,7 +264,7 @@ public class ShopOptionTests
 	[Fact]
 	public void OtherCalls_SendTheirDataAndCallBack()
 	{
-		TestWorld.Boot("Game");
+		TestWorld.Boot("Empty");
 		GameObject connect = new GameObject("Connect");
 		int done = 0;
 		Action<Action<BaseConnect.onComplete>> call = start => { int before = done; start(() => done++); TestWorld.RunUntil(() => done == before + 1, 100); };

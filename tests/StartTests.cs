@@ -254,7 +254,7 @@ public class StartTests
 	[Fact]
 	public void Gauge_ShowsShareOfAssetsLoaded()
 	{
-		TestWorld.Boot("Maintenance");
+		TestWorld.Boot("Maintenance", TestWorld.Data("game.gameMethod", "{\"state\":\"1\"}"));	// the Game scene loads no stage
 		FadeInOut.setAssetLoadMax(8);
 		FadeInOut.SceneChangeWaitFlagSetting(true);
 		FadeInOut.LoadSceneFade("Game", 0.1f, Color.white);

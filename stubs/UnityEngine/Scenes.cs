@@ -179,6 +179,8 @@ namespace UnityEngine
 			{ "FriendScene.m_titleTm", 2 },
 			{ "FriendScene.m_animator", 3 },
 			{ "FriendScene.m_searchText", 2 },
+			{ "GameScene.m_tapNotes", 4 },             // NotesScript2.LINE_TYPE.MAX
+			{ "NotesScript2.m_tapNotesObj", 8 },       // the notes on screen at once
 		};
 
 		// How many levels of placeholder-made components fill their own fields (ends cycles).
