@@ -15,6 +15,9 @@ public class GachaScene : MonoBehaviour
 	//Rate and history dialog
 	public GachaInfoDialog m_gachaInfoDialog;
 
+	//Obtained items dialog
+	public GachaGetDialog m_gachaGetDialog;
+
 	private gachaMethodConnect m_gachaMethodConnect;
 	private gachaRunMethodConnect m_gachaRunMethodConnect;
 	private gachaProbabilityMethodConnect m_gachaProbabilityMethodConnect;
@@ -83,6 +86,17 @@ public class GachaScene : MonoBehaviour
 		}
 
 		FadeInOut.SceneChangeWaitFlagSetting(false);
+
+		// ガチャ演出から戻ったら、その回で手に入れたアイテム（grresIgd）を表示
+		if(GlobalManager.Instance.g_prevSceneName == "GachaDirection" && GlobalManager.Instance.g_jsonData != null)
+		{
+			GachaRunResponse _run = new GachaRunResponse();
+			_run.setData(GlobalManager.Instance.g_jsonData);
+			if(_run.grresIgd != null && _run.grresIgd.Length > 0)
+			{
+				m_gachaGetDialog.Draw(_run.grresIgd);
+			}
+		}
 	}
 
 	private void BuyClick(int argIndex, GachaBuyData argBuy)

@@ -164,6 +164,8 @@ public class GachaTests
 		TestWorld.RunUntil(() => Application.loadedLevelName == "GachaDirection");
 		SkipToResult();
 		Assert.Equal("300", TestWorld.Text(Right + "DownObject/B_RareGachaAgain/F_JemExpenditure"));
+		Host.Tap(Right + "UpObject/B_Back");	// back on the top, the draw's items (grresIgd) show
+		TestWorld.RunUntil(() => Application.loadedLevelName == "Gacha" && Host.Show("m_gachaGetDialog").Contains("ItemIcon_002_201"));
 	}
 
 	// Job 3: back goes to the gacha top (Gacha).
