@@ -206,7 +206,7 @@ public class IdolStatusDialog : MonoBehaviour  {
 			m_statusObj.AttributeGauge [i].transform.FindChild ("Point").GetComponent<tk2dTextMesh> ().text = "" + (isetManager.attNum [i] + isetManager.attBondNum [i])+ "(+" + isetManager.attBondNum [i] + ")";
 		}
 
-		m_statusObj.F_Profile.GetComponent<TextMesh>().text = "" + IdolProfTextData.IdolProfText[idolAllData.idIi < IdolProfTextData.IdolProfText.GetLength(0) ? idolAllData.idIi : 0,7];
+		m_statusObj.F_Profile.GetComponent<TextMesh>().text = "" + IdolProfTextData.IdolProfText[idolAllData.idIi,7];
 
 		//選択したアイドルのディレスに基づいてスキルの表示を更新
 		for (int i = 0; i < IDOL_DRESS_SKILLMAX; i++)
