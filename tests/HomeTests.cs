@@ -52,7 +52,6 @@ public class HomeTests
 	[Theory]
 	[InlineData("m_popButton[1]", "Friend")]
 	[InlineData("m_popButton[2]", "Report")]
-	[InlineData("m_popButton[3]", "Ipic")]
 	[InlineData("S_PanelMissionBanner", "PanelMission")]
 	[InlineData("S_EventBanner", "Event")]
 	public void HomeButton_LoadsItsScene(string button, string scene)
@@ -62,7 +61,7 @@ public class HomeTests
 		WaitScene(scene);
 	}
 
-	// Issue 20: Ipic and story select release the loading overlay once ready (no time-out back to Title).
+	// Job 2/3: Ipic and story select load and release the loading overlay once ready (no time-out back to Title).
 	[Theory]
 	[InlineData("m_popButton[3]", "Ipic")]
 	[InlineData("B_MenuStory", "StorySelect")]
@@ -208,7 +207,6 @@ public class HomeTests
 	// Job 3: the menu bar buttons.
 	[Theory]
 	[InlineData("B_MenuIdol", "Idol")]
-	[InlineData("B_MenuStory", "StorySelect")]
 	[InlineData("B_MenuLive", "LiveStory")]
 	[InlineData("B_MenuBattle", "Battle")]
 	[InlineData("B_MenuGatya", "Gacha")]
