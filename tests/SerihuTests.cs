@@ -1,6 +1,5 @@
 // Issue 21: the idol line table (bundle IdolSpeak/idolspeakasset) that Title reads into GlobalManager.g_serihuData.
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,8 +17,7 @@ public class SerihuTests
 		Host.Scene("Home");
 		TestWorld.RunUntil(() => Host.Server.Requests.Any(r => r.Path.EndsWith("Sound/VOICE/voice_001_0104")));
 
-		GameCharacterManager idol = Host.Find("GameCharacterManager_1").GetComponent<GameCharacterManager>();
-		((CharacterDefinition.CallbackInt)typeof(GameCharacterManager).GetField("_parts_collision_callback", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(idol))(0);
+		Host.Tap("GameCharacter_1/ModelBody_0201(Clone)/_head_joint/DefaultModelFace_0001(Clone)/_head_collider");
 		TestWorld.RunUntil(() => (TestWorld.Text("m_serihuObj/F_TalkText") ?? "").StartsWith("hi, "));
 		int serihu = int.Parse(TestWorld.Text("m_serihuObj/F_TalkText").Substring(4));
 		Assert.InRange(serihu, 12, 36);

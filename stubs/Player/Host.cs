@@ -110,7 +110,7 @@ public static class Host
 		return found.Length > 0 ? found[0] : null;
 	}
 
-	/// <summary>Taps the object at PATH: its tk2dUIItem (OnDown, OnClick, OnUp), else its UI Button, else a Lean Touch tap there; then runs until idle. Returns what was done.</summary>
+	/// <summary>Taps the object at PATH: its tk2dUIItem (OnDown, OnClick, OnUp), else its UI Button, else a Lean Touch tap there (and a mouse click where it holds a Collider); then runs until idle. Returns what was done.</summary>
 	public static string Tap(string path)
 	{
 		GameObject go = Find(path);
@@ -128,6 +128,9 @@ public static class Host
 		{
 			Vector3 p = go.transform.position;
 			done = Lean.LeanTouch.SimulateTap(new Vector2(p.x, p.y)) ? "tapped (touch) " + path : "tap ignored (touch off) " + path;
+			// A 3D object: mouse button 0 down at its screen point through the main camera, up the next frame.
+			Collider col = Existing<Collider>(go);
+			if (col != null) { EngineHost.PressMouse(Camera.main.WorldToScreenPoint(col.bounds.center)); EngineHost.Frame(); done = "tapped (mouse) " + path; }
 		}
 		EngineHost.RunUntilIdle();
 		return done;

@@ -108,6 +108,7 @@ namespace UnityEngine
 
 		// Input.GetKeyDown(k) (and GetKey) answer true during the next frame only.
 		public static void PressKey(KeyCode k) { Input.Press(k); }
+		public static void PressMouse(Vector3 at) { Input.s_mouse = at; Input.Press(KeyCode.Mouse0); }
 
 		// ---------------- registries ----------------
 
