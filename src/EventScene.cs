@@ -9,7 +9,7 @@ public class EventScene : MonoBehaviour
 
 		private static int SUBJUGATE_POINT_MAX = 5;             // スタミナの最大値
 
-		private static float m_addSubjugateTime = 1800.0f;      // 討伐ポイント回復時間
+		public static float m_addSubjugateTime = 1800.0f;      // 討伐ポイント回復時間
 
 		private float m_subjugeteTime;                          // 討伐ポイント回復時間
 

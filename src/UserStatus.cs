@@ -18,9 +18,7 @@ public class UserStatus : MonoBehaviour {
 	private string m_serverTime;
 	// バトルポイント表示フラグ
 	private bool m_vsPointFlg;
-	// 討伐ポイント1つの回復時間(秒)
-	public static float SUBDUE_RECOVERY_TIME = 1800.0f;
-	// 討伐ポイント回復までの時間(秒)：最大未満の間数える(シーンをまたいで続く)
+	// 討伐ポイント回復までの時間(秒)：最大未満の間、1つ EventScene.m_addSubjugateTime 秒で数える(シーンをまたいで続く)
 	private static float m_subdueTime = 0.0f;
 	// レイドボスの残り時間(秒)：ホームの応答に無いので 0
 	private float m_raidBossTime = 0.0f;
@@ -44,7 +42,7 @@ public class UserStatus : MonoBehaviour {
 		if(m_userData.udBp >= VS_POINT_MAX){
 			m_subdueTime = 0.0f;
 		}else if(m_subdueTime <= 0.0f){
-			m_subdueTime = SUBDUE_RECOVERY_TIME;
+			m_subdueTime = EventScene.m_addSubjugateTime;
 		}
 		Draw();
 	}
@@ -61,7 +59,7 @@ public class UserStatus : MonoBehaviour {
 		if(m_subdueTime <= 0.0f){
 			m_userData.udBp++;
 			if(m_userData.udBp < VS_POINT_MAX){
-				m_subdueTime += SUBDUE_RECOVERY_TIME;
+				m_subdueTime += EventScene.m_addSubjugateTime;
 			}
 			Draw();
 		}

@@ -178,7 +178,7 @@ public class EventTests
 	public void Badges_CountDownAndComeBack()
 	{
 		TestWorld.Boot("Maintenance", TestWorld.Data("event.eventMethod", Reply(j => { j["gcresUd"]["udBp"] = 3; })));
-		UserStatus.SUBDUE_RECOVERY_TIME = 20.0f;	// 1800 s in the game
+		EventScene.m_addSubjugateTime = 20.0f;	// 1800 s in the game
 		Gm.setConfigData("EVENT_GUID,1,2\nEVENT_TREND,1,1");
 		Host.Scene("Event");
 		string gauge = "m_raidLeftObj/RaidInfo/BadgeGauge/";
