@@ -157,17 +157,19 @@ public class EventTests
 		}
 	}
 
-	// Rule: the support status of the reply: 1 (new) opens the free first attack with the new mark, 2 (joined) the normal/x4 buttons with the joined mark.
+	// Rule: each support-list row opens its own raid, and its support status picks the panel: row 1 (status 1, new) the free
+	// first attack with the new mark, row 2 (status 2, joined) the normal/x4 buttons with the joined mark.
 	[Theory]
-	[InlineData(1, "FirstAttack", "S_New", "AttackButton")]
-	[InlineData(2, "AttackButton", "S_Support", "FirstAttack")]
-	public void SupportRow_StatusPicksThePanel(int status, string panel, string mark, string hidden)
+	[InlineData(1, "プレイヤーA", "FirstAttack", "S_New", "AttackButton")]
+	[InlineData(2, "プレイヤーB", "AttackButton", "S_Support", "FirstAttack")]
+	public void SupportRow_StatusPicksThePanel(int row, string name, string panel, string mark, string hidden)
 	{
-		BootEvent(null, "event.eventRaidSupportMethod", TestWorld.Edit("event.eventRaidSupportMethod", j => { j["ersresUs"][0] = status; }));
+		BootEvent();
 		Host.Tap("m_raidLeftObj/B_SupportList");
-		TestWorld.RunUntil(() => TestWorld.Active("Dialog_0416/W_Dialog/ScrollArea/Content/PR_SupportList(Clone)/" + mark));
-		Host.Tap("Dialog_0416/W_Dialog/ScrollArea/Content/PR_SupportList(Clone)");
+		TestWorld.RunUntil(() => TestWorld.Active("Dialog_0416/W_Dialog/ScrollArea/Content/PR_SupportList(Clone)#2"));
+		Host.Tap("Dialog_0416/W_Dialog/ScrollArea/Content/PR_SupportList(Clone)#" + row);
 		TestWorld.RunUntil(() => Host.Show("Dialog_0906").Contains("DialogIn_AN"));
+		Assert.Equal(name, TestWorld.Text("Dialog_0906/W_Dialog/ListObject/PR_SupportList(Clone)/F_Text"));
 		Assert.True(TestWorld.Active("Dialog_0906/W_Dialog/" + panel));
 		Assert.True(TestWorld.Active("Dialog_0906/W_Dialog/ListObject/PR_SupportList(Clone)/" + mark));
 		Assert.False(TestWorld.Active("Dialog_0906/W_Dialog/" + hidden));

@@ -355,6 +355,47 @@ public class LiveTests
 		Assert.Equal("DialogIn_AN", State("m_dialog0902"));
 	}
 
+	// Plays a tutorial round with held touches: when note n reaches the line its lane (n % 2) is pressed, then held
+	// 1.5 s and lifted (slide null), or slid by slide[n % 4] and lifted.
+	static void PlayHeld(int notes, Vector2[] slide = null)
+	{
+		for (int n = 0, i = 0; n < notes && i < 900; i++)
+		{
+			GameObject note = Host.Find((n % 2 == 0 ? "HideObject_Left/Notes" : "HideObject_Right/Notes") + n);
+			if (note != null && note.activeSelf && note.transform.localPosition.y <= 0f)
+			{
+				Host.Press(n % 2 == 0 ? "m_tapNotesLeft" : "m_tapNotesRight");
+				if (slide == null) Host.Frames(44);
+				else Host.Slide(slide[n % 4].x, slide[n % 4].y);
+				Host.Release();
+				n++;
+			}
+			Host.Frames(1);
+		}
+	}
+
+	// Job 1, rounds 2 and 3: the hold notes pressed on the line and lifted at their end, then the slide notes flicked
+	// left, right, up and down on the line, are full combos that move on to the next guides.
+	[Fact]
+	public void TutorialGame_HoldAndSlideRounds_FullCombo()
+	{
+		Tutorial(TutorialGameScene.SceneType.GameOnly);
+		Host.Tap("m_dialog0003/W_Dialog/B_DialogOK");
+		Play(600);
+		NotesScript notes = UnityEngine.Object.FindObjectOfType<NotesScript>();
+		string[] guides = { "TutorialGuide_03_01", "TutorialGuide_04_01" };
+		for (int round = 0; round < 2; round++)
+		{
+			Host.Tap("m_dialog0902/W_Dialog/B_DialogClose");
+			if (round == 0) PlayHeld(4);
+			else PlayHeld(8, new[] { new Vector2(-20, 0), new Vector2(20, 0), new Vector2(0, 20), new Vector2(0, -20) });
+			Assert.Equal(8, notes.GetComboNum());
+			TestWorld.RunUntil(() => State("m_dialog0902") == "DialogIn_AN");
+			Host.Frames(30);
+			Assert.Equal(guides[round], Host.Find("m_dialog0902/W_Dialog/I_Image").GetComponent<SpriteRenderer>().sprite.name);
+		}
+	}
+
 	static NotesScript.NotesTimeList Press(int lane, int ms)
 	{
 		NotesScript.NotesTimeList list = new NotesScript.NotesTimeList();

@@ -22,6 +22,7 @@ public static class Host
 	public static GameServer Boot(string dataDir, string scene = "Title")
 	{
 		EngineHost.Reset();
+		s_held = null;
 		// Plug-in statics a fresh process would start without (Reset sends no OnDisable to unhook them).
 		Lean.LeanTouch.OnFingerDown = Lean.LeanTouch.OnFingerTap = Lean.LeanTouch.OnFingerDrag = Lean.LeanTouch.OnFingerSwipe = null;
 		if (Server != null) Server.Stop();
@@ -79,10 +80,13 @@ public static class Host
 		EngineHost.RunUntilIdle();
 	}
 
-	/// <summary>The live object at PATH ("a/b/c", from a root, else ending anywhere); active ones first. Makes nothing.</summary>
+	/// <summary>The live object at PATH ("a/b/c", from a root, else ending anywhere); active ones first. "PATH#N" is the Nth active one of several. Makes nothing.</summary>
 	public static GameObject Find(string path)
 	{
 		GameObject inactive = null;
+		int nth = 1, hash = path.LastIndexOf('#');
+		if (hash < 1 || !int.TryParse(path.Substring(hash + 1), out nth)) { hash = -1; nth = 1; }
+		else path = path.Substring(0, hash);
 		string[] parts = path.Trim('/').Split('/');
 		foreach (GameObject root in EngineHost.RootObjects())
 			foreach (GameObject go in Walk(root))
@@ -91,10 +95,10 @@ public static class Host
 				int i = parts.Length - 1;
 				while (i >= 0 && at != null && at.name == parts[i]) { at = at.transform.parent != null ? at.transform.parent.gameObject : null; i--; }
 				if (i >= 0) continue;
-				if (go.activeInHierarchy) return go;
-				if (inactive == null) inactive = go;
+				if (go.activeInHierarchy) { if (--nth == 0) return go; }
+				else if (inactive == null) inactive = go;
 			}
-		return inactive;
+		return hash > 0 ? null : inactive;
 	}
 
 	static IEnumerable<GameObject> Walk(GameObject go)
@@ -134,6 +138,39 @@ public static class Host
 		}
 		EngineHost.RunUntilIdle();
 		return done;
+	}
+
+	static tk2dUIItem s_held;
+
+	/// <summary>Puts a touch down on the tk2dUIItem at PATH and holds it across frames (OnDown) until Release; then runs until idle.</summary>
+	public static string Press(string path)
+	{
+		GameObject go = Find(path);
+		tk2dUIItem item = go == null ? null : Existing<tk2dUIItem>(go);
+		if (item == null) return "no tk2dUIItem at " + path;
+		if (!item.SimulatePress()) return "press ignored (" + Off(item) + ") " + path;
+		s_held = item;
+		EngineHost.RunUntilIdle();
+		return "pressed " + path;
+	}
+
+	/// <summary>Moves the held touch by (dx, dy) screen points.</summary>
+	public static string Slide(float dx, float dy)
+	{
+		if (s_held == null) return "no touch held";
+		s_held.SimulateSlide(new Vector2(dx, dy));
+		return "slid by " + dx + " " + dy;
+	}
+
+	/// <summary>Lifts the held touch (OnClick, OnUp); then runs until idle.</summary>
+	public static string Release()
+	{
+		if (s_held == null) return "no touch held";
+		tk2dUIItem item = s_held;
+		s_held = null;
+		item.SimulateRelease();
+		EngineHost.RunUntilIdle();
+		return "released " + item.name;
 	}
 
 	static string Off(tk2dUIItem item)

@@ -33,6 +33,12 @@ public static class Program
 					case "quit": Host.Shutdown(); return 0;
 					case "frames": Host.Frames(int.Parse(arg)); break;
 					case "tap": Console.WriteLine(Host.Tap(arg)); break;
+					case "press": Console.WriteLine(Host.Press(arg)); break;
+					case "slide":
+						string[] d = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+						Console.WriteLine(Host.Slide(float.Parse(d[0]), float.Parse(d[1])));
+						break;
+					case "release": Console.WriteLine(Host.Release()); break;
 					case "key": Host.Key(arg); break;
 					case "type":
 						string[] pt = arg.Split(new[] { ' ' }, 2);

@@ -59,12 +59,12 @@ namespace UnityEngine
 		public Vector2 position;
 	}
 
-	// Keys come from EngineHost.PressKey (mouse buttons too, as Mouse0..; EngineHost.PressMouse also moves the pointer); touch answers "nothing pressed" but during a host's tap (one touch there).
+	// Keys come from EngineHost.PressKey (mouse buttons too, as Mouse0..; EngineHost.PressMouse also moves the pointer); touch answers "nothing pressed" but during a host's tap or press (one touch there).
 	public static partial class Input
 	{
 		static readonly object s_lock = new object();
 		static HashSet<KeyCode> s_next = new HashSet<KeyCode>(), s_down = new HashSet<KeyCode>(), s_up = new HashSet<KeyCode>(), s_last = new HashSet<KeyCode>();
-		internal static void Reset() { lock (s_lock) { s_next.Clear(); s_down.Clear(); s_up.Clear(); s_last.Clear(); s_mouse = Vector3.zero; } }
+		internal static void Reset() { lock (s_lock) { s_next.Clear(); s_down.Clear(); s_up.Clear(); s_last.Clear(); s_mouse = Vector3.zero; s_touches = new Touch[0]; } }
 		internal static void Press(KeyCode k) { lock (s_lock) s_next.Add(k); }
 		internal static void BeginFrame() { lock (s_lock) { s_up = s_last; s_down = s_next; s_next = new HashSet<KeyCode>(); } }
 		internal static void EndFrame() { s_last = s_down; s_down = new HashSet<KeyCode>(); }
