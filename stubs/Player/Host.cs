@@ -85,8 +85,9 @@ public static class Host
 	{
 		GameObject inactive = null;
 		int nth = 1, hash = path.LastIndexOf('#');
-		if (hash < 1 || !int.TryParse(path.Substring(hash + 1), out nth)) { hash = -1; nth = 1; }
-		else path = path.Substring(0, hash);
+		bool numbered = hash > 0 && int.TryParse(path.Substring(hash + 1), out nth);
+		if (numbered) path = path.Substring(0, hash);
+		else nth = 1;
 		string[] parts = path.Trim('/').Split('/');
 		foreach (GameObject root in EngineHost.RootObjects())
 			foreach (GameObject go in Walk(root))
@@ -98,7 +99,7 @@ public static class Host
 				if (go.activeInHierarchy) { if (--nth == 0) return go; }
 				else if (inactive == null) inactive = go;
 			}
-		return hash > 0 ? null : inactive;
+		return numbered ? null : inactive;
 	}
 
 	static IEnumerable<GameObject> Walk(GameObject go)
