@@ -17,8 +17,6 @@ public class BattleScene : MonoBehaviour
 
 	//対戦相手
 	private UserLiveProfileData m_enemy;
-	//ユニットの種類
-	private int m_unitType = 1;
 
 	private GameObject m_baseObj;
 	private BattleRankChangeDialog m_rankChangeDialog;
@@ -44,9 +42,9 @@ public class BattleScene : MonoBehaviour
 		m_baseObj.transform.FindChild("B_Ranking").GetComponent<tk2dUIItem>().OnClick += () => { RankingConnect(); };
 		m_baseObj.transform.FindChild("B_Reward").GetComponent<tk2dUIItem>().OnClick += () => { RewardConnect(); };
 
-		//対戦の結果（ランク変動・絆）
+		//対戦の結果（ランク変動・絆）：リザルトから戻ったときだけ
 		JsonData result = GlobalManager.Instance.g_jsonData;
-		if(result != null && result.ContainsKey("brresBru"))
+		if(GlobalManager.Instance.g_prevSceneName == "Result" && result != null && result.ContainsKey("brresBru"))
 		{
 			GlobalManager.Instance.g_jsonData = null;
 			m_battleResultResponse = new BattleResultResponse();
@@ -111,7 +109,7 @@ public class BattleScene : MonoBehaviour
 		m_battleMatchingMethodConnect.m_data.creqUi = GlobalManager.Instance.UserId;
 		m_battleMatchingMethodConnect.m_data.creqSi = GlobalManager.Instance.SessionId;
 		m_battleMatchingMethodConnect.m_data.creqWi = GlobalManager.Instance.WorldId;
-		m_battleMatchingMethodConnect.m_data.bmreqUt = m_unitType;
+		m_battleMatchingMethodConnect.m_data.bmreqUt = GlobalManager.Instance.g_battleUnitType;
 		m_battleMatchingMethodConnect.connect(MatchingEnd, true);
 	}
 
@@ -124,7 +122,7 @@ public class BattleScene : MonoBehaviour
 		m_battleEnemyMethodConnect.m_data.creqUi = GlobalManager.Instance.UserId;
 		m_battleEnemyMethodConnect.m_data.creqSi = GlobalManager.Instance.SessionId;
 		m_battleEnemyMethodConnect.m_data.creqWi = GlobalManager.Instance.WorldId;
-		m_battleEnemyMethodConnect.m_data.brreqUt = m_unitType;
+		m_battleEnemyMethodConnect.m_data.brreqUt = GlobalManager.Instance.g_battleUnitType;
 		m_battleEnemyMethodConnect.connect(EnemyEnd, true);
 	}
 
@@ -141,7 +139,6 @@ public class BattleScene : MonoBehaviour
 	private void BattleStart()
 	{
 		GlobalManager.Instance.g_battleUserId = m_enemy.updUi;
-		GlobalManager.Instance.g_battleUnitType = m_unitType;
 		GlobalManager.Instance.g_battleStartRaidData = new GlobalManager.BattleStartRaidData();
 		GlobalManager.Instance.g_unitData = new UnitData[] { m_battleUnitResponse.buresUd };
 		FadeInOut.SceneChangeWaitFlagSetting(true);
@@ -183,7 +180,14 @@ public class BattleScene : MonoBehaviour
 		response.setData(m_battleRewardMethodConnect.resultData);
 		for(int i = 0; i < response.brresBr.Length; i++)
 		{
-			m_baseObj.transform.FindChild("Reward/Item" + i + "/F_ItemName").GetComponent<TextMesh>().text = response.brresRrl[i, 0].idIn + " x" + response.brresRrl[i, 0].idIgu;
+			string items = string.Empty;
+			for(int ii = 0; ii < response.brresRrl.GetLength(1); ii++)
+			{
+				if(response.brresRrl[i, ii] != null)
+					items += (items.Length > 0 ? "\n" : string.Empty) + response.brresRrl[i, ii].idIn + " x" + response.brresRrl[i, ii].idIgu;
+			}
+			m_baseObj.transform.FindChild("Reward/Item" + i + "/F_Rank").GetComponent<TextMesh>().text = string.Format(DialogTextData.TextData[(int)DialogTextData.DialogTextIndex.DIALOG_RANK], response.brresBr[i]);
+			m_baseObj.transform.FindChild("Reward/Item" + i + "/F_ItemName").GetComponent<TextMesh>().text = items;
 		}
 	}
 }

@@ -96,8 +96,8 @@ public class BattleTests
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Result");
 	}
 
-	// Issue 19: the Battle top from Home's menu bar shows the unit, ranking and rewards on their
-	// replies and the opponent the search finds; the start fights that opponent in BattleGame2, and
+	// Issue 19: the Battle top from Home's menu bar shows the unit, ranking and rewards (each border with all its items) on their
+	// replies and the opponent the search finds; the search and the start send the unit type the game keeps, the start fights that opponent in BattleGame2, and
 	// Result goes back to the top, which shows the rank change of the battle's reply.
 	[Fact]
 	public void BattleTop_FindsOpponent_BattlesIt_BackToTopWithRankChange()
@@ -106,18 +106,21 @@ public class BattleTests
 			"battle.battleEnemyMethod", TestWorld.Edit("battle.battleEnemyMethod", j => { j["beresEl"][0]["updUi"] = 77; j["beresEl"][0]["updUn"] = "強敵X"; }),
 			"battle.battleResultMethod", TestWorld.Edit("battle.battleResultMethod", j => j["brresBru"] = new JsonArray(2, 3))));
 		Host.Frames(10);
+		SingletonMonoBehaviour<GlobalManager>.Instance.g_battleUnitType = 2;	// the unit type the game keeps
 		Host.Tap("B_MenuBattle");
 		TestWorld.RunUntil(() => TestWorld.Text("Battle/Unit/F_UnitName") == "ユニットA");
 		Host.Frames(30);
 		Host.Tap("Battle/B_Ranking");
 		Host.Tap("Battle/B_Reward");
 		Assert.Equal("ランカーA", TestWorld.Text("Battle/Ranking/Item0/F_UserName"));
-		Assert.Equal("コイン x300", TestWorld.Text("Battle/Reward/Item0/F_ItemName"));
+		Assert.Equal("2位", TestWorld.Text("Battle/Reward/Item1/F_Rank"));
+		Assert.Equal("回復ドリンク x1\nコイン x100", TestWorld.Text("Battle/Reward/Item1/F_ItemName"));
 		Host.Tap("Battle/B_Search");
 		Assert.Equal("強敵X", TestWorld.Text("Battle/Enemy/F_UserName"));
 		Host.Tap("Battle/B_Start");
 		Rounds(() => TestWorld.Text("TotalWinnerCut/WinnerName/F_UserName") != null);
 		Assert.Equal("77", TestWorld.Sent("battle.battleStartMethod", "brreqEi"));
+		Assert.Equal(new[] { "2", "2", "2" }, new[] { TestWorld.Sent("battle.battleMatchingMethod", "bmreqUt"), TestWorld.Sent("battle.battleEnemyMethod", "brreqUt"), TestWorld.Sent("battle.battleStartMethod", "brreqUt") });
 		Host.Key("Mouse0");
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Result");
 		Host.Frames(120);
@@ -136,14 +139,23 @@ public class BattleTests
 		Assert.Equal("Battle_TotalResultLose_AN", State("TotalResult/Direction"));
 	}
 
-	// BattleGameScene2: skip leaves at once; after a raid attack it goes back to the event.
+	// BattleGameScene2: skip leaves at once; after a raid attack it goes back to the event. The raid's
+	// result (a rank change) is not a versus result: the Battle top reached from there opens no dialog.
 	[Fact]
 	public void Battle_RaidSkipped_BackToEvent()
 	{
-		Battle(TestWorld.Data("battle.battleStartMethod", TestWorld.Edit("battle.battleStartMethod", j => j["bsresRs"] = 1)));
+		Battle(TestWorld.Data("battle.battleStartMethod", TestWorld.Edit("battle.battleStartMethod", j => j["bsresRs"] = 1),
+			"battle.battleResultMethod", TestWorld.Edit("battle.battleResultMethod", j => { j["brresBru"] = new JsonArray(3, 4); j["brresBrf"] = 1; })));
+		SingletonMonoBehaviour<GlobalManager>.Instance.setConfigData("EVENT_GUID,1,2\nEVENT_TREND,1,1");	// the event page counts Title reads
 		TestWorld.RunUntil(() => TestWorld.Active("m_BattleObjRight/B_Skip"), 600);
 		Host.Tap("m_BattleObjRight/B_Skip");
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Event");
+		Host.Frames(30);
+		Host.Tap("B_MenuBattle");
+		TestWorld.RunUntil(() => TestWorld.Text("Battle/Unit/F_UnitName") == "ユニットA");
+		Host.Frames(30);
+		Assert.NotEqual("DialogIn_AN", State("Dialog_0410"));
+		Assert.False(TestWorld.Active("DialogS_0008(Clone)"));
 	}
 
 	// BattleGameScene2: the finisher's cut-in for a dress rarity of 50 (above the 10..40 steps)
