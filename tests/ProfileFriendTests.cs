@@ -7,14 +7,8 @@ using UnityEngine;
 using Utility;
 using Xunit;
 
-public class ProfileFriendTests : System.IDisposable
+public class ProfileFriendTests
 {
-	// The viewed profile is a static the scenes set; leave it on one's own, as a fresh start has it.
-	public void Dispose()
-	{
-		if (Host.Server != null) GlobalManager.Instance.g_profileViewUserId = GlobalManager.Instance.UserId;
-	}
-
 	static void WaitScene(string scene)
 	{
 		TestWorld.RunUntil(() => Application.loadedLevelName == scene);

@@ -6,6 +6,14 @@ using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: PutBackGameStatics]
+
+/// <summary>Each test starts with the game's static fields at their first values and leaves them so, whatever it changed.</summary>
+public class PutBackGameStaticsAttribute : Xunit.Sdk.BeforeAfterTestAttribute
+{
+	public override void Before(System.Reflection.MethodInfo test) { TestWorld.ResetGameStatics(); }
+	public override void After(System.Reflection.MethodInfo test) { TestWorld.ResetGameStatics(); }
+}
 
 /// <summary>Boots the game as the Player does, on a copy of the server stand-in's data with a test's own replies.</summary>
 public static class TestWorld
@@ -45,9 +53,9 @@ public static class TestWorld
 	}
 
 	// The game keeps its state across scenes in static fields (GlobalManager and others); a process starts with their
-	// initial values, so each boot of a test puts back the values they had before the first boot.
+	// initial values, so each boot of a test, and the start and end of each test, puts back the values they had before the first test.
 	static List<KeyValuePair<System.Reflection.FieldInfo, object>> s_statics;
-	static void ResetGameStatics()
+	public static void ResetGameStatics()
 	{
 		if (s_statics == null)
 		{
