@@ -29,7 +29,7 @@ public class AnimationStatusManager {
     }
 
     public void ChangeAnimationStatus(int animation_status) {
-        if (_animation_status == animation_status) {
+        if (_before_status == animation_status) {
             return;
         }
 		if (_animator != null) {
