@@ -114,7 +114,9 @@ public class AssetBundleCacheLoader : MonoBehaviour
 			}
 		}
 		Debug.Log("Time:" + (Time.time - (endTime - TIMEOUT_TIME)) + "/sec");
-		yield return www;
+		if(www.isDone){
+			yield return www;
+		}
 	}
 	
 	private IEnumerator WWWLoadProcess(WWW www, AssetBundleCacheLoadData data)
@@ -129,7 +131,7 @@ public class AssetBundleCacheLoader : MonoBehaviour
 				data._message = "通信エラーが発生しました\r\nもう一度通信を行いますか？";
 				_retry_flg = true;
 			}
-		} else {
+		} else if(www.isDone){
 			www.assetBundle.Unload(false);
 		}
 		
