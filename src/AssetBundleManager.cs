@@ -217,9 +217,9 @@ public class AssetBundleManager : MonoBehaviour
 				url_list.Add(url[num]);
 				crc_list.Add(0);
 				version_list.Add(version[num]);
-			} else if(_update_list_manager.GetCRC(url[num]) != 0) {
+			} else if(GetCRC(url[num]) != 0) {
 				url_list.Add(url[num]);
-				crc_list.Add(_update_list_manager.GetCRC(url[num]));
+				crc_list.Add(GetCRC(url[num]));
 				version_list.Add(version[num]);
 			}
 		}
