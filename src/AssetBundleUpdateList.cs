@@ -23,6 +23,7 @@ public class AssetBundleUpdateList
 	{
 		string text = update_text.text;
         // Removes every newline, space and tab before splitting, so paths cannot contain spaces.
+        text = text.Replace("\r", string.Empty);
         text = text.Replace("\n", string.Empty);
         text = text.Replace(" ", string.Empty);
         text = text.Replace("\t", string.Empty);
