@@ -167,6 +167,7 @@ public class BaseConnect : MonoBehaviour {
             FadeInOut.DrawDialog(ServerErrorText.GetErrorText(4), MaintenanceMove);
         } else if (errorState == ERROR_TYPE.TIMEOUT) {
             //失敗の際の処理
+            SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dUIManagerTouchEnable(true);
             DrawErrorDialog();
         }
     }
