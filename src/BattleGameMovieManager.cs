@@ -379,6 +379,7 @@ public class BattleGameMovieManager : MonoBehaviour {
 		// which use the screen movie manager.
 		_screen_movie_manager.SetTextureAndMaterial (_texture_store, _material_store);
 		
+		_stage_manager.LoadAnimationObject (_gameobject_store, _coordinate_battle_effect_data_manager.GetStartStageAnimation());
 		_stage_manager.LoadAnimationObject (_gameobject_store, _coordinate_battle_effect_data_manager.GetBattleStageAnimation());
 		_stage_manager.LoadAnimationObject (_gameobject_store, _coordinate_battle_effect_data_manager.GetResultStageAnimation());
 		_stage_manager.InitTextureFrameAnimation (_texture_store, _material_store);
