@@ -352,6 +352,7 @@ public class BattleGameMovieManager2 : MonoBehaviour
 	{
 		_screen_movie_manager.SetTextureAndMaterial(_texture_store, _material_store);
 
+		_stage_manager.LoadAnimationObject(_gameobject_store, _coordinate_battle_effect_data_manager.GetStartStageAnimation());
 		_stage_manager.LoadAnimationObject(_gameobject_store, _coordinate_battle_effect_data_manager.GetBattleStageAnimation());
 
 		_stage_manager.LoadAnimationObject(_gameobject_store, _coordinate_battle_effect_data_manager.GetResultStageAnimation());
