@@ -18,6 +18,7 @@ public class BondLevelDialog : MonoBehaviour
     GameObject[] m_dialogObj;
     GameObject m_base;
     BGMEffectManager m_soundManager;
+    bool m_isOpen = false;
 
     // Use this for initialization
     void Start()
@@ -53,6 +54,7 @@ public class BondLevelDialog : MonoBehaviour
     {
         //ダイアログを表示しているカウントを加算
         GlobalManager.Instance.g_dialogOpenCount++;
+        m_isOpen = true;
 
         //キャラのアイコンを作成
         string iconName = string.Empty;
@@ -69,8 +71,7 @@ public class BondLevelDialog : MonoBehaviour
     }
 
     /// <summary>
-    /// Every click decrements the open-dialog count with no guard, so repeated clicks can drive it
-    /// below its value from before draw.
+    /// Only the first click after draw decrements the open-dialog count and closes the dialog.
     /// </summary>
     void buttonClick(string name)
     {
@@ -79,6 +80,11 @@ public class BondLevelDialog : MonoBehaviour
             m_soundManager = GameObject.Find("SoundManager").GetComponent<BGMEffectManager>();
         }
 
+        if (!m_isOpen)
+        {
+            return;
+        }
+        m_isOpen = false;
         //ダイアログを表示しているカウントを減算
         GlobalManager.Instance.g_dialogOpenCount--;
         //アニメーションで閉じる

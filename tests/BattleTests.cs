@@ -197,11 +197,14 @@ public class BattleTests
 		BondLevelDialog bond = new GameObject("Bond").AddComponent<BondLevelDialog>();
 		Host.Frames(1);
 		bond.init(at);
+		int open = GlobalManager.Instance.g_dialogOpenCount;
 		bond.draw(3, 10, 15);
 		Assert.Equal("CharacterIcon_003_I", Host.Find("Contents/I_Charactor").GetComponent<tk2dSprite>().CurrentSprite.name);
 		Assert.Equal("DialogIn_AN", State("DialogS_0008(Clone)"));
 		Host.Tap("Contents/B_DialogYes");
+		Host.Tap("Contents/B_DialogYes");	// a second tap while it closes
 		Assert.Equal("DialogOut_AN", State("DialogS_0008(Clone)"));
+		Assert.Equal(open, GlobalManager.Instance.g_dialogOpenCount);
 	}
 
 	// Job 4: the other battle calls send their m_data to the server and call back; the replies are
