@@ -146,15 +146,23 @@ public class Char2DManager : MonoBehaviour
         // Loading is asynchronous, and the callback runs CharacterDownloadEvent when it finishes.
         // Until then m_settingFlag stays false and the animator and part fields are null. The
         // three ints (character, dress, special) choose both the file and the prefab name.
-        m_assetBundleData = m_assetBundleManager.BeginLoad(
+        AssetBundleData tData = null;
+        tData = m_assetBundleManager.BeginLoad(
             SingletonMonoBehaviour<GlobalManager>.Instance.assetUrl +
             SingletonMonoBehaviour<GlobalManager>.Instance.GetAssetFileName(System.Convert.ToInt32(GlobalManager.ASSET_FILE_NAME.CHARACTER_2D_L), new int[] { argCharNumber,argDressType,argSpecialType }),
             SingletonMonoBehaviour<GlobalManager>.Instance.GetPrefabFilename(System.Convert.ToInt32(GlobalManager.ASSET_FILE_NAME.CHARACTER_2D_L), new int[] { argCharNumber,argDressType,argSpecialType }),
             argVar,new Callback(()=>
             {
+                if(tData != m_assetBundleData)
+                {
+                    // A newer download has replaced this one; only its bundle entry is released.
+                    m_assetBundleManager.RemoveAsset(tData._id);
+                    return;
+                }
                 CharacterDownloadEvent(argCharNumber);
             })
         );
+        m_assetBundleData = tData;
     }
 
     /// <summary>
