@@ -555,12 +555,13 @@ public class CharacterActionManager
     private void ActionEndCallback()
     {
 
-        // The stored callback is cleared after it runs so a second end notification cannot repeat
-        // it; it is not cleared if the callback throws.
+        // The stored callback is cleared before it runs so a second end notification cannot repeat
+        // it, and a callback that starts a new move keeps that move's callback.
         if (this._action_callback != null)
         {
-            this._action_callback();
+            Callback callback = this._action_callback;
             this._action_callback = null;
+            callback();
         }
 
     }
