@@ -211,6 +211,11 @@ public class CharacterEditor {
 		parts_type = _coordinate._parts_data_array[_change_parts_category].SubType;
 		
 		if(Setting3D.PARTS_LOAD_TYPE[parts_type] == 1) {
+			if(_load_parts_data._error != null) {
+				UnityEngine.Debug.Log(_load_parts_data._error);
+				CallPartsLoadCallback();
+				return;
+			}
 			// Default parts are attached with null data, so the slot ends up null until
 			// LoadNewParts fills it.
 			parts = (GameObject)_assetbundle_manager.GetAssetBundleOnce(_load_parts_data._id);
@@ -221,6 +226,11 @@ public class CharacterEditor {
 			//アセットバンドルリソースを解放
 			_load_parts_data = null;
 		} else {
+			if(_load_parts_data_local._error != null) {
+				UnityEngine.Debug.Log(_load_parts_data_local._error);
+				CallPartsLoadCallback();
+				return;
+			}
 			parts = (GameObject)_internal_resource_manager.GetResourceInstance(_load_parts_data_local);
 			// パーツを非表示にしておく
 			PartsHide(parts);
@@ -304,9 +314,10 @@ public class CharacterEditor {
 			
 		// 読み込み終了のコールバック
 		if(_parts_load_callback != null) {
-			// Cleared after the call so each ChangeParts reports once.
-			_parts_load_callback();
+			// Cleared before the call so each ChangeParts reports once.
+			Callback callback = _parts_load_callback;
 			_parts_load_callback = null;
+			callback();
 		}
 	}
 	
