@@ -155,10 +155,10 @@ public class CharacterPartsSynthesiser
     /// <param name="value">割り当てたいトランスフォーム</param>
     private static void TransformAssignment(Transform variable, Transform value)
     {
-        // This copies the parent's own local values, not identity values, so the part picks up the
-        // offset the parent has from its own parent.
-        variable.localPosition = value.localPosition;
-        variable.localRotation = value.localRotation;
-        variable.localScale = value.localScale;
+        // This sets identity local values, so the part sits exactly on the parent and does not
+        // pick up the offset the parent has from its own parent a second time.
+        variable.localPosition = Vector3.zero;
+        variable.localRotation = Quaternion.identity;
+        variable.localScale = Vector3.one;
     }
 }
