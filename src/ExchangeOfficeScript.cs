@@ -322,8 +322,8 @@ public class ExchangeOfficeScript : MonoBehaviour {
 	// ---------------------------------------------------------------- //
 	public void MainConnect(bool argFlag = false){
 		
-		// Marks an extra request in progress; only the extra-request handler clears it.
-		m_subConnectFlag = true;
+		// Set only for an extra request (argFlag true); the extra-request handler clears it.
+		m_subConnectFlag = argFlag;
 		
 		m_connectCheckFlg = false;
 		
