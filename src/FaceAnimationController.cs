@@ -85,8 +85,8 @@ public class FaceAnimationController {
 			if( contTime - _begin_time < _comp_time*2 + _animation_time ){
 				_face_parts.setFaceAnimation( _blend_shape_name, 1.0f - (contTime - _begin_time - _comp_time - _animation_time)/_comp_time, true);
 			}else{
-				// The last fade frame before this may leave a small weight, since the shape is not
-				// set to 0 here.
+				// The shape is set to 0 here so no weight from the last fade frame remains.
+				_face_parts.setFaceAnimation( _blend_shape_name, 0.0f, true);
 				_animation_state = 0;
 			}
 			break;
