@@ -38,13 +38,14 @@ public class FlashIdolShader {
 							float flash_time
 					){
 		// パラメータ
+		bool	running	=	(flash_material != null && _flash_material == flash_material);
 		_flash_material	=	flash_material;
 		_emission_color	=	emission_color;
 		_emission_power	=	emission_power;
 		_flash_time		=	flash_time;
 
 		// オリジナルのパラメータを取得
-		GetOriginalParam();
+		if(!running){ GetOriginalParam(); }
 
 		_init_flag	=	true;
 		_time		=	0.0f;
