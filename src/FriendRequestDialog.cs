@@ -278,7 +278,7 @@ public class FriendRequestDialog : MonoBehaviour
 			m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename(2), false, 100, 0);
 
 			// With profile data, OK sends the request to the server and closes later in
-			// ConnectEnd. The open count is not lowered on that path.
+			// ConnectEnd, which also lowers the open count.
 			switch(m_dataType)
 			{
 			case 0:
@@ -346,8 +346,9 @@ public class FriendRequestDialog : MonoBehaviour
 	 */
 	private void ConnectEnd()
 	{
-		// Runs the caller's completion callback, then plays the out animation. The open count is
-		// not changed here.
+		// Lowers the open count, runs the caller's completion callback, then plays the out
+		// animation.
+		GlobalManager.Instance.g_dialogOpenCount -= 1;
 		if(m_callback != null)
 		{
 			m_callback();

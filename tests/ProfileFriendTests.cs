@@ -211,8 +211,10 @@ public class ProfileFriendTests
 		Host.Tap("m_rightViewObj[4]");
 		Assert.Equal("ABC9876", TestWorld.Sent("friend.friendSearchMethod", "fsreqFc"));
 		Assert.Equal("つばさ", TestWorld.Text("PR_FriendList0/F_UserName"));
+		int open = GlobalManager.Instance.g_dialogOpenCount;
 		Host.Tap("PR_FriendList0/ButtonGroup/B_Friend");
 		Host.Tap("m_friendRequestDialog/W_Dialog/B_DialogOk");
+		Assert.Equal(open, GlobalManager.Instance.g_dialogOpenCount);
 		Assert.Equal("1", TestWorld.Sent("friend.friendUpdateMethod", "fureqUt"));
 		Assert.Equal("2301", TestWorld.Sent("friend.friendUpdateMethod", "fureqUi"));
 	}
