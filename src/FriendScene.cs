@@ -494,6 +494,10 @@ public class FriendScene : MonoBehaviour
 	// ボタン押下イベント
 	private void ButtonClick(int argType)
 	{
+		if (argType <= (int)ButtonType.SEARCH_BTN && argType == m_state)
+		{
+			return;
+		}
 		switch (argType)
 		{
 			case (int)ButtonType.MAIN_BTN:

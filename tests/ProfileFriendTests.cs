@@ -179,6 +179,7 @@ public class ProfileFriendTests
 		Assert.Equal(first, TestWorld.Text("PR_FriendList0/F_UserName"));
 		Assert.True(TestWorld.Active("PR_FriendList0/ButtonGroup/" + button));
 		Assert.Equal("3/30", TestWorld.Text("m_friendEntryTkTm"));
+		Assert.NotEqual(0f, GameObject.Find("Scripts").GetComponent<FriendScene>().m_scrollableArea.ContentLength);	// tab 0 is the one already shown
 	}
 
 	// Job 5 rule: the sort dialog's key (level, last login date, bond level) and the order toggle.
