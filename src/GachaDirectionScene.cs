@@ -1536,6 +1536,12 @@ public class GachaDirectionScene : MonoBehaviour {
 		{
 			m_aniStartFlag[i] = true;
 		}
+
+		// The ONE_BY_ONE step is marked done above, so the 3D icons are hidden here instead.
+		for(int i=0;i<m_gachaMainIcon.Length;i++)
+		{
+			m_gachaMainIcon[i].SetActive(false);
+		}
 		
 		m_animator[(int)AnimatorType.MAIN_AC].Play(m_mainCachaAniTypeText[(int)MainGachaAniType.END]);
 		// The icon animator is also disabled, so it no longer changes the 3D icons.

@@ -65,10 +65,11 @@ public class GachaTests
 		Assert.Equal(new[] { "ドレス41", "ドレス42", "ドレス43", "ドレス44" }, revealed);
 		Assert.Equal(new[] { 1, 2, 3, 1 }, status);	// ResultStatus 1 new, 2 sewing, 3 improved
 		const string Icons = "3DObject/GachaMainDirection/Icon/";
-		Assert.True(TestWorld.Active(Icons + "Icon_001/View/S_New"));
-		Assert.True(TestWorld.Active(Icons + "Icon_002/View/S_Sewing"));
-		Assert.True(TestWorld.Active(Icons + "Icon_003/View/S_Improved"));
-		Assert.False(TestWorld.Active(Icons + "Icon_003/View/S_New"));
+		Assert.True(Host.Find(Icons + "Icon_001/View/S_New").activeSelf);
+		Assert.True(Host.Find(Icons + "Icon_002/View/S_Sewing").activeSelf);
+		Assert.True(Host.Find(Icons + "Icon_003/View/S_Improved").activeSelf);
+		Assert.False(Host.Find(Icons + "Icon_003/View/S_New").activeSelf);
+		Assert.False(TestWorld.Active(Icons + "Icon_001"));	// the taps stopped the opening; the 3D icons are hidden for the reveal all the same
 		const string Grid = "UICamera/Anchor/GachaDirection/GachaResult/DressIcon/";
 		Assert.False(TestWorld.Active(Grid + "Icon_001/F_SewingPt") || TestWorld.Active(Grid + "Icon_001/F_ImprovedPt"));
 		Assert.Equal("+10", TestWorld.Text(Grid + "Icon_002/F_SewingPt"));
