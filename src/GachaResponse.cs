@@ -45,17 +45,21 @@ public class GachaResponse : GameCommonResponse
 
         if (data["gresGbd"] != null)
         {
-            // Every row is sized by the length of row 0, so all rows must be that long. An empty
-            // outer array fails when row 0 is read.
-            gresGbd = new GachaBuyData[data["gresGbd"].Count, data["gresGbd"][0].Count];
+            // Columns are sized by the longest row; cells missing from shorter rows stay null.
+            int cols = 0;
             for (int i = 0; i < data["gresGbd"].Count; i++)
             {
-                for (int j = 0; j < data["gresGbd"][0].Count; j++)
+                if (data["gresGbd"][i].Count > cols) cols = data["gresGbd"][i].Count;
+            }
+            gresGbd = new GachaBuyData[data["gresGbd"].Count, cols];
+            for (int i = 0; i < data["gresGbd"].Count; i++)
+            {
+                for (int j = 0; j < cols; j++)
                 {
                     // A null cell is kept as null so callers can tell an unoffered buy option from
                     // a parsed one.
                     gresGbd[i, j] = null;
-                    if (data["gresGbd"][i][j] != null)
+                    if (j < data["gresGbd"][i].Count && data["gresGbd"][i][j] != null)
                     {
                         gresGbd[i, j] = new GachaBuyData();
                         gresGbd[i, j].setData(data["gresGbd"][i][j]);

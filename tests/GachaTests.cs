@@ -169,6 +169,19 @@ public class GachaTests
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Gacha" && Host.Show("m_gachaGetDialog").Contains("ItemIcon_002_201"));
 	}
 
+	// Rule: a top with no gacha on offer still lets the screen in.
+	[Fact]
+	public void Top_NoGachaOffered_StillReleasesTheScreen()
+	{
+		TestWorld.Boot("Home", TestWorld.Data("gacha.gachaMethod", TestWorld.Edit("gacha.gachaMethod", j => {
+			foreach (string key in new[] { "gresGi", "gresGt", "gresGrf", "gresGn", "gresGbd", "gresGdt", "gresGlt" }) j[key] = new System.Text.Json.Nodes.JsonArray();
+		})));
+		Host.Frames(10);
+		Host.Tap("B_MenuGatya");
+		TestWorld.RunUntil(() => Application.loadedLevelName == "Gacha" && !FadeInOut.Fading);
+		Assert.Null(Host.Find("GachaList/Gacha1"));
+	}
+
 	// Job 3: back goes to the gacha top (Gacha).
 	[Fact]
 	public void Back_GoesToGachaTop()
