@@ -119,6 +119,12 @@ public class GameCharacterManager : MonoBehaviour {
 
 	// 初期化に必要な素材のロードが完了したイベント
 	private void LoadComplete() {
+		// Remove が読み込み中に呼ばれていた場合は、ローダーを破棄して終了
+		if(_gamecharacter == null) {
+			_parts_loader.remove();
+			_parts_loader = null;
+			return;
+		}
 		// 素材ローダーにパーツをキャラクターにセットするように命令
 		_parts_loader.SetPartsToCharacter(_gamecharacter);
 		// パーツローダー管理クラスを削除
