@@ -1878,8 +1878,8 @@ public class HomeScene : MonoBehaviour
 		
 		m_bannerSpriteObj.SetActive(false);
 		m_bannerPage = 0;
-		// A null banner list leaves the banner hidden and adds no asset count, so the LOAD check
-		// never reaches three from banners.
+		// A null banner list leaves the banner hidden and counts as loaded, so the LOAD check
+		// does not wait for banners.
 		if(m_homeResponse.hresEbi != null){
 			m_bannerSpriteObj.SetActive(true);
 			int[] tmpIndex = m_homeResponse.hresEbi;
@@ -1893,6 +1893,8 @@ public class HomeScene : MonoBehaviour
 				m_bannerSprite[index] = new Sprite();
 				m_bannerAssetData[index] = m_resouceManager.transform.GetComponent<AssetBundleManager>().BeginLoad(SingletonMonoBehaviour<GlobalManager>.Instance.assetUrl+SingletonMonoBehaviour<GlobalManager>.Instance.GetAssetFileName(45,tmpIndex[index]),SingletonMonoBehaviour<GlobalManager>.Instance.GetPrefabFilename(45,tmpIndex[index]),(int)AssetBundleManager.DownType.TEXTURE2D,delegate(){BannerLoadEnd(index);});
 			}
+		}else{
+			m_assetLoadCheck ++;
 		}
 	}
 	

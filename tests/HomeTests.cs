@@ -61,6 +61,17 @@ public class HomeTests
 		WaitScene(scene);
 	}
 
+	// Rule: a reply with no banner list counts the banners as loaded, so Home settles and lets the screen in.
+	[Fact]
+	public void Home_NoBannerList_StillSettles()
+	{
+		TestWorld.Boot("Maintenance", Home(j => j["hresEbi"] = null));
+		FadeInOut.SceneChangeWaitFlagSetting(true);	// as every scene does before it fades to Home
+		FadeInOut.LoadSceneFade("Home", 0.5f, Color.white);
+		WaitScene("Home");
+		TestWorld.RunUntil(() => !FadeInOut.Fading, 300);
+	}
+
 	// Job 2/3: Ipic and story select load and release the loading overlay once ready (no time-out back to Title).
 	[Theory]
 	[InlineData("m_popButton[3]", "Ipic")]
