@@ -267,6 +267,8 @@ public class IconMessageDialog : MonoBehaviour {
 			// "VersusRankBig_005_I".
 			SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dSprite(m_titleObj.transform.FindChild("I_VSRank").GetComponent<tk2dSprite>(),string.Format("VersusRankBig_{0:D3}_I",rewardRankType),string.Empty);
 		} else {
+			m_titleObj.transform.FindChild("I_VSRank").gameObject.SetActive(false);
+			m_titleObj.transform.FindChild("S_Medal").gameObject.SetActive(true);
 			// Rank 12 gives "Remuneration_Medal_012".
 			SingletonMonoBehaviour<GlobalManager>.Instance.setTk2dSprite(m_titleObj.transform.FindChild("S_Medal").GetComponent<tk2dSprite>(),string.Format("Remuneration_Medal_{0:D3}",rewardRankType),string.Empty);
 		}
