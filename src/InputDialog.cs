@@ -49,8 +49,8 @@ public class InputDialog : MonoBehaviour {
 		m_inputObj[(int)InputObjData.F_ErrorText]	= m_base.transform.FindChild("Contents/F_ErrorText").gameObject;
 		m_inputObj[(int)InputObjData.B_DialogNo]	= m_base.transform.FindChild("Contents/B_DialogNo").gameObject;
 		m_inputObj[(int)InputObjData.B_DialogYes]	= m_base.transform.FindChild("Contents/B_DialogYes").gameObject;
-		// Points at the Text child of the InputField under the Canvas, so the typed value is read
-		// from its Text component.
+		// Points at the Text child of the InputField under the Canvas. The typed value is read
+		// from the parent InputField, since the Text shows only the visible part.
 		m_inputObj[(int)InputObjData.InputField]	= m_base.transform.FindChild("Canvas/InputField/Text").gameObject;
 
 		m_inputObj[(int)InputObjData.B_DialogNo].transform.GetComponent<tk2dUIItem>().OnClick += delegate {
@@ -96,6 +96,7 @@ public class InputDialog : MonoBehaviour {
 		m_inputObj[(int)InputObjData.F_Title].GetComponent<TextMesh>().text  = title;
 		m_inputObj[(int)InputObjData.F_Sub].GetComponent<TextMesh>().text    = sub;
 		m_inputObj[(int)InputObjData.InputField].GetComponent<Text>().text   = string.Empty;
+		m_inputObj[(int)InputObjData.InputField].transform.parent.GetComponent<InputField>().text = string.Empty;
 		m_inputObj[(int)InputObjData.F_ErrorText].GetComponent<TextMesh>().text = string.Empty;
 
 		m_textMesh = textMesh;
@@ -118,7 +119,7 @@ public class InputDialog : MonoBehaviour {
 			m_soundManager.EffectAudioPlayName( GlobalManager.Instance.GetSeFilename(2), false, 100, 0 );
 
 			string text = string.Empty;
-			text = m_inputObj[(int)InputObjData.InputField].GetComponent<Text>().text;
+			text = m_inputObj[(int)InputObjData.InputField].transform.parent.GetComponent<InputField>().text;
 		
 			UnityEngine.Debug.Log("text = "+text);
 			// Writes the text into the TextMesh given to draw; if No is pressed, that TextMesh
