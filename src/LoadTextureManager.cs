@@ -26,11 +26,12 @@ public class LoadTextureManager : MonoBehaviour
 
     private IEnumerator LoadCheck()
     {
+        GameObject obj = m_obj;
         WWW file = new WWW(m_url);
         // Waits until the download finishes, with no check for errors.
         yield return file;
         // The sprite covers the whole texture and uses a centre pivot.
         Sprite createdSprite = Sprite.Create(file.texture, new Rect(0, 0, file.texture.width, file.texture.height), new Vector2(0.5f, 0.5f));
-        m_obj.transform.GetComponent<SpriteRenderer>().sprite = createdSprite;
+        obj.transform.GetComponent<SpriteRenderer>().sprite = createdSprite;
     }
 }
