@@ -1246,11 +1246,11 @@ public class LoginBonusScene : MonoBehaviour {
 					if (arrangementType == 1) {
 						centerPos = 0;
 					} else if (arrangementType == 2) {
-						// Type 2 shift for a short row is itemCountWork*space.x/2; for a full row
+						// Type 2 shift for a short row is (itemCountWork-1)*space.x/2; for a full row
 						// it is (widthCount-1)*space.x/2. Example: space.x 1.0, 3 per row gives a
-						// full-row shift of 1.0, and a last row of 2 items gets 1.0.
+						// full-row shift of 1.0, and a last row of 2 items gets 0.5.
 						if (itemCountWork < widthCount) {
-							lineSpacePos = (itemCountWork*space.x)/2f;
+							lineSpacePos = ((itemCountWork-1)*space.x)/2f;
 						} else {
 							lineSpacePos = ((widthCount-1)*space.x)/2f;
 						}
