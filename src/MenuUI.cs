@@ -37,13 +37,13 @@ public class MenuUI : MonoBehaviour
 		}
 
 		/// <summary>
-		/// The cursor is advanced here, so the first GetMenuText call returns the second string,
+		/// The cursor is set to 1 here, so the first GetMenuText call returns the second string,
 		/// because the caller shows strs[0] directly. With null, indexMax keeps its old value.
 		/// </summary>
 		public void SetMenuText(int index, string[] strs)
 		{
 			textBundle[index] = strs;
-			indexCount[index]++;
+			indexCount[index] = 1;
 			if (strs != null)
 			{
 				indexMax[index] = strs.Length;
