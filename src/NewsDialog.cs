@@ -256,6 +256,7 @@ public class NewsDialog : MonoBehaviour
         }
         // The array is sized to the entries, so a banner callback can find its slot by row index.
         m_listBannerAsset = new AssetBundleData[m_newsResponse.nresNi.Length];
+        AssetBundleData[] loadBannerAsset = m_listBannerAsset;
 
         GameObject infomation = (GameObject)UnityEngine.Resources.Load("Prefabs/List/Infomation");
         GameObject imageInfomation = (GameObject)UnityEngine.Resources.Load("Prefabs/List/NewsBanner");
@@ -289,7 +290,7 @@ public class NewsDialog : MonoBehaviour
                     SingletonMonoBehaviour<GlobalManager>.Instance.assetUrl + SingletonMonoBehaviour<GlobalManager>.Instance.GetAssetFileName(AssetBundleType.AssetNewsListBanner, m_newsResponse.nresNi[i]),
                     SingletonMonoBehaviour<GlobalManager>.Instance.GetPrefabFilename(AssetBundleType.AssetNewsListBanner, m_newsResponse.nresNi[i]),
                     1,
-                    () => { ListImageEnd(index); }
+                    () => { if (loadBannerAsset == m_listBannerAsset) { ListImageEnd(index); } }
                 );
             }
             else
@@ -343,6 +344,7 @@ public class NewsDialog : MonoBehaviour
             m_detailAsset = null;
         }
         m_detailAsset = new AssetBundleData[textData.Length];
+        AssetBundleData[] loadAsset = m_detailAsset;
 
         if (m_detailSpriteId != null)
         {
@@ -444,7 +446,7 @@ public class NewsDialog : MonoBehaviour
                             SingletonMonoBehaviour<GlobalManager>.Instance.assetUrl + SingletonMonoBehaviour<GlobalManager>.Instance.GetAssetFileName(AssetBundleType.AssetTextImage, spriteId),
                             SingletonMonoBehaviour<GlobalManager>.Instance.GetPrefabFilename(AssetBundleType.AssetTextImage, spriteId),
                             1,
-                            () => { DetailImageEnd(index); }
+                            () => { if (loadAsset == m_detailAsset) { DetailImageEnd(index); } }
                         );
 
                         moveY += LIST_IMG_MOVE_Y;//リストと同じ大きさ
@@ -474,7 +476,7 @@ public class NewsDialog : MonoBehaviour
                             SingletonMonoBehaviour<GlobalManager>.Instance.assetUrl + SingletonMonoBehaviour<GlobalManager>.Instance.GetAssetFileName(AssetBundleType.AssetNewsListBanner, spriteId),
                             SingletonMonoBehaviour<GlobalManager>.Instance.GetPrefabFilename(AssetBundleType.AssetNewsListBanner, spriteId),
                             1,
-                            () => { DetailImageEnd(index); }
+                            () => { if (loadAsset == m_detailAsset) { DetailImageEnd(index); } }
                         );
                         moveY += LIST_IMG_MOVE_Y;//リストと同じ大きさ
 
@@ -705,6 +707,7 @@ public class NewsDialog : MonoBehaviour
 
             m_detailObj[0].SetActive(false);
             m_detailObj[0].transform.FindChild("Banner").GetComponent<SpriteRenderer>().sprite = null;
+            m_detailAsset = null;
 
             if (m_callback != null)
             {
@@ -770,10 +773,10 @@ public class NewsDialog : MonoBehaviour
         DetailDataSetting();
 
         // DetailDataSetting may already have shown every detail object. The arrows are shown again
-        // only when there is more than one page.
+        // only when there is more than one page and a page has been drawn.
         m_detailObj[(int)DETAILE_OBJ.B_DialogReturn].SetActive(false);
         m_detailObj[(int)DETAILE_OBJ.B_DialogNext].SetActive(false);
-        if (m_maxPage > 1)
+        if (m_maxPage > 1 && !m_detailLoadCheck)
         {
             m_detailObj[(int)DETAILE_OBJ.B_DialogReturn].SetActive(true);
             m_detailObj[(int)DETAILE_OBJ.B_DialogNext].SetActive(true);
