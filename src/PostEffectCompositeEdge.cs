@@ -52,13 +52,15 @@ public class PostEffectCompositeEdge : MonoBehaviour {
 	public void OnRenderImage(RenderTexture source, RenderTexture destination){
 		// ラプラシアン処理用のシェーダを使ってポストエフェクトをかける.
 		// 畳み込みされた画像を格納するため、入力先(destination)を指定したRT(エッジ画像)に変更.
-		Graphics.Blit(source, destination, this.laplacianMaterial);
+		RenderTexture edge = RenderTexture.GetTemporary(source.width, source.height, 0);
+		Graphics.Blit(source, edge, this.laplacianMaterial);
 		// エッジとカラー映像合成用マテリアルにエッジとカラー映像のテクスチャへの参照を格納する.
-		this.synthesizeMaterial.SetTexture("_TextureA", destination);
-		// _TextureA is the edge image just written to destination; _TextureB is the assigned
+		this.synthesizeMaterial.SetTexture("_TextureA", edge);
+		// _TextureA is the edge image just written to a temporary texture; _TextureB is the assigned
 		// colour texture.
 		this.synthesizeMaterial.SetTexture("_TextureB", this.ColorEdgeTexture);
 		// エッジとカラー映像を合成し、カラー画像のRTに格納される.
 		Graphics.Blit(this.ColorEdgeTexture, destination, this.synthesizeMaterial);
+		RenderTexture.ReleaseTemporary(edge);
 	}
 }
