@@ -296,7 +296,7 @@ public class ProfileScene : MonoBehaviour
 	private string GetTitleToIndex()
 	{
 		string result = string.Empty;
-		for (int i = 0; i < m_profileResponse.presEi.Length; i++)
+		for (int i = 0; m_profileResponse.presEi != null && i < m_profileResponse.presEi.Length; i++)
 		{
 			if (m_profileResponse.presPd.updEi == m_profileResponse.presEi[i])
 			{
@@ -946,7 +946,7 @@ public class ProfileScene : MonoBehaviour
 
 	private void TitleImageDownloadEvent(bool argFlag)
 	{
-		if (argFlag)
+		if (argFlag && m_assetBundleData._asset is Texture2D)
 		{
 			Debug.Log("[TitleImageDownloadEvent]: " + m_assetBundleData._error);
 			Texture2D texture2D = (Texture2D)m_assetBundleData._asset;

@@ -66,6 +66,17 @@ public class ProfileFriendTests
 		Assert.Equal(1, GlobalManager.Instance.g_ReplayType);
 	}
 
+	// Rule: a profile with no title list still opens, its title left blank.
+	[Fact]
+	public void Profile_NoTitleList_StillOpens()
+	{
+		TestWorld.Boot("Home", TestWorld.Data("profile.profileMethod", TestWorld.Edit("profile.profileMethod", j => j["presEi"] = null)));
+		GlobalManager.Instance.g_profileViewUserId = GlobalManager.Instance.UserId;
+		Host.Scene("Profile");
+		TestWorld.RunUntil(() => !FadeInOut.Fading, 300);
+		Assert.Equal("プロデューサー", TestWorld.Text("Table/F_PlayerName"));
+	}
+
 	// Job 1 + 6: a friend's profile from the friend list: like and friend request sent; back returns to Friend.
 	[Fact]
 	public void Profile_OfAnother_LikeFriendRequestBack()
