@@ -161,7 +161,7 @@ public class ResultScene : MonoBehaviour
 	///	<param name="name">			ボタン名を入れる							</param>
 	private void ButtonClick(string name)
 	{
-		if( name == "skip" )
+		if( name == "skip" && m_nextSceneName != null )
 		{
 			m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_002), false, 100, 0);
 			// Pages run SCORE, ITEM, IDOL, then REWARD only when DrawCheck is true, and then the
