@@ -140,12 +140,16 @@ public class ScrollDialogTitleListItem : MonoBehaviour {
 	/// 称号画像ダウンロード完了コールバック時の処理
 	/// </summary>
 	private void TitleImageDownloadEvent() {
-		// A failed load is only logged here. The cast and Sprite.Create below assume _asset holds
-		// a Texture2D.
+		// A failed load is logged, and when _asset holds no Texture2D the bundle is released
+		// without setting the icon.
 		Debug.Log ("[TitleImageDownloadEvent]: " + m_assetBundleData._error);
 
 		// AssetでTexture2DにCastしないと、エラーになります。
-		Texture2D l_calcTexture = (Texture2D)this.m_assetBundleData._asset;
+		Texture2D l_calcTexture = this.m_assetBundleData._asset as Texture2D;
+		if (l_calcTexture == null) {
+			this.m_assetBundleManager.RemoveAsset(this.m_assetBundleData._id);
+			return;
+		}
 
 		// スプライトにキャストではなく、Spriteクラスを使います。
 		// Sprite のPivotを上手くいじれなかったので、コード上に記載してます。
