@@ -176,6 +176,8 @@ public class ShopScene : MonoBehaviour
 	void ButtonClick(ButtonType argButtonType)
 	{
 		Debug.Log(argButtonType);
+		if(m_shopResponse == null && argButtonType != ButtonType.BACK)
+			return;
 		switch(argButtonType)
 		{
 		case ButtonType.BUY_GEM:
