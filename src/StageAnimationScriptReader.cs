@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// ステージアニメーションのスクリプトを読み込むクラス。
@@ -86,11 +87,11 @@ public class StageAnimationScriptReader {
 		// records of the previous script.
 		_movie_name_list = new List<string>();
 
-		// The text after the last ';' is also handed on, often as whitespace only. It hits the
+		// The text after the last ';' is also handed on, often empty after trimming. It hits the
 		// default branch, and that branch returns null when there are fewer than three ']' parts,
 		// so nothing is added.
 		for(int count=0; count<command.Length; count++){
-			StageAnimationScriptDataBase data = CommandBranch(command[count]);
+			StageAnimationScriptDataBase data = CommandBranch(command[count].Trim());
 			//コマンドに対応した処理
 			if(data != null){
 				//アニメーションスクリプトのデータクラスにコマンドのデータを追加
@@ -226,9 +227,8 @@ public class StageAnimationScriptReader {
 	#region read_private
 	//取得したコマンドを解析して返す
 	private StageAnimationScriptDataBase CommandBranch(string command_text){
-		// Everything before the first '(' is the keyword. A leading newline or space left over
-		// from the split on ';' stops it matching, and the command then goes to the default
-		// branch.
+		// Everything before the first '(' is the keyword. A leading newline or space would stop
+		// it matching, so Initialize trims each command before passing it here.
 		string command = command_text.Split('(')[0];
 
 		switch(command){
@@ -318,12 +318,12 @@ public class StageAnimationScriptReader {
 	//３次元座標上の位置を読み込んで返す
 	private Vector3 ReadVector3(string[] data_text, int index){
 		// This expects three consecutive comma fields, with '(' on the first and ')' on the last,
-		// such as "(1.5" "0" "-2)". float.Parse uses the current culture, so the decimal separator
-		// follows it.
+		// such as "(1.5" "0" "-2)". float.Parse uses the invariant culture, so '.' is the decimal
+		// separator.
 		return new Vector3 {
-			x = float.Parse(data_text[index].Replace("(", string.Empty)),
-			y = float.Parse(data_text[index+1]),
-			z = float.Parse(data_text[index+2].Replace(")", string.Empty)),
+			x = float.Parse(data_text[index].Replace("(", string.Empty), CultureInfo.InvariantCulture),
+			y = float.Parse(data_text[index+1], CultureInfo.InvariantCulture),
+			z = float.Parse(data_text[index+2].Replace(")", string.Empty), CultureInfo.InvariantCulture),
 		};
 	}
 
@@ -332,10 +332,10 @@ public class StageAnimationScriptReader {
 		// Script channels run from 0 to 255 and are scaled to 0..1. For example, (255,128,0,255)
 		// becomes (1, 0.502, 0, 1). Values above 255 are not clamped.
 		return new Color {
-			r = float.Parse(data_text[index].Replace("(", string.Empty)) / 255.0f,
-			g = float.Parse(data_text[index+1]) / 255.0f,
-			b = float.Parse(data_text[index+2]) / 255.0f,
-			a = float.Parse(data_text[index+3].Replace(")", string.Empty)) / 255.0f,
+			r = float.Parse(data_text[index].Replace("(", string.Empty), CultureInfo.InvariantCulture) / 255.0f,
+			g = float.Parse(data_text[index+1], CultureInfo.InvariantCulture) / 255.0f,
+			b = float.Parse(data_text[index+2], CultureInfo.InvariantCulture) / 255.0f,
+			a = float.Parse(data_text[index+3].Replace(")", string.Empty), CultureInfo.InvariantCulture) / 255.0f,
 		};
 	}
 
@@ -387,7 +387,7 @@ public class StageAnimationScriptReader {
 		//カテゴリ名
 		data._target_category = GetTargetCategory(object_and_command[1]);
 		//アニメーションの呼び出し時間
-		data._animation_time = float.Parse(time_and_animation_id[1]);
+		data._animation_time = float.Parse(time_and_animation_id[1], CultureInfo.InvariantCulture);
 		//アニメーションステート番号
 		data._animation_state = int.Parse(time_and_animation_id[2]);
 
@@ -421,7 +421,7 @@ public class StageAnimationScriptReader {
 		//カテゴリ名
 		data._target_category = GetTargetCategory(object_and_command[1]);
 		//アニメーションの呼び出し時間
-		data._animation_time = float.Parse(time_and_animation_id[1]);
+		data._animation_time = float.Parse(time_and_animation_id[1], CultureInfo.InvariantCulture);
 		//アニメーションステート番号
 		data._animation_state = int.Parse(time_and_animation_id[2]);
 
@@ -451,7 +451,7 @@ public class StageAnimationScriptReader {
 		//カテゴリ名
 		data._target_category = GetTargetCategory(object_and_command[1]);
 		//アニメーションの呼び出し時間
-		data._animation_time = float.Parse(time_and_state[1]);
+		data._animation_time = float.Parse(time_and_state[1], CultureInfo.InvariantCulture);
 		//有効/無効
 		data._enable = bool.Parse(time_and_state[2]);
 
@@ -483,7 +483,7 @@ public class StageAnimationScriptReader {
 		//カテゴリ名
 		data._target_category = GetTargetCategory(object_and_command[1]);
 		//アニメーションの呼び出し時間
-		data._animation_time = float.Parse(time_and_material_name[1]);
+		data._animation_time = float.Parse(time_and_material_name[1], CultureInfo.InvariantCulture);
 		//マテリアル名
 		data._material_name = time_and_material_name[2];
 
@@ -517,7 +517,7 @@ public class StageAnimationScriptReader {
 		//カテゴリ名
 		data._target_category = GetTargetCategory(object_and_command[1]);
 		//アニメーションの呼び出し時間
-		data._animation_time = float.Parse(name_and_data[1]);
+		data._animation_time = float.Parse(name_and_data[1], CultureInfo.InvariantCulture);
 		//ターゲットタイプ
 		data._target_type = name_and_data[2];
 
@@ -536,7 +536,7 @@ public class StageAnimationScriptReader {
 		StageAnimationScriptDataPlayMovie data = new StageAnimationScriptDataPlayMovie();
 		data._data_type = StageAnimationScriptDataBase.DATA_TYPE_PLAY_MOVIE;
 		//アニメーションの呼び出し時間
-		data._animation_time = float.Parse(name_and_data[0]);
+		data._animation_time = float.Parse(name_and_data[0], CultureInfo.InvariantCulture);
 		//ムービー名
 		data._movie_name = name_and_data[1];
 		//ループフラグ
@@ -571,7 +571,7 @@ public class StageAnimationScriptReader {
 		//カテゴリ名
 		data._target_category = GetTargetCategory(object_and_command[1]);
 		//アニメーションの呼び出し時間
-		data._animation_time = float.Parse(name_and_data[1]);
+		data._animation_time = float.Parse(name_and_data[1], CultureInfo.InvariantCulture);
 		//子供のアセット名
 		data._child_name = name_and_data[2];
 		//アニメーション番号
@@ -625,7 +625,7 @@ public class StageAnimationScriptReader {
 		//カテゴリ名
 		data._target_category = GetTargetCategory(object_and_command[1]);
 		//アニメーションの呼び出し時間
-		data._animation_time = float.Parse(value[1]);
+		data._animation_time = float.Parse(value[1], CultureInfo.InvariantCulture);
 		//色
 		data._color = color[0];
 
@@ -673,7 +673,7 @@ public class StageAnimationScriptReader {
 		//カテゴリ名
 		data._target_category = GetTargetCategory(object_and_command[1]);
 		//アニメーションの呼び出し時間
-		data._animation_time = float.Parse(value[1]);
+		data._animation_time = float.Parse(value[1], CultureInfo.InvariantCulture);
 		//色
 		data._color = color[0];
 
@@ -704,15 +704,15 @@ public class StageAnimationScriptReader {
 		//カテゴリ名
 		data._target_category = GetTargetCategory(object_and_command[1]);
 		//アニメーションの呼び出し時間
-		data._animation_time = float.Parse(data_text[1]);
+		data._animation_time = float.Parse(data_text[1], CultureInfo.InvariantCulture);
 		//データ
-		data._wave_x = float.Parse(data_text[2]);
-		data._wave_y = float.Parse(data_text[3]);
-		data._wave_z = float.Parse(data_text[4]);
-		data._wave_correction = float.Parse(data_text[5]);
-		data._pitch = float.Parse(data_text[6]);
-		data._delay = float.Parse(data_text[7]);
-		data._bend = float.Parse(data_text[8]);
+		data._wave_x = float.Parse(data_text[2], CultureInfo.InvariantCulture);
+		data._wave_y = float.Parse(data_text[3], CultureInfo.InvariantCulture);
+		data._wave_z = float.Parse(data_text[4], CultureInfo.InvariantCulture);
+		data._wave_correction = float.Parse(data_text[5], CultureInfo.InvariantCulture);
+		data._pitch = float.Parse(data_text[6], CultureInfo.InvariantCulture);
+		data._delay = float.Parse(data_text[7], CultureInfo.InvariantCulture);
+		data._bend = float.Parse(data_text[8], CultureInfo.InvariantCulture);
 		data._swing_type = int.Parse(data_text[9]);
 
 		return data;
@@ -760,7 +760,7 @@ public class StageAnimationScriptReader {
 		//カテゴリ名
 		data._target_category = GetTargetCategory(object_and_command[1]);
 		//アニメーションの呼び出し時間
-		data._animation_time = float.Parse(value[1]);
+		data._animation_time = float.Parse(value[1], CultureInfo.InvariantCulture);
 		//位置
 		data._position = vector[0];
 
@@ -791,11 +791,11 @@ public class StageAnimationScriptReader {
 		//カテゴリ名
 		data._target_category = GetTargetCategory(object_and_command[1]);
 		//アニメーションの呼び出し時間
-		data._animation_time = float.Parse(data_text[1]);
+		data._animation_time = float.Parse(data_text[1], CultureInfo.InvariantCulture);
 		//データ
-		data._start_width = float.Parse(data_text[2]);
-		data._end_width = float.Parse(data_text[3]);
-		data._length = float.Parse(data_text[4]);
+		data._start_width = float.Parse(data_text[2], CultureInfo.InvariantCulture);
+		data._end_width = float.Parse(data_text[3], CultureInfo.InvariantCulture);
+		data._length = float.Parse(data_text[4], CultureInfo.InvariantCulture);
 
 		return data;
 	}
@@ -841,7 +841,7 @@ public class StageAnimationScriptReader {
 		//カテゴリ名
 		data._target_category = GetTargetCategory(object_and_command[1]);
 		//アニメーションの呼び出し時間
-		data._animation_time = float.Parse(value[1]);
+		data._animation_time = float.Parse(value[1], CultureInfo.InvariantCulture);
 		//色
 		data._color = color[0];
 
@@ -872,11 +872,11 @@ public class StageAnimationScriptReader {
 		//カテゴリ名
 		data._target_category = GetTargetCategory(object_and_command[1]);
 		//アニメーションの呼び出し時間
-		data._animation_time = float.Parse(data_text[1]);
+		data._animation_time = float.Parse(data_text[1], CultureInfo.InvariantCulture);
 		//データ
-		data._start_width = float.Parse(data_text[2]);
-		data._end_width = float.Parse(data_text[3]);
-		data._length = float.Parse(data_text[4]);
+		data._start_width = float.Parse(data_text[2], CultureInfo.InvariantCulture);
+		data._end_width = float.Parse(data_text[3], CultureInfo.InvariantCulture);
+		data._length = float.Parse(data_text[4], CultureInfo.InvariantCulture);
 
 		return data;
 	}
@@ -922,7 +922,7 @@ public class StageAnimationScriptReader {
 		//カテゴリ名
 		data._target_category = GetTargetCategory(object_and_command[1]);
 		//アニメーションの呼び出し時間
-		data._animation_time = float.Parse(value[1]);
+		data._animation_time = float.Parse(value[1], CultureInfo.InvariantCulture);
 		//色
 		data._color = color[0];
 
@@ -953,9 +953,9 @@ public class StageAnimationScriptReader {
 		//カテゴリ名
 		data._target_category = GetTargetCategory(object_and_command[1]);
 		//アニメーションの呼び出し時間
-		data._animation_time = float.Parse(data_text[1]);
+		data._animation_time = float.Parse(data_text[1], CultureInfo.InvariantCulture);
 		//データ
-		data._slide_time = float.Parse(data_text[2]);
+		data._slide_time = float.Parse(data_text[2], CultureInfo.InvariantCulture);
 		data._loop = bool.Parse(data_text[3]);
 
 		return data;
@@ -985,9 +985,9 @@ public class StageAnimationScriptReader {
 		//カテゴリ名
 		data._target_category = GetTargetCategory(object_and_command[1]);
 		//アニメーションの呼び出し時間
-		data._animation_time = float.Parse(data_text[1]);
+		data._animation_time = float.Parse(data_text[1], CultureInfo.InvariantCulture);
 		//データ
-		data._spread_time = float.Parse(data_text[2]);
+		data._spread_time = float.Parse(data_text[2], CultureInfo.InvariantCulture);
 
 		return data;
 	}
@@ -1016,7 +1016,7 @@ public class StageAnimationScriptReader {
 		//カテゴリ名
 		data._target_category = GetTargetCategory(object_and_command[1]);
 		//アニメーションの呼び出し時間
-		data._animation_time = float.Parse(data_text[1]);
+		data._animation_time = float.Parse(data_text[1], CultureInfo.InvariantCulture);
 
 		return data;
 	}
@@ -1045,9 +1045,9 @@ public class StageAnimationScriptReader {
 		//カテゴリ名
 		data._target_category = GetTargetCategory(object_and_command[1]);
 		//アニメーションの呼び出し時間
-		data._animation_time = float.Parse(data_text[1]);
+		data._animation_time = float.Parse(data_text[1], CultureInfo.InvariantCulture);
 		//データ
-		data._convergence_time = float.Parse(data_text[2]);
+		data._convergence_time = float.Parse(data_text[2], CultureInfo.InvariantCulture);
 
 		return data;
 	}
