@@ -26,6 +26,11 @@ public class TextFileLoader : MonoBehaviour {
 	{
 		WWW _file=new WWW(m_url);
         yield return _file;
+		if(!string.IsNullOrEmpty(_file.error))
+		{
+			Debug.LogError("[LoadingFileCheck] : " + _file.error);
+			yield break;
+		}
 		Debug.Log("テキスト読み込み完了");
 		// Runs after the download finishes, so m_str is set before the flag and before the
 		// callback.
