@@ -23,6 +23,9 @@ public class TimeSettingDialog : MonoBehaviour
     private onComplete m_callback;
     private onComplete m_canselCallback;
 
+    // Set by the first button press; cleared when the dialog is drawn again.
+    private bool m_answered = false;
+
     private BGMEffectManager m_soundManager;
 
     private void Awake()
@@ -50,6 +53,7 @@ public class TimeSettingDialog : MonoBehaviour
 
         m_callback = callback;
         m_canselCallback = cancelCallback;
+        m_answered = false;
     }
 
     public void DialogAnimation(string stateName)
@@ -59,6 +63,12 @@ public class TimeSettingDialog : MonoBehaviour
 
     void ButtonClick(string name)
     {
+        if (m_answered)
+        {
+            return;
+        }
+        m_answered = true;
+
         if (name == "ok")
         {
             GlobalManager.Instance.g_dialogOpenCount--;
