@@ -61,6 +61,7 @@ public class TimeSettingMesure : MonoBehaviour
 	private float 			m_touchDelay	= 0.0f;				// メッシャー(クラス)のディレイ
 	private float			m_delaySum		= 0.0f;				// ディレイすべての合計(メッシャー)
 	private float			m_timer			= 0.0f;				// 経過時間計測
+	private float			m_pauseTime		= 0.0f;				// ポーズした時刻
 	private int				m_checkCount	= 0;				// 計測したカウント
 	private int				m_touchCount	= 0;				// タッチした回数
 
@@ -398,6 +399,7 @@ public class TimeSettingMesure : MonoBehaviour
 			// The coroutine is kept so MesureResume can continue it; only the effect sounds of the
 			// first sound manager are paused.
 			StopCoroutine( m_mesureUpdate );
+			m_pauseTime = Time.time;
 			m_soundManager.EffectAudioAllPause();
 		}
 	}
@@ -415,8 +417,9 @@ public class TimeSettingMesure : MonoBehaviour
 		if( StartFlg )
 		{
 			PauseFlg = false;
-			// Time.time keeps moving during a pause, so after resuming the pending waits see the
-			// paused time as already elapsed.
+			// Time.time keeps moving during a pause, so the round start is shifted by the paused
+			// time before the pending waits continue.
+			m_timer += Time.time - m_pauseTime;
 			StartCoroutine( m_mesureUpdate );
 			m_soundManager.EffectAudioAllResume();
 		}
