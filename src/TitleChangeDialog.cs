@@ -180,6 +180,12 @@ public class TitleChangeDialog : MonoBehaviour
     {
         Debug.Log(name);
 
+        // The dialog is already closing; further presses are ignored until the next draw.
+        if (m_titleListObj == null)
+        {
+            return;
+        }
+
         // Only OK calls back with the selected id; Cancel and Close just play the sound.
         if (name == "B_Ok")
         {
