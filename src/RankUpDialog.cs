@@ -271,12 +271,14 @@ public class RankUpDialog : MonoBehaviour
 	}
 
 	void TitleImageDownloadEvent(SpriteRenderer spRender) {
-		// The sprite covers the whole texture with a centre pivot. The asset is removed from the
-		// manager only after the sprite has been created.
-		Texture2D tex = (Texture2D)m_assetBundleData._asset;
-		spRender.sprite = Sprite.Create((Texture2D)m_assetBundleData._asset,
-		                                new Rect(0, 0, tex.width, tex.height),
-		                                new Vector2(0.5f, 0.5f));
+		// The sprite covers the whole texture with a centre pivot. A failed load sets no sprite;
+		// the asset is removed from the manager either way.
+		Texture2D tex = m_assetBundleData._asset as Texture2D;
+		if (tex != null) {
+			spRender.sprite = Sprite.Create((Texture2D)m_assetBundleData._asset,
+			                                new Rect(0, 0, tex.width, tex.height),
+			                                new Vector2(0.5f, 0.5f));
+		}
 		m_assetBundleManager.RemoveAsset(m_assetBundleData._id);
 		
 		m_assetLoadFlg = false;

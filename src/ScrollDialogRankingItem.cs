@@ -82,12 +82,16 @@ public class ScrollDialogRankingItem : MonoBehaviour {
 	/// 称号画像ダウンロード完了コールバック時の処理
 	/// </summary>
 	private void TitleImageDownloadEvent() {
-		// The error is only logged. The cast below still runs, so a failed download surfaces as an
-		// exception or null texture rather than being handled here.
+		// A failed load is logged, and when _asset holds no Texture2D the bundle is released
+		// without setting the icon.
 		Debug.Log ("[TitleImageDownloadEvent]: " + m_assetBundleData._error);
 
 		// AssetでTexture2DにCastしないと、エラーになります。
-		Texture2D l_calcTexture = (Texture2D)this.m_assetBundleData._asset;
+		Texture2D l_calcTexture = this.m_assetBundleData._asset as Texture2D;
+		if (l_calcTexture == null) {
+			this.m_assetBundleManager.RemoveAsset(this.m_assetBundleData._id);
+			return;
+		}
 
 		// スプライトにキャストではなく、Spriteクラスを使います。
 		this.m_titleSpRd.sprite = Sprite.Create (
