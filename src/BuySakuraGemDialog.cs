@@ -16,6 +16,7 @@ public class BuySakuraGemDialog : MonoBehaviour
 	private int[] m_chargeId;
 	private BGMEffectManager m_soundManager;
 	private bool m_initFlag;
+	private bool m_isOpen;
 
 	private void InitObject()
 	{
@@ -40,6 +41,7 @@ public class BuySakuraGemDialog : MonoBehaviour
 	{
 		InitObject();
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount++;
+		m_isOpen = true;
 		m_callback = argCallback;
 		m_mySakuraJam = argSakura;
 		m_chargeId = argChargeId;
@@ -73,6 +75,11 @@ public class BuySakuraGemDialog : MonoBehaviour
 	{
 		if (index < 0)
 		{
+			if (!m_isOpen)
+			{
+				return;
+			}
+			m_isOpen = false;
 			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename(3), false, 100, 0);
 			SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount--;
 			transform.GetComponent<Animator>().Play("DialogOut_AN");

@@ -8,6 +8,7 @@ public class DressSkillDialog : MonoBehaviour {
 	private GameObject[] m_dialogObj;
 	private GameObject m_base;
 	private BGMEffectManager m_soundManager = null;
+	private bool m_isOpen = false;
 	private enum DialogObjData{
 		B_Close = 0,
 		F_SkillName,
@@ -41,6 +42,7 @@ public class DressSkillDialog : MonoBehaviour {
     {
         //ダイアログオープンカウント
         GlobalManager.Instance.g_dialogOpenCount++;
+        m_isOpen = true;
 
         ((TextMesh)m_dialogObj[(int)DialogObjData.F_SkillName].transform.GetComponent<TextMesh>()).text = skillName;
         ((TextMesh)m_dialogObj[(int)DialogObjData.F_SkillDetail].transform.GetComponent<TextMesh>()).text = skillDetail;
@@ -52,6 +54,11 @@ public class DressSkillDialog : MonoBehaviour {
 
     private void clickButton(string name)
     {
+        if (!m_isOpen)
+        {
+            return;
+        }
+        m_isOpen = false;
         if (name == "B_Close")
         {
             //SE再生

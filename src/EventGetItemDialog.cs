@@ -45,6 +45,8 @@ public class EventGetItemDialog : MonoBehaviour
 		/// </summary>
 		private onComplete 						m_callback;
 
+		private bool							m_isOpen;
+
 		void Start ()
 		{
 				//		ダイアログオブジェクト
@@ -106,6 +108,7 @@ public class EventGetItemDialog : MonoBehaviour
 		{
 				//		ボタンシールド表示カウントプラス
 				SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount++;
+				m_isOpen = true;
 
 				//		アニメーション開始
 				transform.GetComponent<Animator> ().Play ("DialogIn_AN");
@@ -219,8 +222,13 @@ public class EventGetItemDialog : MonoBehaviour
 		private void ButtonClick (string name)
 		{
 
+				if (!m_isOpen) {
+						return;
+				}
+				m_isOpen = false;
+
 				// Both buttons lower g_dialogOpenCount, matching the single increment in Draw.
-				// Clicking twice lowers it twice.
+				// Only the first click after Draw does so; later clicks return above.
 				if (name == "ok") {
 
 						//		ボタンシールド表示カウントマイナス

@@ -70,6 +70,7 @@ public class ExchangeDialog : MonoBehaviour
         int MAX_SUB_DRESS_OBJ = 6;
         //ダイアログ
         GameObject m_dialog_0002;
+        bool m_isOpen;
         //       Start
         //-----------------------------------------------------------------
         void Start ()
@@ -170,6 +171,7 @@ public class ExchangeDialog : MonoBehaviour
             // Raised on every Draw. It is lowered only by cancel or a successful exchange, so the
             // warning paths leave it raised while the dialog stays open.
             SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount++;
+            m_isOpen = true;
 			//		アニメーション開始
 			transform.GetComponent<Animator>().Play("DialogIn_AN");
             //  基本情報のセット
@@ -345,6 +347,10 @@ public class ExchangeDialog : MonoBehaviour
 						
 						return;
 				} else if (name == "cansel") {
+						if (!m_isOpen) {
+								return;
+						}
+						m_isOpen = false;
 						
 						SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount--;
 						// SEを鳴らす
@@ -369,6 +375,7 @@ public class ExchangeDialog : MonoBehaviour
                 m_callback();
             }
             //  ダイアログを落とし、「交換しました」のメッセージを表示する
+            m_isOpen = false;
             SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount--;
             transform.GetComponent<Animator>().Play("DialogOut_AN");
             m_dialog_0002.GetComponent<MessageDialog>().DrawDialog(DialogTextData.TextData[200],null);

@@ -27,6 +27,7 @@ public class IconMessageDialog : MonoBehaviour {
 	private GameObject m_okButton;
 	private GameObject m_canselButton;
 	private BGMEffectManager m_soundManager;
+	private bool m_isOpen;
 	/// <summary>
 	/// Order must match TITLE_DRAW_TYPE: index 0 is NON with an empty name, index 1 is PRESENT_GET,
 	/// and so on.
@@ -86,9 +87,10 @@ public class IconMessageDialog : MonoBehaviour {
 	}
 
 	public void DrawItemIcon(string text,int itemId,int itemType,onComplete callback = null){
-		// Each Draw call adds one to the open-dialog count and ButtonClick removes one, so every
-		// opening must end in exactly one OK or Cancel press to keep the count balanced.
+		// Each Draw call adds one to the open-dialog count and ButtonClick removes one on the first
+		// OK or Cancel press after it; further presses are ignored until the next Draw.
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount++;
+		m_isOpen = true;
 		GetComponent<Animator>().Play("DialogIn_AN");
 		m_ItemIcon.SetActive(true);
         m_dressIcon.SetActive(false);
@@ -100,6 +102,7 @@ public class IconMessageDialog : MonoBehaviour {
 	}
 	public void DrwaDressIcon(string text,DressData dressData,onComplete callback = null){
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount++;
+		m_isOpen = true;
 		GetComponent<Animator>().Play("DialogIn_AN");
 		m_ItemIcon.SetActive(false);
 		m_dressIcon.SetActive(true);
@@ -116,6 +119,7 @@ public class IconMessageDialog : MonoBehaviour {
 
 	public void DrawIconItemData(string text, ItemData itemData, onComplete callback = null){
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount++;
+		m_isOpen = true;
 		GetComponent<Animator>().Play("DialogIn_AN");
         m_ItemIcon.SetActive(false);
 		m_dressIcon.SetActive(false);
@@ -182,6 +186,7 @@ public class IconMessageDialog : MonoBehaviour {
 
 	public void DrawIconItemData(int titleDrawType, ItemData itemData, onComplete callback = null){
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount++;
+		m_isOpen = true;
 		GetComponent<Animator>().Play("DialogIn_AN");
 		m_ItemIcon.SetActive(false);
 		m_dressIcon.SetActive(false);
@@ -274,6 +279,10 @@ public class IconMessageDialog : MonoBehaviour {
 		}
 	}
 	private void ButtonClick(string name){
+		if (!m_isOpen){
+			return;
+		}
+		m_isOpen = false;
         if (name == "ok") {
 			SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount--;
 			m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename(2), false, 100, 0);

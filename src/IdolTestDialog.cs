@@ -41,6 +41,7 @@ public class IdolTestDialog : MonoBehaviour {
 
 	private IdolRankupData	m_idolRankupData = null;
 	private BGMEffectManager	m_soundManager;
+	private bool		m_isOpen;
 
 	// Use this for initialization
 	void Start()
@@ -112,6 +113,7 @@ public class IdolTestDialog : MonoBehaviour {
 	public void Draw(IdolRankupData idolRankupData, ItemData[] itemDataArr) {
 		
 		GlobalManager.Instance.g_dialogOpenCount++;
+		m_isOpen = true;
 		
 		m_idolRankupData = idolRankupData;
 
@@ -177,6 +179,10 @@ public class IdolTestDialog : MonoBehaviour {
 		}
 
 		else if( name == "cansel" ) {
+			if( !m_isOpen ) {
+				return;
+			}
+			m_isOpen = false;
 
 			GlobalManager.Instance.g_dialogOpenCount--;
 
@@ -193,6 +199,7 @@ public class IdolTestDialog : MonoBehaviour {
 	/// </summary>
 	private void IdolRankUpUpdateMethodEnd() {
 
+		m_isOpen = false;
 		GlobalManager.Instance.g_dialogOpenCount--;
 		GlobalManager.Instance.g_jsonData = m_idolRankupUpdateMethod.resultData;
 		Debug.Log("jsonData = " + GlobalManager.Instance.g_jsonData["ideuresIl"]);

@@ -33,6 +33,8 @@ public class ImageTitleDialog : MonoBehaviour {
 
 	private BGMEffectManager	m_soundManager;
 
+	private bool		m_isOpen;
+
 	// Start is called just before any of the Update methods is called the first time.
 	void Start () {
 		m_soundManager = GameObject.Find("SoundManager").GetComponent<BGMEffectManager>();
@@ -65,6 +67,7 @@ public class ImageTitleDialog : MonoBehaviour {
 	public void draw(int dialogType, string text, onComplete callback) {
 	
 		GlobalManager.Instance.g_dialogOpenCount++;
+		m_isOpen = true;
 
 		string rankSpriteName = string.Empty;
 		tk2dSprite subHeadSprite = m_dialogObj[(int)DialogObjData.S_SubHead].transform.GetComponent<tk2dSprite>();
@@ -105,6 +108,10 @@ public class ImageTitleDialog : MonoBehaviour {
 	}
 
 	private void clickButton(string name) {
+		if( !m_isOpen ) {
+			return;
+		}
+		m_isOpen = false;
 		if( name == "B_DialogYes" ) {
 
 			//SE
@@ -114,7 +121,7 @@ public class ImageTitleDialog : MonoBehaviour {
 			}
 		}
 		
-		// Every click lowers the count raised in draw and closes the dialog.
+		// The first click after draw lowers the count raised there and closes the dialog.
 		GlobalManager.Instance.g_dialogOpenCount--;
 
 		m_base.GetComponent<Animator>().Play("DialogOut_AN");

@@ -33,6 +33,8 @@ public class InputDialog : MonoBehaviour {
 
 	private BGMEffectManager	m_soundManager;
 
+	private bool			m_isOpen;
+
 	public delegate void onComplete(string name);
 
 	// Start is called just before any of the Update methods is called the first time.
@@ -67,6 +69,7 @@ public class InputDialog : MonoBehaviour {
 	public void draw(TextMesh textMesh, int dialogType) {
 	
 		GlobalManager.Instance.g_dialogOpenCount++;
+		m_isOpen = true;
 
 		string title = string.Empty;
 		string sub   = string.Empty;
@@ -107,6 +110,10 @@ public class InputDialog : MonoBehaviour {
 	}
 
 	private void clickButton(string name) {
+		if( !m_isOpen ) {
+			return;
+		}
+		m_isOpen = false;
 		UnityEngine.Debug.Log(name);
 
 		if( name == "B_DialogNo" ) {

@@ -76,6 +76,8 @@ public class LevelUpDialog : MonoBehaviour
 
 	private BGMEffectManager m_soundManager;
 
+	private bool m_isOpen;
+
 	private void Start()
 	{
 		this.m_soundManager = GameObject.Find("SoundManager").GetComponent<BGMEffectManager>();
@@ -125,9 +127,10 @@ public class LevelUpDialog : MonoBehaviour
 
 	public void DrawLevelUpDialog(GameResultResponse gameResult, LevelUpDialog.onComplete callback)
 	{
-		// Every Draw call raises the global open-dialog count and only the OK click lowers it, so
-		// each open needs exactly one OK click to keep the count balanced.
+		// Every Draw call raises the global open-dialog count and only the first OK click after it
+		// lowers it; later clicks are ignored until the next Draw.
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount++;
+		this.m_isOpen = true;
 		this.m_dialogState = 1;
 		base.transform.GetComponent<Animator>().Play("DialogLevelUpPlayerIn_AN");
 		this.m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename(7), false, 100, 0);
@@ -164,6 +167,7 @@ public class LevelUpDialog : MonoBehaviour
 	public void DrawBondLevelUpDialog(GameResultResponse gameResult, int index, LevelUpDialog.onComplete callback)
 	{
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount++;
+		this.m_isOpen = true;
 		this.m_dialogState = 2;
 		base.transform.GetComponent<Animator>().Play("DialogLevelUpBondsIn_AN");
 		this.m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename(7), false, 100, 0);
@@ -197,6 +201,7 @@ public class LevelUpDialog : MonoBehaviour
 	public void DrawBattleRankUp(BattleResultResponse battleResultResponse, LevelUpDialog.onComplete callback)
 	{
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount++;
+		this.m_isOpen = true;
 		this.m_dialogState = 3;
 		base.transform.GetComponent<Animator>().Play("DialogCoordinateRankupIn_AN");
 		this.m_callback = callback;
@@ -214,6 +219,11 @@ public class LevelUpDialog : MonoBehaviour
 	{
 		if (name == "ok")
 		{
+			if (!this.m_isOpen)
+			{
+				return;
+			}
+			this.m_isOpen = false;
 			// Clicks with any name other than "ok" do nothing.
 			SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount--;
 			this.m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename(2), false, 100, 0);

@@ -33,6 +33,7 @@ public class MusicUnlockDialog : MonoBehaviour
     List<AssetBundleData> m_assetBundleDataList;
     Sprite m_albumSprite;
     private BGMEffectManager m_soundManager;
+    private bool m_isOpen;
 
     // Use this for initialization
     void Start()
@@ -68,6 +69,7 @@ public class MusicUnlockDialog : MonoBehaviour
     {
         // Increment is balanced only by the OK button; there is no other close path.
         SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount++;
+        this.m_isOpen = true;
         base.transform.GetComponent<Animator>().Play("DialogIn_AN");
         // All badges are hidden first so only the one for this unlock type shows.
         this.m_dialogObj[2].SetActive(false);
@@ -110,6 +112,11 @@ public class MusicUnlockDialog : MonoBehaviour
     {
         if (name == "ok")
         {
+            if (!this.m_isOpen)
+            {
+                return;
+            }
+            this.m_isOpen = false;
             this.m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename(2), false, 100, 0);
             SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount--;
             base.transform.GetComponent<Animator>().Play("DialogOut_AN");

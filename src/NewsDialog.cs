@@ -147,6 +147,7 @@ public class NewsDialog : MonoBehaviour
     Vector3 BASE_LIST_POS = new Vector3( 0,0,-0.05f );
 
     BGMEffectManager m_soundManager;
+    bool m_isOpen;
 
     // Use this for initialization
     void Start()
@@ -190,6 +191,7 @@ public class NewsDialog : MonoBehaviour
     public void DrawDialog(NewsResponse newsResponse, onComplete callback = null)
     {
         SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount++;
+        m_isOpen = true;
 
         m_detailLoadCheck = false;
 
@@ -211,6 +213,7 @@ public class NewsDialog : MonoBehaviour
     public void OpenDetailDialog(NewsResponse newsResponse,int index, onComplete callback)
     {
         SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount++;
+        m_isOpen = true;
 
         m_newsResponse = newsResponse;
         
@@ -698,6 +701,11 @@ public class NewsDialog : MonoBehaviour
     {
         if (name == "close")
         {
+            if (!m_isOpen)
+            {
+                return;
+            }
+            m_isOpen = false;
             SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount--;
             m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename(CommonSE.SeCommonCancel));
 

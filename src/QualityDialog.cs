@@ -312,8 +312,14 @@ public class QualityDialog : MonoBehaviour
                 CloseDialog();
                 break;
             case MainButtonType.CANCEL:
-                // Cancel closes without going through CloseDialog, so it decrements the open count
-                // itself and leaves m_openFlag set and the stored settings unchanged.
+                // Cancel closes without going through CloseDialog, so it checks and clears
+                // m_openFlag and decrements the open count itself, leaving the stored settings
+                // unchanged.
+                if (!m_openFlag)
+                {
+                    return;
+                }
+                m_openFlag = false;
                 GlobalManager.Instance.g_dialogOpenCount--;
                 m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename((int)GlobalManager.SE_FILE_NAME.SE_003), false, 100);
                 m_animator.Play(m_animationTypeStr[(int)AnimationType.OUT]);

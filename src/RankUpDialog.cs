@@ -297,6 +297,9 @@ public class RankUpDialog : MonoBehaviour
 		
 		if (name == "ok")
 		{
+			if (!m_dialogOpenFlg) {
+				return;
+			}
 			// 開いているウィンドウを消す
 			m_soundManager.EffectAudioPlayName(GlobalManager.Instance.GetSeFilename(2), false, 100, 0);
 			m_dialogOpenFlg = false;

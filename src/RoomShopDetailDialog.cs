@@ -25,6 +25,7 @@ public class RoomShopDetailDialog : MonoBehaviour {
 	private onComplete m_callBack;	//呼び出し先
 	private GameObject[] m_dialogObj;					//ダイアログオブジェクト
 	private BGMEffectManager m_soundManager;
+	private bool m_isOpen;
 
 	/// <summary>初期化.</summary>
 	private void Start () 
@@ -71,6 +72,7 @@ public class RoomShopDetailDialog : MonoBehaviour {
 		// Every Draw raises the global open dialog count; cancel and RoomMethodConnectEnd each
 		// lower it once, so each Draw must end in exactly one of them.
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount +=1;
+		m_isOpen = true;
 
 		m_roomData = roomData;
 
@@ -117,6 +119,11 @@ public class RoomShopDetailDialog : MonoBehaviour {
 		}
 		else if(name == "cansel")
 		{
+			if(!m_isOpen)
+			{
+				return;
+			}
+			m_isOpen = false;
 			SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount -=1;
 			//SE:再生
 			m_soundManager.EffectAudioPlayName(
@@ -140,6 +147,7 @@ public class RoomShopDetailDialog : MonoBehaviour {
 	/// <summary>購入後.</summary>
 	private void RoomMethodConnectEnd()
 	{
+		m_isOpen = false;
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount -=1;
 		// The parent's callback reads roomMethodConnect.resultData, so it must run after this
 		// reload has completed.

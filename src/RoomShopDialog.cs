@@ -43,6 +43,7 @@ public class RoomShopDialog : MonoBehaviour
 	public GameObject m_UIScriptObj;									//UIスクリプト
 	private BGMEffectManager m_soundManager;
 	private int m_consumerCoin;	//消費コイン
+	private bool m_isOpen;
 
 	//-------------------------------------------------------------------------
 	/// <summary>
@@ -128,6 +129,7 @@ public class RoomShopDialog : MonoBehaviour
 	public void Draw(onComplete callBack)
 	{
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount +=1;
+		m_isOpen = true;
 
 		//ダイアログ
 		transform.GetComponent<Animator>().Play("DialogIn_AN");
@@ -291,6 +293,11 @@ public class RoomShopDialog : MonoBehaviour
 	{
 		if (name == "close")
 		{
+			if (!m_isOpen)
+			{
+				return;
+			}
+			m_isOpen = false;
 			// Balances the increment made in Draw.
 			SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount -=1;
 			//SE:再生

@@ -15,6 +15,7 @@ public class ScrollEventDialog : MonoBehaviour
 	private List<ScrollDialogMusicInfoItem> m_rewardRow = new List<ScrollDialogMusicInfoItem>();
 	private bool m_prefabLoadingFlag;
 	private bool m_initFlag;
+	private bool m_isOpen;
 	private BGMEffectManager m_soundManager;
 	private eventRankingMethodConnect m_eventRankingMethodConnect;
 	private eventRewardMethodConnect m_eventRewardMethodConnect;
@@ -175,11 +176,17 @@ public class ScrollEventDialog : MonoBehaviour
 	private void OpenDialog()
 	{
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount++;
+		m_isOpen = true;
 		transform.GetComponent<Animator>().Play("DialogIn_AN");
 	}
 
 	private void CloseDialog()
 	{
+		if (!m_isOpen)
+		{
+			return;
+		}
+		m_isOpen = false;
 		m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename(3), false, 100, 0);
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount--;
 		transform.GetComponent<Animator>().Play("DialogOut_AN");

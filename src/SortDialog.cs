@@ -60,6 +60,7 @@ public class SortDialog : MonoBehaviour
     int m_sortIndex1 = 0;
     int m_sortIndex2 = 0;
     BGMEffectManager m_soundManager;
+    bool m_isOpen;
       
     /// <summary>
     /// Each array lists, in on-screen button order, the sort value stored in each button. Button i
@@ -392,6 +393,7 @@ public class SortDialog : MonoBehaviour
     public void Draw(int drawType, onComplete callback, int argDefaultSetNumber1 = 0)
     {
         SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount++;
+        m_isOpen = true;
 
         transform.GetComponent<Animator>().Play("DialogIn_AN");
         
@@ -525,6 +527,11 @@ public class SortDialog : MonoBehaviour
     /// </summary>
     private void ButtonClick(string name)
     {
+        if (!m_isOpen)
+        {
+            return;
+        }
+        m_isOpen = false;
         if (name == "ok")
         {
             SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount--;

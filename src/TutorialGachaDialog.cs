@@ -11,6 +11,7 @@ public class TutorialGachaDialog : MonoBehaviour
 	private onComplete m_decideCallback;
 	private BGMEffectManager m_soundManager;
 	private bool m_initFlag;
+	private bool m_isOpen;
 
 	private void InitObject()
 	{
@@ -28,6 +29,7 @@ public class TutorialGachaDialog : MonoBehaviour
 	{
 		InitObject();
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount++;
+		m_isOpen = true;
 		m_againCallback = argAgainCallback;
 		m_decideCallback = argDecideCallback;
 
@@ -42,6 +44,11 @@ public class TutorialGachaDialog : MonoBehaviour
 
 	private void ButtonClick(string name)
 	{
+		if (!m_isOpen)
+		{
+			return;
+		}
+		m_isOpen = false;
 		m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename(2), false, 100, 0);
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount--;
 		transform.GetComponent<Animator>().Play("DialogOut_AN");

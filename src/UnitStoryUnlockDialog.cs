@@ -11,6 +11,7 @@ public class UnitStoryUnlockDialog : MonoBehaviour
 	private onComplete m_callback;
 	private BGMEffectManager m_soundManager;
 	private bool m_initFlag;
+	private bool m_isOpen;
 
 	private void InitObject()
 	{
@@ -31,12 +32,18 @@ public class UnitStoryUnlockDialog : MonoBehaviour
 		InitObject();
 		m_callback = argCallback;
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount++;
+		m_isOpen = true;
 		transform.FindChild("W_Dialog/F_DialogText").GetComponent<TextMesh>().text = DialogTextData.TextData[(int)DialogTextData.DialogTextIndex.DIALOG_EVENTSTORYOPEN];
 		transform.GetComponent<Animator>().Play("DialogIn_AN");
 	}
 
 	private void ButtonClick()
 	{
+		if (!m_isOpen)
+		{
+			return;
+		}
+		m_isOpen = false;
 		m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename(2), false, 100, 0);
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount--;
 		transform.GetComponent<Animator>().Play("DialogOut_AN");

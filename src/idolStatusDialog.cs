@@ -17,6 +17,7 @@ public class IdolStatusDialog : MonoBehaviour  {
 	DressObj[] m_dressObj;
 	private Load3dCharAdapter m_load3dChar;
 	private BGMEffectManager m_soundManager;
+	private bool m_isOpen;
 	enum IDOLSTATUS_OBJ{
 		F_TitleText,
 		B_Status,
@@ -161,6 +162,7 @@ public class IdolStatusDialog : MonoBehaviour  {
 	{
 		//ダイアログが開かれている数を増やす
 		GlobalManager.Instance.g_dialogOpenCount ++;
+		m_isOpen = true;
 		// Every opening starts on the status tab whichever tab was left selected.
 		ChangeState(1);
 		transform.GetComponent<Animator>().Play("DialogIn_AN");
@@ -338,12 +340,16 @@ public class IdolStatusDialog : MonoBehaviour  {
 			if(!m_load3dChar.LoadCheck()){
 				return;
 			}
+			if(!m_isOpen){
+				return;
+			}
+			m_isOpen = false;
 			//ロード終わり処理
 			//タブ選択及びスクロールの位置を戻す
 			m_scrollArea.GetComponent<tk2dUIScrollableArea> ().contentContainer.transform.localPosition = new Vector3(0.0f,0.0f,-0.1f);
 			m_scrollArea.GetComponent<tk2dUIScrollableArea> ().scrollBar.SetScrollPercentWithoutEvent(0.0f);
-			// Draw raises this count on every call, so it stays balanced only if each Draw is
-			// followed by exactly one close.
+			// Draw raises this count on every call; only the first close after it lowers it
+			// again, later close taps return above.
 			GlobalManager.Instance.g_dialogOpenCount --;
 
 			//音の再生

@@ -11,6 +11,7 @@ public class supportSubdueSuccessDialog : MonoBehaviour
 	private onComplete m_callback;
 	private BGMEffectManager m_soundManager;
 	private bool m_initFlag;
+	private bool m_isOpen;
 
 	private void InitObject()
 	{
@@ -28,6 +29,7 @@ public class supportSubdueSuccessDialog : MonoBehaviour
 		InitObject();
 		m_callback = argCallback;
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount++;
+		m_isOpen = true;
 		transform.FindChild("W_Dialog/F_Point").GetComponent<TextMesh>().text = DialogTextData.TextData[(int)DialogTextData.DialogTextIndex.DIALOG__CONTENT_GETSUPPORTPOINT] + " " + argSupportPoint;
 		transform.FindChild("W_Dialog/F_NameList").GetComponent<TextMesh>().text = string.Join("\n", argSubdueList);
 		transform.GetComponent<Animator>().Play("DialogIn_AN");
@@ -35,6 +37,11 @@ public class supportSubdueSuccessDialog : MonoBehaviour
 
 	private void ButtonClick()
 	{
+		if (!m_isOpen)
+		{
+			return;
+		}
+		m_isOpen = false;
 		m_soundManager.EffectAudioPlayName(SingletonMonoBehaviour<GlobalManager>.Instance.GetSeFilename(2), false, 100, 0);
 		SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount--;
 		transform.GetComponent<Animator>().Play("DialogOut_AN");
