@@ -1,4 +1,4 @@
-// Issue 4: asset download, the CRC update check, text files, sprites and textures, sound, the latency estimate.
+// Asset download, the CRC update check, text files, sprites and textures, sound, the latency estimate.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,7 +27,7 @@ public class AssetTests
 	// A PNG header of 64 x 32 (all the texture stand-in reads).
 	static readonly byte[] Png = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0, 0, 0, 0x0D, 0x49, 0x48, 0x44, 0x52, 0, 0, 0, 64, 0, 0, 0, 32 };
 
-	// Job 1: one asset, an uncached one and several from one bundle (also through ResourceManager); each callback sees its assets.
+	// One asset, an uncached one and several from one bundle (also through ResourceManager); each callback sees its assets.
 	[Fact]
 	public void Load_OneUncachedAndSeveral_CallbacksGetTheAssets()
 	{
@@ -54,7 +54,7 @@ public class AssetTests
 			Assert.Single(Paths(), x => x.EndsWith("/" + p));
 	}
 
-	// Job 1: a download that fails reports to the error callback, marks the asset, and still runs its callback.
+	// A download that fails reports to the error callback, marks the asset, and still runs its callback.
 	[Fact]
 	public void FailedLoad_ReportsErrorAndRunsCallback()
 	{
@@ -84,7 +84,7 @@ public class AssetTests
 		Assert.Equal(0, lm.GetLoadingNum());
 	}
 
-	// Job 1: a bulk download that cannot connect sends the game back to Title.
+	// A bulk download that cannot connect sends the game back to Title.
 	[Fact]
 	public void CacheUpdate_ConnectFailed_ReturnsToTitle()
 	{
@@ -95,7 +95,7 @@ public class AssetTests
 		Assert.False(done);
 	}
 
-	// Job 2: the first CRC list and the difference list give the assets to update; loading one records its new CRC locally.
+	// The first CRC list and the difference list give the assets to update; loading one records its new CRC locally.
 	[Fact]
 	public void CrcList_MarksChangedAndNew_LoadRecordsNewCrc()
 	{
@@ -130,7 +130,7 @@ public class AssetTests
 		Assert.Equal(new[] { update, update }, Gm.IsAssetUpdate(list, list));
 	}
 
-	// Job 2: the bundle's CRC list loads through the manager, and a new list is saved with the CRC read from its URL.
+	// The bundle's CRC list loads through the manager, and a new list is saved with the CRC read from its URL.
 	[Fact]
 	public void UpdateList_LoadsThenSavesNewListWithItsCrc()
 	{
@@ -164,7 +164,7 @@ public class AssetTests
 		return (TextAsset)Activator.CreateInstance(typeof(TextAsset), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new object[] { System.Text.Encoding.UTF8.GetBytes(s) }, null);
 	}
 
-	// Job 2 / rule: bulk caching and purging share one queue between the loaders: each URL fetched once, one completion callback.
+	// Rule: bulk caching and purging share one queue between the loaders: each URL fetched once, one completion callback.
 	[Theory]
 	[InlineData(false, 6)]
 	[InlineData(true, 2)]
@@ -181,7 +181,7 @@ public class AssetTests
 		Assert.Equal(urls.Select(x => new Uri(x).AbsolutePath).OrderBy(x => x), Paths().Where(p => p.Contains("/Bulk/")).OrderBy(x => x));
 	}
 
-	// Job 3: text from Resources and from a URL.
+	// Text from Resources and from a URL.
 	[Fact]
 	public void Text_FromResourcesAndFromUrl()
 	{
@@ -200,7 +200,7 @@ public class AssetTests
 		Assert.StartsWith("1@2020/01/01 00:00:00@2099/12/31 23:59:59,", loader.m_str);
 	}
 
-	// Job 4: sprites from bundles (with their pivot) and a texture from a URL go onto objects.
+	// Sprites from bundles (with their pivot) and a texture from a URL go onto objects.
 	[Fact]
 	public void SpritesAndTexture_IntoObjects()
 	{
@@ -226,7 +226,7 @@ public class AssetTests
 		Assert.Equal(64f, pic.GetComponent<SpriteRenderer>().sprite.rect.width);
 	}
 
-	// Job 5: SE (one-shot and loop), BGM and voice by name, at the volumes of GlobalManager's settings.
+	// SE (one-shot and loop), BGM and voice by name, at the volumes of GlobalManager's settings.
 	[Fact]
 	public void Sound_SeBgmVoice_PlayByName()
 	{
@@ -292,7 +292,7 @@ public class AssetTests
 		Assert.StartsWith("" + now.Year + now.Month + now.Day + now.Hour, stamp);
 	}
 
-	// Job 6: the latency estimate reports done after the estimator runs.
+	// The latency estimate reports done after the estimator runs.
 	[Fact]
 	public void LatencyEstimate_DoneAfterInitialize()
 	{

@@ -1,4 +1,4 @@
-// Issue 13: battle — start, rounds with PUSH, total winner, finisher cut-in, skip, the rank and bond dialogs, the battle calls.
+// Battle — start, rounds with PUSH, total winner, finisher cut-in, skip, the rank and bond dialogs, the battle calls.
 using System;
 using System.IO;
 using System.Text.Json.Nodes;
@@ -63,8 +63,8 @@ public class BattleTests
 		}, 6000);
 	}
 
-	// Job 1: the start call carries the opponent; the opening shows both units' names and the
-	// idols' name plates; three rounds with PUSH (their movies play without a fault: job 2), the
+	// The start call carries the opponent; the opening shows both units' names and the
+	// idols' name plates; three rounds with PUSH (their movies play without a fault), the
 	// result call, the total winner (the player, who won), and a touch leaves for Result.
 	[Fact]
 	public void Battle_StartRoundsTotalWinner_ThenResult()
@@ -88,7 +88,7 @@ public class BattleTests
 			Rounds(() => TestWorld.Text("TotalWinnerCut/WinnerName/F_UserName") != null);
 		}
 		finally { Console.SetOut(console); }
-		Assert.DoesNotContain("[Exception]", log.ToString());	// job 2: the rounds' movies played without a fault
+		Assert.DoesNotContain("[Exception]", log.ToString());	// the rounds' movies played without a fault
 		Assert.Contains("battle.battleResultMethod", TestWorld.Methods());
 		Assert.Equal("ユニットA", TestWorld.Text("TotalWinnerCut/WinnerName/F_UserName"));
 		Assert.Equal("Battle_TotalResultWin_AN", State("TotalResult/Direction"));
@@ -96,7 +96,7 @@ public class BattleTests
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Result");
 	}
 
-	// Issue 19: the Battle top from Home's menu bar shows the unit, ranking and rewards (each border with all its items) on their
+	// The Battle top from Home's menu bar shows the unit, ranking and rewards (each border with all its items) on their
 	// replies and the opponent the search finds; the search and the start send the unit type the game keeps, the start fights that opponent in BattleGame2, and
 	// Result goes back to the top, which shows the rank change of the battle's reply.
 	[Fact]
@@ -170,7 +170,7 @@ public class BattleTests
 		Assert.False(TestWorld.Active("CharaSpecialEffect/SpecialEffect_SR"));
 	}
 
-	// Job 3: the rank dialog shows the new rank with the up or down effect and calls back on OK
+	// The rank dialog shows the new rank with the up or down effect and calls back on OK
 	// once the effect has played; the bond dialog shows the idol's icon and closes on OK.
 	[Fact]
 	public void RankChangeAndBondDialogs_ShowAndClose()
@@ -207,7 +207,7 @@ public class BattleTests
 		Assert.Equal(open, GlobalManager.Instance.g_dialogOpenCount);
 	}
 
-	// Job 4: the other battle calls send their m_data to the server and call back; the replies are
+	// The other battle calls send their m_data to the server and call back; the replies are
 	// read by their responses.
 	[Fact]
 	public void OtherBattleCalls_SendAndReadTheirReplies()

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5: 3D and 2D idols (building, parts, dress-up, actions, dance timeline, 2D standee).</summary>
+/// <summary>3D and 2D idols (building, parts, dress-up, actions, dance timeline, 2D standee).</summary>
 public class CharacterTests
 {
 	static ObjectManager3D Objects() { return GameObject.Find("3DObject/ObjectManager3D").GetComponent<ObjectManager3D>(); }
@@ -69,7 +69,7 @@ public class CharacterTests
 		return face._mesh_renderer.GetBlendShapeWeight(face._mesh_renderer.sharedMesh.GetBlendShapeIndex(shape));
 	}
 
-	// Job 1: one idol from a ModelData through Load3dCharAdapter; its parts come from the server stand-in.
+	// One idol from a ModelData through Load3dCharAdapter; its parts come from the server stand-in.
 	[Fact]
 	public void IdolIsBuiltFromModelData()
 	{
@@ -101,7 +101,7 @@ public class CharacterTests
 		Assert.Null(Host.Find("GameCharacterManager_1"));
 	}
 
-	// Job 2 (and the init type MultiCharacterManager hands MultiCharacterLoader: only edit/dance load at all).
+	// The init type MultiCharacterManager hands MultiCharacterLoader: only edit/dance load at all.
 	[Fact]
 	public void SongMovieHasEightDancingPerformers()
 	{
@@ -122,7 +122,7 @@ public class CharacterTests
 		AssertNear(MovieCharacterManager.SUB_CHARACTER_LEFT_POSITION, Body(movie.GetCharacter((int)MovieCharacterManager.CHARACTER_ID.SUB1)).transform.position);
 	}
 
-	// Job 3: dress-up: a new part downloaded and put on, skin colour kept in the coordinate, animators, a costume swap.
+	// Dress-up: a new part downloaded and put on, skin colour kept in the coordinate, animators, a costume swap.
 	[Fact]
 	public void DressUpChangesPartsAndAnimator()
 	{
@@ -154,7 +154,7 @@ public class CharacterTests
 		Assert.True(hair._mesh_renderer.enabled);
 	}
 
-	// Job 4: a timed move along a line (halfway at half time, callback at the end), then along a curve; a new action drops the running one.
+	// A timed move along a line (halfway at half time, callback at the end), then along a curve; a new action drops the running one.
 	[Fact]
 	public void ActionsMoveTheIdolOverTime()
 	{
@@ -295,7 +295,7 @@ public class CharacterTests
 		Assert.Equal(new[] { 0, 0 }, MotionSelectScript.getMotionPersonalityData(2, 1));
 	}
 
-	// Job 5: the dance timeline runs each step at its time (animation now, position at 1.5 s, a move).
+	// The dance timeline runs each step at its time (animation now, position at 1.5 s, a move).
 	[Fact]
 	public void DanceTimelineRunsStepsAtTheirTimes()
 	{
@@ -316,7 +316,7 @@ public class CharacterTests
 		AssertNear(new Vector3(2, 0, 5), chara.transform.localPosition);
 	}
 
-	// Job 6: the 2D standee downloads, shows an expression and a body motion, flips and tints.
+	// The 2D standee downloads, shows an expression and a body motion, flips and tints.
 	[Fact]
 	public void StandeeLoadsExpressesFlipsAndTints()
 	{

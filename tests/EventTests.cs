@@ -1,4 +1,4 @@
-// Issue 11: event and raid — the event top and its dialogs, the moves from the event, the raid attack, support, and the after-battle pop-ups.
+// Event and raid — the event top and its dialogs, the moves from the event, the raid attack, support, and the after-battle pop-ups.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,7 +38,7 @@ public class EventTests
 		Host.Frames(30);
 	}
 
-	// Job 1: the top shows rank, points, the featured exchange item and the period; ranking, reward, trend and help open their dialogs.
+	// The top shows rank, points, the featured exchange item and the period; ranking, reward, trend and help open their dialogs.
 	[Fact]
 	public void Top_ShowsRankPointsItemPeriod_AndOpensDialogs()
 	{
@@ -82,7 +82,7 @@ public class EventTests
 		Assert.False(TestWorld.Active("m_rightObj/EventTop/B_EventStage"));
 	}
 
-	// Job 2: the exchange button opens the Idol scene on the exchange office, whose back returns to Event.
+	// The exchange button opens the Idol scene on the exchange office, whose back returns to Event.
 	[Fact]
 	public void Exchange_OpensExchangeOfficeInIdol()
 	{
@@ -96,7 +96,7 @@ public class EventTests
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Event");
 	}
 
-	// Job 2 + rule: event story, event stage (shown only when no raid runs; 1: live story stages, 2: battle) and boss search go to their scenes.
+	// Rule: event story, event stage (shown only when no raid runs; 1: live story stages, 2: battle) and boss search go to their scenes.
 	[Theory]
 	[InlineData("m_leftObj/EventTop/B_EventStory", 1, 1, "StorySelect")]
 	[InlineData("m_rightObj/EventTop/B_EventStage", 1, 1, "LiveStory")]
@@ -111,7 +111,7 @@ public class EventTests
 		Assert.Equal(scene, Application.loadedLevelName);
 	}
 
-	// Job 3 + rule: a normal attack costs 1 badge, x4 costs 3; enough badges load BattleGame2 with the attack type, too few go to the stamina shop.
+	// Rule: a normal attack costs 1 badge, x4 costs 3; enough badges load BattleGame2 with the attack type, too few go to the stamina shop.
 	[Theory]
 	[InlineData(1, "B_NormalAttack", "BattleGame2", 1)]
 	[InlineData(3, "B_QuadrupleAttack", "BattleGame2", 2)]
@@ -129,7 +129,7 @@ public class EventTests
 		}
 	}
 
-	// Job 3 + rule: a support-list row opens the attack dialog; x4 needs 3 badges (2 go to the stamina shop); a raid whose time is over only says so.
+	// Rule: a support-list row opens the attack dialog; x4 needs 3 badges (2 go to the stamina shop); a raid whose time is over only says so.
 	[Theory]
 	[InlineData("2026-12-13 20:00:00", 2, "Shop")]
 	[InlineData("2026-12-13 20:00:00", 3, "BattleGame2")]
@@ -194,7 +194,7 @@ public class EventTests
 		Assert.False(TestWorld.Active(gauge + "BattleTime"));
 	}
 
-	// Job 4: ask for support sends the raid id and turns the button into "sent"; the support list and the subjugation history fetch and list their rows.
+	// Ask for support sends the raid id and turns the button into "sent"; the support list and the subjugation history fetch and list their rows.
 	[Fact]
 	public void Support_RequestListAndHistory()
 	{
@@ -221,7 +221,7 @@ public class EventTests
 		Assert.Contains("\"2026-12-13 18:00:00\"", Host.Show("Dialog_0416"));
 	}
 
-	// Job 5 + rule: after a retreat: the failure cut-in, then one pop-up at a time in this order: support points, drop rewards,
+	// Rule: after a retreat: the failure cut-in, then one pop-up at a time in this order: support points, drop rewards,
 	// each level-reward row, the event story unlock, the retreat text, the subdue rewards.
 	[Fact]
 	public void AfterBattle_PopUpsInOrder()

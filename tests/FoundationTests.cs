@@ -1,4 +1,4 @@
-// Issue 2: the foundation — the start, scene loading, the text tables and the rules they rest on.
+// The foundation — the start, scene loading, the text tables and the rules they rest on.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,7 +9,7 @@ public class FoundationTests
 	// A MonoBehaviour no scene places: the singleton lookup has nothing to find until a test adds one.
 	public class Probe : MonoBehaviour { }
 
-	// Job: the start places the first scene's objects and loads Title; `scene Home` loads Home; show prints the tree.
+	// The start places the first scene's objects and loads Title; `scene Home` loads Home; show prints the tree.
 	[Fact]
 	public void Start_LoadsTitle_ThenHome_AndShowsTheTree()
 	{
@@ -30,7 +30,7 @@ public class FoundationTests
 		Assert.Contains("[FadeInOut]", home);
 	}
 
-	// Job: the text tables answer their lookups.
+	// The text tables answer their lookups.
 	[Theory]
 	[InlineData(2, "エラーが発生しました\n通信のリトライを行いますか?")]
 	[InlineData(4, "読み込みに失敗しました\nタイトルへ戻ります")]

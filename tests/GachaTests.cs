@@ -1,4 +1,4 @@
-// Issue 10: gacha — the draw presentation, draw again, the buy-gems prompt, back to the top, the tutorial gacha, the result and info dialogs.
+// Gacha — the draw presentation, draw again, the buy-gems prompt, back to the top, the tutorial gacha, the result and info dialogs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,7 +40,7 @@ public class GachaTests
 		Assert.True(Result(), "no result shown");
 	}
 
-	// Job 1 + rule: taps skip the animation; the dresses are revealed one by one from the lowest rarity, each with its new/sewing/improved status;
+	// Rule: taps skip the animation; the dresses are revealed one by one from the lowest rarity, each with its new/sewing/improved status;
 	// then the result grid shows each dress with its sewing or improved points.
 	[Fact]
 	public void Presentation_RevealOneByOne_ThenResultGrid()
@@ -91,7 +91,7 @@ public class GachaTests
 		SkipToResult();
 	}
 
-	// Job 2 + rule: with enough gems (or tickets) "draw again" sends the same request and plays the new rare draw.
+	// Rule: with enough gems (or tickets) "draw again" sends the same request and plays the new rare draw.
 	[Theory]
 	[InlineData(0, "B_RareGachaAgain")]
 	[InlineData(3, "B_TickeGachaAgain")]
@@ -107,7 +107,7 @@ public class GachaTests
 		TestWorld.RunUntil(() => Gm.g_oldScene.Contains(9) && Application.loadedLevelName == "GachaDirection" && Gm.g_jsonData != null);
 	}
 
-	// Job 2 + rule: too few gems shows S_NotOpen; the button asks to buy, OK fetches the shop and opens the buy-gems prompt with paid + free gems; buying stays unpaid.
+	// Rule: too few gems shows S_NotOpen; the button asks to buy, OK fetches the shop and opens the buy-gems prompt with paid + free gems; buying stays unpaid.
 	[Fact]
 	public void DrawAgain_TooFewGems_OpensBuyPrompt_Unpaid()
 	{
@@ -128,7 +128,7 @@ public class GachaTests
 		Assert.Equal("150", TestWorld.Text(Right + "DownObject/Havejem/F_HavePonit"));
 	}
 
-	// Job 2 + rule: a point (normal) multi-draw again is cut to what the points pay for (2500 at 1000 each: 2, shown as 2000) and sent so;
+	// Rule: a point (normal) multi-draw again is cut to what the points pay for (2500 at 1000 each: 2, shown as 2000) and sent so;
 	// below one draw the button is closed and says so.
 	[Fact]
 	public void DrawAgain_Points_CountCutToBalance_OrClosed()
@@ -182,7 +182,7 @@ public class GachaTests
 		Assert.Null(Host.Find("GachaList/Gacha1"));
 	}
 
-	// Job 3: back goes to the gacha top (Gacha).
+	// Back goes to the gacha top (Gacha).
 	[Fact]
 	public void Back_GoesToGachaTop()
 	{
@@ -192,7 +192,7 @@ public class GachaTests
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Gacha");
 	}
 
-	// Job 3 + rule: in the tutorial the result offers the tutorial dialog; deciding sends the tutorial flag 7 and goes to Story.
+	// Rule: in the tutorial the result offers the tutorial dialog; deciding sends the tutorial flag 7 and goes to Story.
 	[Fact]
 	public void Tutorial_DecideSendsFlag7_AndGoesToStory()
 	{
@@ -206,7 +206,7 @@ public class GachaTests
 		Assert.Contains("\"mtreqTf\":7", Host.Server.Requests.First(r => r.Method == "make.makeTutorialGachaMethod").Params);
 	}
 
-	// Job 4: the obtained-items popup shows dresses as dress icons and items as item icons.
+	// The obtained-items popup shows dresses as dress icons and items as item icons.
 	[Fact]
 	public void GetDialog_ShowsDressesAndItems()
 	{
@@ -221,7 +221,7 @@ public class GachaTests
 		Assert.True(TestWorld.Active("Dialog_0213/W_Dialog/ItemObject/I_ItemIcon2/ItemIcon"));
 	}
 
-	// Job 4: the rates dialog shows its title and one row per section; the history dialog shows its text.
+	// The rates dialog shows its title and one row per section; the history dialog shows its text.
 	[Fact]
 	public void InfoDialog_RatesAndHistory()
 	{

@@ -1,4 +1,4 @@
-// Issue 7: the home screen, menu bar, news, banners, room, common dialogs, login bonus, time zones.
+// The home screen, menu bar, news, banners, room, common dialogs, login bonus, time zones.
 using System;
 using System.IO;
 using System.Linq;
@@ -25,7 +25,7 @@ public class HomeTests
 		TestWorld.RunUntil(() => Application.loadedLevelName == scene);
 	}
 
-	// Job 1: the user status (gems = paid + free), the news ticker and the pop-button badges (present count, friend, ipic, room).
+	// The user status (gems = paid + free), the news ticker and the pop-button badges (present count, friend, ipic, room).
 	[Theory]
 	[InlineData(120, 30, "150", new[] { 2, 1, 0, 1, 1 })]
 	[InlineData(0, 7, "7", new[] { 0, 0, 3, 0, 0 })]
@@ -48,7 +48,7 @@ public class HomeTests
 		Assert.Equal(badges[3] > 0, TestWorld.Active("m_popNew[4]"));
 	}
 
-	// Job 2: the home buttons that load a scene.
+	// The home buttons that load a scene.
 	[Theory]
 	[InlineData("m_popButton[1]", "Friend")]
 	[InlineData("m_popButton[2]", "Report")]
@@ -72,7 +72,7 @@ public class HomeTests
 		TestWorld.RunUntil(() => !FadeInOut.Fading, 300);
 	}
 
-	// Job 2/3: Ipic and story select load and release the loading overlay once ready (no time-out back to Title).
+	// Ipic and story select load and release the loading overlay once ready (no time-out back to Title).
 	[Theory]
 	[InlineData("m_popButton[3]", "Ipic")]
 	[InlineData("B_MenuStory", "StorySelect")]
@@ -84,7 +84,7 @@ public class HomeTests
 		TestWorld.RunUntil(() => !FadeInOut.Fading, 300);
 	}
 
-	// Job 2: the home buttons that open a part of the screen: hide UI, tweet mode, coordinate (room edit: see Room_).
+	// The home buttons that open a part of the screen: hide UI, tweet mode, coordinate (room edit: see Room_).
 	[Theory]
 	[InlineData("m_hideButton", "m_hideObj[0]", "PositionMenuOut_AN")]
 	[InlineData("B_TwitterCombination", "Anchor/HomeShooting", "RoomButtonUp_AN")]
@@ -98,7 +98,7 @@ public class HomeTests
 		if (state != null) Assert.Equal(state, Host.Find(part).GetComponent<Animator>().CurrentStateName);
 	}
 
-	// Job 2 (issue 22): coordinate lists the idol's dresses; a pick sends the update and dresses the idol; after Back, Home reloads the idol in it.
+	// Coordinate lists the idol's dresses; a pick sends the update and dresses the idol; after Back, Home reloads the idol in it.
 	[Fact]
 	public void Coordinate_PickDressSendsAndHomeShowsIt()
 	{
@@ -116,7 +116,7 @@ public class HomeTests
 		Assert.Contains("ModelBody_0012", Host.Show());
 	}
 
-	// Job 2 + 6: tweet asks first in the message dialog.
+	// Tweet asks first in the message dialog.
 	[Fact]
 	public void Tweet_AsksInMessageDialog()
 	{
@@ -127,7 +127,7 @@ public class HomeTests
 		Assert.Equal("DialogIn_AN", Host.Find("Dialog_0003").GetComponent<Animator>().CurrentStateName);
 	}
 
-	// Job 6 rule: OK on a message dialog whose callback changes scene leaves no dialog counted open in the next scene.
+	// Rule: OK on a message dialog whose callback changes scene leaves no dialog counted open in the next scene.
 	[Fact]
 	public void MessageDialog_OkChangingScene_LeavesNoDialogOpen()
 	{
@@ -153,7 +153,7 @@ public class HomeTests
 		return d;
 	}
 
-	// Job 6 rule: the battle-point recovery shows before -> after only when 5 more points stay within the cap.
+	// Rule: the battle-point recovery shows before -> after only when 5 more points stay within the cap.
 	[Theory]
 	[InlineData(0, true)]
 	[InlineData(1, false)]
@@ -166,7 +166,7 @@ public class HomeTests
 		if (numbers) Assert.Equal("" + (points + 5), TestWorld.Text("Dialog_Test/W_Dialog/RecoveryObject/F_Number_R"));
 	}
 
-	// Job 6 rule: the gem balance shows the total of paid and free gems, then each.
+	// Rule: the gem balance shows the total of paid and free gems, then each.
 	[Fact]
 	public void GemBalance_TotalPaidFree()
 	{
@@ -178,7 +178,7 @@ public class HomeTests
 		Assert.Equal("20個", TestWorld.Text("Dialog_Test/W_Dialog/JemFree/F_Number"));
 	}
 
-	// Job 6 rule: the web page dialog adds "http://" only when the address does not start with a scheme.
+	// Rule: the web page dialog adds "http://" only when the address does not start with a scheme.
 	[Theory]
 	[InlineData("example.com/terms", "http://example.com/terms")]
 	[InlineData("example.com/go?to=https://a.example", "http://example.com/go?to=https://a.example")]
@@ -199,7 +199,7 @@ public class HomeTests
 		Assert.True(TestWorld.Active("WebScripts/WebViewObject"));
 	}
 
-	// Job 6 rule: the level-up dialog shows the level before the live and the level after it.
+	// Rule: the level-up dialog shows the level before the live and the level after it.
 	[Fact]
 	public void LevelUp_ShowsOldAndNewLevel()
 	{
@@ -215,7 +215,7 @@ public class HomeTests
 		Assert.Equal("65(" + CommonTextData.TextData[12] + ")", TestWorld.Text("EnergyObject/F_Number_R"));
 	}
 
-	// Job 3: the menu bar buttons.
+	// The menu bar buttons.
 	[Theory]
 	[InlineData("B_MenuIdol", "Idol")]
 	[InlineData("B_MenuLive", "LiveStory")]
@@ -229,7 +229,7 @@ public class HomeTests
 		WaitScene(scene);
 	}
 
-	// Job 3 rule: a set flag shows its slot's pop-up text; Live and Battle never show the "new" mark; Story counts unread.
+	// Rule: a set flag shows its slot's pop-up text; Live and Battle never show the "new" mark; Story counts unread.
 	[Theory]
 	[InlineData(new[] { 1, 0, 1, 0, 0, 0 }, 1, "ミッション達成", true)]
 	[InlineData(new[] { 0, 3, 0, 1, 1, 0 }, 2, "未読3件", true)]
@@ -244,7 +244,7 @@ public class HomeTests
 		Assert.Equal(newMark, TestWorld.Active("Menu/S_MenuNew" + slot));
 	}
 
-	// Job 4: the news banner opens the list; a row is read from the server and its pages shown; the pages wrap.
+	// The news banner opens the list; a row is read from the server and its pages shown; the pages wrap.
 	[Fact]
 	public void News_ListThenDetailPages()
 	{
@@ -265,7 +265,7 @@ public class HomeTests
 		Assert.Equal("1/2", TestWorld.Text("Dialog_0101/W_Dialog/F_Page"));
 	}
 
-	// Job 4: a banner's deep link (scene 10 = Friend, sub 4 = the search tab).
+	// A banner's deep link (scene 10 = Friend, sub 4 = the search tab).
 	[Fact]
 	public void Banner_DeepLink_OpensFriendSearch()
 	{
@@ -276,7 +276,7 @@ public class HomeTests
 		Assert.True(TestWorld.Active("m_tabButtonOnObj[3]"));
 	}
 
-	// Job 5: room edit puts the next owned room in place (swapped and saved); the shop lists
+	// Room edit puts the next owned room in place (swapped and saved); the shop lists
 	// the furniture with owned marks, buys one and the coins drop by its price.
 	[Fact]
 	public void Room_ChangeFurnitureAndBuy()
@@ -302,7 +302,7 @@ public class HomeTests
 		Assert.Equal("3500", TestWorld.Text("UserStatus/F_Coin"));
 	}
 
-	// Job 3: the reply's three idols are built with their parts (mdDst sub-types) and play the shipped motion table's rows.
+	// The reply's three idols are built with their parts (mdDst sub-types) and play the shipped motion table's rows.
 	[Fact]
 	public void Home_IdolsHaveTheirPartsAndTableMotions()
 	{
@@ -316,7 +316,7 @@ public class HomeTests
 		}
 	}
 
-	// Job 7: a login bonus on the home reply: its notice, then the login bonus scene.
+	// A login bonus on the home reply: its notice, then the login bonus scene.
 	[Fact]
 	public void Home_LoginBonusOccurred_MovesToLoginBonus()
 	{
@@ -336,7 +336,7 @@ public class HomeTests
 		Assert.True(done());
 	}
 
-	// Job 7: the calendar, today's reward and the idol's lines (item name and count, tomorrow's item), then Home;
+	// The calendar, today's reward and the idol's lines (item name and count, tomorrow's item), then Home;
 	// on a cycle's last day tomorrow's item is the next cycle's first.
 	[Theory]
 	[InlineData(3, "×2000", "×5", "コイン2000個もらったよ！\n明日は桜ジェムをもらえるよ")]
@@ -359,7 +359,7 @@ public class HomeTests
 		return tz;
 	}
 
-	// Job 8 rule: time zones with their boundary minutes inclusive, an overnight zone, seconds ignored, gaps match none.
+	// Rule: time zones with their boundary minutes inclusive, an overnight zone, seconds ignored, gaps match none.
 	[Theory]
 	[InlineData("2026/12/13 04:00:00", 0)]
 	[InlineData("2026/12/13 05:00:59", 0)]
@@ -372,7 +372,7 @@ public class HomeTests
 		Assert.Equal(zone, Zones("04:00", "05:00", "06:00", "11:00", "16:00", "18:00", "22:00", "02:00").CheckTimeZone(stamp));
 	}
 
-	// Job 8 rule: where two zones share a minute, the earlier zone wins.
+	// Rule: where two zones share a minute, the earlier zone wins.
 	[Fact]
 	public void TimeZone_SharedMinute_EarlierZoneWins()
 	{

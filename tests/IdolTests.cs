@@ -1,4 +1,4 @@
-// Issue 9: idols and dresses — the Idol scene's profile, skins, album, unit pick, rank-up test, dress hub, exchange office, items, sort dialog.
+// Idols and dresses — the Idol scene's profile, skins, album, unit pick, rank-up test, dress hub, exchange office, items, sort dialog.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,7 +31,7 @@ public class IdolTests
 		TestWorld.RunUntil(() => TestWorld.Active("UICamera/Anchor/IdolTop"));
 	}
 
-	// Job 1: the profile shows the idol's name and status; the tabs fill their panel, paging and swipes wrap, 2D/3D toggles, the two voices differ.
+	// The profile shows the idol's name and status; the tabs fill their panel, paging and swipes wrap, 2D/3D toggles, the two voices differ.
 	[Fact]
 	public void Profile_TabsPagingSwipeToggleAndVoices()
 	{
@@ -95,7 +95,7 @@ public class IdolTests
 		Assert.Equal("", TestWorld.Text("m_idolProfObj[0]"));
 	}
 
-	// Job 2: the skin button fetches this idol's skins into the list; picking another sends the update and the idol takes the skin.
+	// The skin button fetches this idol's skins into the list; picking another sends the update and the idol takes the skin.
 	[Fact]
 	public void Skin_FetchListThenChange()
 	{
@@ -110,7 +110,7 @@ public class IdolTests
 		Assert.Equal(2, Gm.g_idolAllData[0].idIs);
 	}
 
-	// Job 2: the album lists only this idol's dresses; the coordinate screen opens and its back returns to the profile.
+	// The album lists only this idol's dresses; the coordinate screen opens and its back returns to the profile.
 	[Fact]
 	public void AlbumAndCoordinate_OpenFromProfile()
 	{
@@ -135,7 +135,7 @@ public class IdolTests
 
 	// FAILS (engine stand-in): Draw first hides DressObj, then asks the dress icons under it for their DressIconManager; on those placeholders the
 	// component is added only then, while inactive, so its Awake (which finds the AssetBundleManager) has not run and LoadStart throws.
-	// Job 3: the detail dialog shows the idol's name and status numbers; its tabs switch between status and dresses.
+	// The detail dialog shows the idol's name and status numbers; its tabs switch between status and dresses.
 	[Fact]
 	public void StatusDialog_DrawAndTabs()
 	{
@@ -151,7 +151,7 @@ public class IdolTests
 		Assert.False(TestWorld.Active("Dialog_0205/W_Dialog/StatusObj"));
 	}
 
-	// Job 4: the unit slot list shows the idols; tapping one sends idolUnitUpdate with its id and the slot, then back to the top.
+	// The unit slot list shows the idols; tapping one sends idolUnitUpdate with its id and the slot, then back to the top.
 	[Fact]
 	public void Unit_PickIdolSendsUpdate()
 	{
@@ -165,7 +165,7 @@ public class IdolTests
 		TestWorld.RunUntil(() => TestWorld.Active("UICamera/Anchor/IdolTop"));
 	}
 
-	// Job 4: the unit preview's back returns to Idol.
+	// The unit preview's back returns to Idol.
 	[Fact]
 	public void UnitPreview_BackToIdol()
 	{
@@ -174,7 +174,7 @@ public class IdolTests
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Idol");
 	}
 
-	// Job 9 + rule: the sort dialog shows only the idol-list panel (also after another list's panel); bond level sorts descending, the order button flips it.
+	// Rule: the sort dialog shows only the idol-list panel (also after another list's panel); bond level sorts descending, the order button flips it.
 	[Fact]
 	public void Sort_IdolListByBondLevel_AndFlipOrder()
 	{
@@ -231,7 +231,7 @@ public class IdolTests
 		Assert.Equal(Name(top), TestWorld.Text("idolList_1/F_IdolName"));
 	}
 
-	// Job 5 + rules: rank-up list (a row without the conditions is covered, unit badges by flag), the confirm dialog, the request, the IdolTest scene with its rank-up dialogs, and back to Idol.
+	// Rules: rank-up list (a row without the conditions is covered, unit badges by flag), the confirm dialog, the request, the IdolTest scene with its rank-up dialogs, and back to Idol.
 	[Fact]
 	public void RankUpTest_ListConfirmSceneAndBack()
 	{
@@ -282,7 +282,7 @@ public class IdolTests
 		Assert.DoesNotContain("DialogIn_AN", Host.Show("Dialog_0207"));
 	}
 
-	// Job 6 + rule: the dress hub's sell: nothing marked says so; marked dresses are asked about (flag 0), sold with the reply's id (flag 1), leave the list, and the coins got are shown.
+	// Rule: the dress hub's sell: nothing marked says so; marked dresses are asked about (flag 0), sold with the reply's id (flag 1), leave the list, and the coins got are shown.
 	[Fact]
 	public void DressHub_Sell()
 	{
@@ -305,7 +305,7 @@ public class IdolTests
 		Assert.Equal(string.Format(DialogTextData.TextData[(int)DialogTextData.DialogTextIndex.DIALOG_DRESS_ALLSELL], 40), TestWorld.Text("Dialog_0002/W_Dialog/F_DialogText"));
 	}
 
-	// Job 6 + rule: improve asks with the dress's ids (flag 0), improves with the reply's ids (flag 1), plays DressImprove; its dialog shows the numbers and, when the dress is maxed, the max mark and bonus; a tap returns to Idol.
+	// Rule: improve asks with the dress's ids (flag 0), improves with the reply's ids (flag 1), plays DressImprove; its dialog shows the numbers and, when the dress is maxed, the max mark and bonus; a tap returns to Idol.
 	[Fact]
 	public void DressHub_ImproveEffectAndBack()
 	{
@@ -332,7 +332,7 @@ public class IdolTests
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Idol");
 	}
 
-	// Job 6: in the dress list a tap on a dress opens its skill popup, once (the hold timer stops on release).
+	// In the dress list a tap on a dress opens its skill popup, once (the hold timer stops on release).
 	[Fact]
 	public void DressHub_ListSkillPopup()
 	{
@@ -349,7 +349,7 @@ public class IdolTests
 		Assert.Equal(1, Gm.g_dialogOpenCount);
 	}
 
-	// Job 7: exchange office: banner, the idol, that idol's goods with shortage marks, the confirm dialog, the exchange request and the done text; an item short says so.
+	// Exchange office: banner, the idol, that idol's goods with shortage marks, the confirm dialog, the exchange request and the done text; an item short says so.
 	[Fact]
 	public void ExchangeOffice_BannerIdolDressExchange()
 	{
@@ -382,7 +382,7 @@ public class IdolTests
 		Assert.Equal(DialogTextData.TextData[199], TestWorld.Text("Dialog_0002/W_Dialog/F_DialogText"));
 	}
 
-	// Job 8 + rule: the item scene lists the items with their limit (0 = no limit) and a use button only for usable ones; use asks, sends profileItemUse and reloads the list.
+	// Rule: the item scene lists the items with their limit (0 = no limit) and a use button only for usable ones; use asks, sends profileItemUse and reloads the list.
 	[Fact]
 	public void Items_ListAndUse()
 	{

@@ -1,4 +1,4 @@
-// Issue 12 jobs 3 and 5: the debug launcher and the live story rows; issue 18: the live story screen's start.
+// The debug launcher and the live story rows; the live story screen's start.
 // Nothing in the code opens the unlock and rival dialogs (the LiveStory scene asset did): each is placed as
 // its asset would hold it and reached by its public entry, as its opener would.
 using System;
@@ -18,7 +18,7 @@ public class LiveStoryTests
 
 	static GlobalManager Gm { get { return SingletonMonoBehaviour<GlobalManager>.Instance; } }
 
-	// Job 3: the launcher takes the saved timing, measures the latency, and starts the game with
+	// The launcher takes the saved timing, measures the latency, and starts the game with
 	// the difficulty, auto play, 3D quality, lane type and music offset chosen.
 	[Fact]
 	public void Launcher_SavedTimingAndChoices_StartTheGame()
@@ -47,7 +47,7 @@ public class LiveStoryTests
 		Assert.Equal(20, Gm.musicDifferenceMilli);
 	}
 
-	// Issue 18: the live story screen fills the guest rows from live.liveFriendMethod and then lets
+	// The live story screen fills the guest rows from live.liveFriendMethod and then lets
 	// the fade go; the song's medal dialog opens on the reward reply; the picked guest is sent with
 	// the unit call before the Game scene.
 	[Fact]
@@ -71,7 +71,7 @@ public class LiveStoryTests
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Game");
 	}
 
-	// Job 5: a song medal shows its reward; the unlock notices (song, difficulty) close with OK;
+	// A song medal shows its reward; the unlock notices (song, difficulty) close with OK;
 	// the rival row's info (idol, time, rival health) and the special live's (difficulty, clear
 	// condition, dress reward).
 	[Fact]

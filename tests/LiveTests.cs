@@ -1,4 +1,4 @@
-// Issues 12, 18: live — the song played in the Game scene, the tutorial game, timing calibration, notes judging and scoring, the result scene, the launcher's timing button, the guest rows.
+// Live — the song played in the Game scene, the tutorial game, timing calibration, notes judging and scoring, the result scene, the launcher's timing button, the guest rows.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,7 +35,7 @@ public class LiveTests
 		return a.Length > 0 ? a[0].CurrentStateName : null;
 	}
 
-	// Job 4: the result is sent with the score and combo, the score page counts up to the play's
+	// The result is sent with the score and combo, the score page counts up to the play's
 	// numbers (more than a byte holds), and skipping through the pages leaves for LiveStory.
 	[Fact]
 	public void Result_SendsScore_ShowsScorePage_SkipsToLiveStory()
@@ -63,7 +63,7 @@ public class LiveTests
 		Assert.Equal("LiveStory", Application.loadedLevelName);
 	}
 
-	// Job (issue 18): the launcher's song 7 is played in the Game scene: the stage loads, the notes
+	// The launcher's song 7 is played in the Game scene: the stage loads, the notes
 	// of the reply fall in four lines, taps on the line score; the last note is let pass (MISS).
 	// Result shows the play's counts and sends its score.
 	[Fact]
@@ -174,7 +174,7 @@ public class LiveTests
 		Assert.NotEqual("DialogIn_AN", State("Dialog_0004"));
 	}
 
-	// SelectScene (job 3; its start is in LiveStoryTests): the timing button opens calibration
+	// SelectScene (its start is in LiveStoryTests): the timing button opens calibration
 	// only, coming back to the launcher.
 	[Fact]
 	public void Launcher_TimingButton_OpensCalibrationBackToLauncher()
@@ -193,7 +193,7 @@ public class LiveTests
 	}
 
 
-	// Job 5: the guest rows (one guest: picking another moves the pick, tapping the picked one
+	// The guest rows (one guest: picking another moves the pick, tapping the picked one
 	// drops it) and the song's medal dialog from the reward reply.
 	[Fact]
 	public void LiveStory_GuestPick_AndSongMedals()
@@ -266,7 +266,7 @@ public class LiveTests
 		Assert.True(DialogOpen());
 	}
 
-	// Job 2: timing calibration only. A first run without touches is measured again; then the
+	// Timing calibration only. A first run without touches is measured again; then the
 	// player touches 0.2 s after the beat in the light-and-sound rounds and 0.1 s after it in the
 	// touch rounds: touch delay 0.1 s (6 frames) and sound delay 0.1 s, saved on OK, then back.
 	[Fact]
@@ -322,7 +322,7 @@ public class LiveTests
 		}
 	}
 
-	// Job 1: practice from the options (tutorial game alone): after the question, the taps fall
+	// Practice from the options (tutorial game alone): after the question, the taps fall
 	// in two lanes; hitting all eight on the line scores them with the combo bonus, and a full
 	// combo moves on to the next step's guide.
 	[Fact]
@@ -374,7 +374,7 @@ public class LiveTests
 		}
 	}
 
-	// Job 1, rounds 2 and 3: the hold notes pressed on the line and lifted at their end, then the slide notes flicked
+	// Rounds 2 and 3: the hold notes pressed on the line and lifted at their end, then the slide notes flicked
 	// left, right, up and down on the line, are full combos that move on to the next guides.
 	[Fact]
 	public void TutorialGame_HoldAndSlideRounds_FullCombo()

@@ -1,4 +1,4 @@
-// Issue 14 jobs 2, 3, 5, 6, 7: sound and live settings, take-over, story select tiles, ipic, the other calls.
+// Sound and live settings, take-over, story select tiles, ipic, the other calls.
 // Nothing in the code opens these dialogs and tiles (their scene assets did): each is placed as its
 // asset would hold it and reached by its public entry, as its opener would.
 using System;
@@ -15,7 +15,7 @@ public class OptionTests
 
 	static GlobalManager Gm { get { return SingletonMonoBehaviour<GlobalManager>.Instance; } }
 
-	// Job 2 (sound): a muted SE shows its mute button; unmuting, then dragging the SE slider and
+	// Sound: a muted SE shows its mute button; unmuting, then dragging the SE slider and
 	// letting go applies the volume to the sound manager; it is kept on close; back goes to the
 	// title the options were opened from and uses up that history entry.
 	[Fact]
@@ -50,7 +50,7 @@ public class OptionTests
 		Assert.Empty(Gm.g_oldScene);	// the history entry is used up
 	}
 
-	// Job 2 (live): opened in the live story, the dialog shows the kept quality and timing; cancel
+	// Live: opened in the live story, the dialog shows the kept quality and timing; cancel
 	// drops the changes; the timing button starts the timing-only tutorial game, back to the live story.
 	[Fact]
 	public void LiveSettings_CancelKeepsSettings_TimingFromLiveStory()
@@ -79,7 +79,7 @@ public class OptionTests
 		Assert.Equal(SceneDataList.SCENE_ID.LiveStory, TutorialGameScene.g_backScene);
 	}
 
-	// Job 3: with no code issued yet the dialog says so; reissuing shows the new code. Taking over
+	// With no code issued yet the dialog says so; reissuing shows the new code. Taking over
 	// sends the typed code and password without spaces or line breaks, then Title starts again and
 	// logs in.
 	[Fact]

@@ -1,4 +1,4 @@
-// Issue 8: the profile card, profile edit and titles, business card, friends, text input and NG words.
+// The profile card, profile edit and titles, business card, friends, text input and NG words.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -37,7 +37,7 @@ public class ProfileFriendTests
 
 	// ---- Profile ----
 
-	// Job 1: one's own card: front, back, 3D preview and back to 2D.
+	// One's own card: front, back, 3D preview and back to 2D.
 	[Fact]
 	public void Profile_OwnCard_FrontBackPreview()
 	{
@@ -77,7 +77,7 @@ public class ProfileFriendTests
 		Assert.Equal("プロデューサー", TestWorld.Text("Table/F_PlayerName"));
 	}
 
-	// Job 1 + 6: a friend's profile from the friend list: like and friend request sent; back returns to Friend.
+	// A friend's profile from the friend list: like and friend request sent; back returns to Friend.
 	[Fact]
 	public void Profile_OfAnother_LikeFriendRequestBack()
 	{
@@ -97,7 +97,7 @@ public class ProfileFriendTests
 		WaitScene("Friend");
 	}
 
-	// Job 2: name, comment and colour edited, checked and sent; the card shows them.
+	// Name, comment and colour edited, checked and sent; the card shows them.
 	[Fact]
 	public void Profile_Edit_Sent()
 	{
@@ -114,7 +114,7 @@ public class ProfileFriendTests
 		Assert.Equal("がんばります", TestWorld.Text("Table/F_PlayerComment"));
 	}
 
-	// Job 2: an empty, space-only, tagged, emoji (surrogate) or NG name is refused with its message and nothing is sent.
+	// An empty, space-only, tagged, emoji (surrogate) or NG name is refused with its message and nothing is sent.
 	[Theory]
 	[InlineData("", "文字が入力されていません")]
 	[InlineData("　 ", "スペースのみの入力は無効です")]
@@ -131,7 +131,7 @@ public class ProfileFriendTests
 		Assert.Equal(0, Count("profile.profileUpdateMethod"));
 	}
 
-	// Job 3: a title chosen from the list is sent and shown on the card.
+	// A title chosen from the list is sent and shown on the card.
 	[Fact]
 	public void Profile_ChooseTitle_Sent()
 	{
@@ -143,7 +143,7 @@ public class ProfileFriendTests
 		Assert.Equal("ライブの達人", TestWorld.Text("Table/F_TitleName"));
 	}
 
-	// Job 4: the business card shows the idol's manager line and the player's name; a tap goes to Story.
+	// The business card shows the idol's manager line and the player's name; a tap goes to Story.
 	[Fact]
 	public void BusinessCard_ThenStory()
 	{
@@ -158,7 +158,7 @@ public class ProfileFriendTests
 		WaitScene("Story");
 	}
 
-	// Job 7: a ranking row opens that player's profile (the Event scene's ranking dialog, drawn here as EventScene draws it).
+	// A ranking row opens that player's profile (the Event scene's ranking dialog, drawn here as EventScene draws it).
 	[Fact]
 	public void RankingRow_OpensPlayersProfile()
 	{
@@ -177,7 +177,7 @@ public class ProfileFriendTests
 
 	// ---- Friend ----
 
-	// Job 5: the tabs show their lists with their own buttons; friends come by level, highest first.
+	// The tabs show their lists with their own buttons; friends come by level, highest first.
 	[Theory]
 	[InlineData(0, "ひなた", "B_Release")]
 	[InlineData(1, "みどり", "B_SendCancel")]
@@ -193,7 +193,7 @@ public class ProfileFriendTests
 		Assert.NotEqual(0f, GameObject.Find("Scripts").GetComponent<FriendScene>().m_scrollableArea.ContentLength);	// tab 0 is the one already shown
 	}
 
-	// Job 5 rule: the sort dialog's key (level, last login date, bond level) and the order toggle.
+	// Rule: the sort dialog's key (level, last login date, bond level) and the order toggle.
 	[Theory]
 	[InlineData(null, false, "ひなた", "さくら", "あおい")]
 	[InlineData(null, true, "あおい", "さくら", "ひなた")]
@@ -213,7 +213,7 @@ public class ProfileFriendTests
 		Assert.Equal(toggle ? "昇順" : "降順", TestWorld.Text("m_sortBtnTm[1]"));
 	}
 
-	// Job 6: search by a full-width ID code (sent half-width), then apply to the player found.
+	// Search by a full-width ID code (sent half-width), then apply to the player found.
 	[Fact]
 	public void Friend_SearchThenApply()
 	{
@@ -231,7 +231,7 @@ public class ProfileFriendTests
 		Assert.Equal("2301", TestWorld.Sent("friend.friendUpdateMethod", "fureqUi"));
 	}
 
-	// Job 6 rule: a search code that is empty or not alphanumeric is refused with its message, unsent.
+	// Rule: a search code that is empty or not alphanumeric is refused with its message, unsent.
 	[Theory]
 	[InlineData("", "文字が入力されていません")]
 	[InlineData("AB-12", "使用できない文字が含まれています")]
@@ -245,7 +245,7 @@ public class ProfileFriendTests
 		Assert.Equal(0, Count("friend.friendSearchMethod"));
 	}
 
-	// Job 6: each row action confirmed in the request dialog sends its update type for that player, then the lists reload.
+	// Each row action confirmed in the request dialog sends its update type for that player, then the lists reload.
 	[Theory]
 	[InlineData(0, 0, "B_Favorite", 6, 2003)]
 	[InlineData(0, 2, "B_FavoriteRelease", 7, 2002)]
@@ -265,7 +265,7 @@ public class ProfileFriendTests
 		Assert.Equal(2, Count("friend.friendMethod"));
 	}
 
-	// Job 6 rule: at the friend cap an approval is refused before any dialog or request.
+	// Rule: at the friend cap an approval is refused before any dialog or request.
 	[Fact]
 	public void Friend_ApprovalAtCap_Refused()
 	{
@@ -277,7 +277,7 @@ public class ProfileFriendTests
 		Assert.Equal(0, Count("friend.friendUpdateMethod"));
 	}
 
-	// Job 6: back to Home.
+	// Back to Home.
 	[Fact]
 	public void Friend_Back_ToHome()
 	{
@@ -288,7 +288,7 @@ public class ProfileFriendTests
 
 	// ---- Text input rules ----
 
-	// Job 8: the shipped NG list matches across hiragana, katakana, half-width katakana and full-width forms.
+	// The shipped NG list matches across hiragana, katakana, half-width katakana and full-width forms.
 	[Theory]
 	[InlineData("ばかやろう", true)]
 	[InlineData("バカヤロウ", true)]
@@ -309,7 +309,7 @@ public class ProfileFriendTests
 		return ng;
 	}
 
-	// Job 8 rule: masking keeps the user's characters, masks every hit of several rows in place, a
+	// Rule: masking keeps the user's characters, masks every hit of several rows in place, a
 	// half-width voiced mark goes with its masked letter, and a listed word is literal (no regex).
 	[Theory]
 	[InlineData("あほの住所を教えて", "**の******")]
@@ -324,7 +324,7 @@ public class ProfileFriendTests
 		Assert.Equal(masked, ng.CalcReplaceWord(text));
 	}
 
-	// Job 8 rule: the detail call reports each row's type and the words as listed.
+	// Rule: the detail call reports each row's type and the words as listed.
 	[Fact]
 	public void Forbidden_Detail_TypesAndWords()
 	{

@@ -1,11 +1,11 @@
-// Issue 21: the idol line table (bundle IdolSpeak/idolspeakasset) that Title reads into GlobalManager.g_serihuData.
+// The idol line table (bundle IdolSpeak/idolspeakasset) that Title reads into GlobalManager.g_serihuData.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class SerihuTests
 {
-	// Job: Title reads each idol's text (line n = serihu n: voice,motion,line); the second Home visit greets with the
+	// Title reads each idol's text (line n = serihu n: voice,motion,line); the second Home visit greets with the
 	// voice of the time of day (19:00 is evening: serihu 4), a tap on the idol shows a line of the table and asks its voice.
 	[Fact]
 	public void Title_ReadsLineTable_HomeGreetsAndTalksFromIt()

@@ -1,4 +1,4 @@
-// Issue 14: shop, options and settings, take-over, opening movie, story select, ipic, other calls.
+// Shop, options and settings, take-over, opening movie, story select, ipic, other calls.
 using System;
 using System.Reflection;
 using System.Text.Json.Nodes;
@@ -21,7 +21,7 @@ public class ShopOptionTests
 
 	static GlobalManager Gm { get { return SingletonMonoBehaviour<GlobalManager>.Instance; } }
 
-	// Job 1: the gem balance (free + paid) is shown; the gem shop lists the server's packs, and
+	// The gem balance (free + paid) is shown; the gem shop lists the server's packs, and
 	// buying one stays unpaid: nothing is sent to the server and the balance is unchanged; back
 	// returns to the scene the shop was entered from.
 	[Fact]
@@ -68,7 +68,7 @@ public class ShopOptionTests
 		Assert.Equal("合計桜ジェム 200", TestWorld.Text("Dialog_0901/W_Dialog/F_MySakura"));
 	}
 
-	// Job 1 (recovery): stamina by gems shows the cost (10 of 150 gems) and the stamina after,
+	// Recovery: stamina by gems shows the cost (10 of 150 gems) and the stamina after,
 	// buys with the recovery's id and price, then shows the result; battle points by item list
 	// only the battle-point items and use the chosen item's id.
 	[Fact]
@@ -97,7 +97,7 @@ public class ShopOptionTests
 		Assert.Equal("2", TestWorld.Sent("profile.profileItemUseMethod", "piureqIi"));
 	}
 
-	// Job 1 (dress storage) and the gem check: storage costing 20 of 150 gems is bought with its
+	// Dress storage and the gem check: storage costing 20 of 150 gems is bought with its
 	// id and price; costing more than free + paid gems (151) it asks to buy gems instead.
 	[Fact]
 	public void Shop_DressStorage_BoughtWithinGems_ElseAsksToBuyGems()
@@ -116,7 +116,7 @@ public class ShopOptionTests
 		Assert.DoesNotContain("shop.shopBuyMethod", TestWorld.Methods());
 	}
 
-	// Job 2 (live): quality, cut-in, note SE, timing offset and lane type are kept on OK (the lane
+	// Live: quality, cut-in, note SE, timing offset and lane type are kept on OK (the lane
 	// type in PlayerPrefs too); practice starts the tutorial game alone, back to the menu.
 	[Fact]
 	public void LiveSettings_KeptOnOk_PracticeStartsTheTutorialGame()
@@ -150,7 +150,7 @@ public class ShopOptionTests
 		return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 	}
 
-	// Job 4: the opening movie is loaded from the server's address; a tap skips it and, out of the
+	// The opening movie is loaded from the server's address; a tap skips it and, out of the
 	// tutorial, goes back to story select.
 	[Fact]
 	public void Opening_PlaysServerMovie_TapSkipsToStorySelect()
@@ -187,7 +187,7 @@ public class ShopOptionTests
 		Assert.Equal(2, Gm.g_tutorialState);
 	}
 
-	// Job 5: an idol tile opens that idol's story; an unlock-condition tile shows its progress,
+	// An idol tile opens that idol's story; an unlock-condition tile shows its progress,
 	// stays shut until complete, and a movie tile then opens the opening movie.
 	[Fact]
 	public void StorySelect_IdolAndUnlockTiles_SelectTheirStory()
@@ -221,7 +221,7 @@ public class ShopOptionTests
 		Assert.Equal(7, Gm.g_storySelectOpenTermIndex);
 	}
 
-	// Job 6: a seen picture tile opens its detail; a new one is marked seen on the server first;
+	// A seen picture tile opens its detail; a new one is marked seen on the server first;
 	// favourite toggles; a request is sent with its type.
 	[Fact]
 	public void Ipic_TilesDetailFavouriteAndRequest()
@@ -262,7 +262,7 @@ public class ShopOptionTests
 		Assert.Equal("3", TestWorld.Sent("ipic.ipicOfferMethod", "ioreqRty"));
 	}
 
-	// Job 7: the other calls send their m_data to the server and call back.
+	// The other calls send their m_data to the server and call back.
 	[Fact]
 	public void OtherCalls_SendTheirDataAndCallBack()
 	{

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 6: stages, stage scripts, charm effects, friend cut-in, post effects.</summary>
+/// <summary>Stages, stage scripts, charm effects, friend cut-in, post effects.</summary>
 public class StageTests
 {
 	static ObjectManager3D Objects() { return GameObject.Find("3DObject/ObjectManager3D").GetComponent<ObjectManager3D>(); }
@@ -70,7 +70,7 @@ public class StageTests
 		return movie;
 	}
 
-	// Job 1: stage and sky dome come from the server stand-in; the stage has its cameras.
+	// Stage and sky dome come from the server stand-in; the stage has its cameras.
 	[Fact]
 	public void StageAndSkyDomeLoadWithCameras()
 	{
@@ -94,7 +94,7 @@ public class StageTests
 		Assert.Null(Host.Find("Sky_000(Clone)"));
 	}
 
-	// Job 2: a control text's blocks, parsed as stage scripts, played on the stage's objects at their times.
+	// A control text's blocks, parsed as stage scripts, played on the stage's objects at their times.
 	[Fact]
 	public void StageScriptPlaysOnStageObjects()
 	{
@@ -134,7 +134,7 @@ public class StageTests
 		Assert.True(a.gameObject.activeSelf);
 	}
 
-	// Job 3 (screen movies): a script's PlayMovie starts the stage's screen movie, which steps its frames' textures and stops on the last.
+	// Screen movies: a script's PlayMovie starts the stage's screen movie, which steps its frames' textures and stops on the last.
 	[Fact]
 	public void ScriptPlaysScreenMovie()
 	{
@@ -162,7 +162,7 @@ public class StageTests
 		Assert.Same(last, mat.GetTexture("_MainTex"));
 	}
 
-	// Job 3: the song movie: its bundle's camera, dance controller, wait and main dances per performer and stage script (one friend appeal joined in), the appeal camera, then the charm at its time.
+	// The song movie: its bundle's camera, dance controller, wait and main dances per performer and stage script (one friend appeal joined in), the appeal camera, then the charm at its time.
 	[Fact]
 	public void SongMoviePlaysDancesScriptAndPhases()
 	{
@@ -200,7 +200,7 @@ public class StageTests
 		Assert.Null(Host.Find("Stage_1"));
 	}
 
-	// Job 3 (light 2D mode): three performers posed on the stage's downloaded background; the 3D play calls do nothing.
+	// Light 2D mode: three performers posed on the stage's downloaded background; the 3D play calls do nothing.
 	[Fact]
 	public void LightWeightSongMovieShowsPosedPerformers()
 	{
@@ -304,7 +304,7 @@ public class StageTests
 		Assert.Equal(new[] { "a", "b", "c", "d" }, order);
 	}
 
-	// Job 4: the charm and battle stages load from the server stand-in; the charm stage waits hidden.
+	// The charm and battle stages load from the server stand-in; the charm stage waits hidden.
 	[Fact]
 	public void CharmAndBattleStagesLoad()
 	{
@@ -373,7 +373,7 @@ public class StageTests
 		Assert.Equal(Red, mat.GetColor("_ClothesEmissionColor"));
 	}
 
-	// Job 4 (result): the success and failure scripts join the charm script after the change time; the stage plays the judged one only.
+	// Result: the success and failure scripts join the charm script after the change time; the stage plays the judged one only.
 	[Fact]
 	public void CharmResultPlaysItsOwnBranch()
 	{
@@ -399,7 +399,7 @@ public class StageTests
 		Assert.True(win.activeSelf);
 	}
 
-	// Job 4: charm time played alone: the charm bundle's controller, charm dance and script on the charm stage; judged a failure, the failure dance and branch at 8 s, the end callback at 15 s.
+	// Charm time played alone: the charm bundle's controller, charm dance and script on the charm stage; judged a failure, the failure dance and branch at 8 s, the end callback at 15 s.
 	[Fact]
 	public void CharmTimePlaysJudgedBranchAndEnds()
 	{
@@ -466,7 +466,7 @@ public class StageTests
 		Assert.Equal(3, done);
 	}
 
-	// Job 5: the friend cut-in starts once at its time with the user's animation, then shows the points.
+	// The friend cut-in starts once at its time with the user's animation, then shows the points.
 	[Fact]
 	public void FriendCutInShowsAtItsTimes()
 	{
@@ -484,7 +484,7 @@ public class StageTests
 		Assert.Equal("+25", end.transform.FindChild("F_PointNumber").GetComponent<tk2dTextMesh>().text);
 	}
 
-	// Job 6 (and the Gaussian bound: more samples than its 8 weights): post effects run on a camera; the debug sound-jump, flag and speed keys.
+	// Post effects run on a camera (the Gaussian one with more samples than its 8 weights); the debug sound-jump, flag and speed keys.
 	[Fact]
 	public void PostEffectsAndDebugKeysRun()
 	{

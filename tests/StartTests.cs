@@ -1,4 +1,4 @@
-// Issue 3: the start — Title, login, server calls and their error states, scene change, dialogs, the loading banner.
+// The start — Title, login, server calls and their error states, scene change, dialogs, the loading banner.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,7 +36,7 @@ public class StartTests
 
 	static int Count(string method) { return TestWorld.Methods().Count(m => m == method); }
 
-	// Job 1: first run makes a player (uuid kept), later runs log in with it; the overlay covers the change to Home.
+	// First run makes a player (uuid kept), later runs log in with it; the overlay covers the change to Home.
 	[Fact]
 	public void Start_MakesPlayerThenLogsIn_AndLoadsHome()
 	{
@@ -58,7 +58,7 @@ public class StartTests
 		Assert.Contains("\"lreqSui\":\"00000000-0000-0000-0000-000000001001\"", Host.Server.Requests.First(r => r.Method != null).Params);
 	}
 
-	// Job 1: a player still at the start of the tutorial goes to the opening instead of Home.
+	// A player still at the start of the tutorial goes to the opening instead of Home.
 	[Fact]
 	public void Start_TutorialAtOpening_LoadsOpening()
 	{
@@ -69,7 +69,7 @@ public class StartTests
 		Assert.Equal((int)GlobalManager.TUTORIAL_STATE.OP, Gm.g_tutorialState);
 	}
 
-	// Job 2: error states 1 and 4 and an unreachable server give their dialog; OK goes to Title or Maintenance.
+	// Error states 1 and 4 and an unreachable server give their dialog; OK goes to Title or Maintenance.
 	[Theory]
 	[InlineData("1", 1, "Title")]
 	[InlineData("4", 4, "Maintenance")]
@@ -89,7 +89,7 @@ public class StartTests
 		Assert.Equal(0, Gm.g_dialogOpenCount);
 	}
 
-	// Job 2: state 5 gives the contact dialog; its button keeps the dialog open.
+	// State 5 gives the contact dialog; its button keeps the dialog open.
 	[Fact]
 	public void State5_ShowsContactDialog()
 	{
@@ -103,7 +103,7 @@ public class StartTests
 		Assert.Equal("Title", Application.loadedLevelName);
 	}
 
-	// Job 2: states 11-13 show their text and clear the stored purchase.
+	// States 11-13 show their text and clear the stored purchase.
 	[Fact]
 	public void PurchaseErrorState_ClearsStoredPurchase()
 	{
@@ -115,7 +115,7 @@ public class StartTests
 		Assert.Equal(0, PlayerPrefs.GetInt("sakuraId"));
 	}
 
-	// Job 3: state 2 logs in again with the stored uuid and old session, then sends the call again with the new session; its callback runs.
+	// State 2 logs in again with the stored uuid and old session, then sends the call again with the new session; its callback runs.
 	[Fact]
 	public void SessionExpiry_LogsInAgain_AndResendsTheCall()
 	{
@@ -135,7 +135,7 @@ public class StartTests
 		Assert.Equal("session-0002", Gm.SessionId);
 	}
 
-	// Job 4: LoadSceneFade covers the screen while the wait flag is set, then fades out and gives input back.
+	// LoadSceneFade covers the screen while the wait flag is set, then fades out and gives input back.
 	[Fact]
 	public void LoadSceneFade_HoldsOverlayWhileWaitFlagIsSet()
 	{
@@ -171,7 +171,7 @@ public class StartTests
 		TestWorld.RunUntil(() => Application.loadedLevelName == "Title");
 	}
 
-	// Job 4 (the cut-in change): the cut-in plays, the scene loads, and the cut-out ends it.
+	// The cut-in change: the cut-in plays, the scene loads, and the cut-out ends it.
 	[Fact]
 	public void CutInStart_PlaysInLoadsAndPlaysOut()
 	{
@@ -183,7 +183,7 @@ public class StartTests
 		Assert.Contains("RaidStarSetOut_AN", Host.Show("CutInObject"));
 	}
 
-	// Job 4: LoadFade covers the screen, holds while its wait flag is set, then clears.
+	// LoadFade covers the screen, holds while its wait flag is set, then clears.
 	[Fact]
 	public void LoadFade_HoldsWhileWaitFlagIsSet()
 	{
@@ -234,7 +234,7 @@ public class StartTests
 		Assert.Equal(sum.ToString(), r.Id);
 	}
 
-	// Job 5: the banner list from mainUrl keeps the ids in their date window, and a scene change loads one of them.
+	// The banner list from mainUrl keeps the ids in their date window, and a scene change loads one of them.
 	[Fact]
 	public void LoadingBanner_ListFromMainUrl_LoadsABannerInItsWindow()
 	{
