@@ -275,7 +275,7 @@ public class RankUpDialog : MonoBehaviour
 		// the asset is removed from the manager either way.
 		Texture2D tex = m_assetBundleData._asset as Texture2D;
 		if (tex != null) {
-			spRender.sprite = Sprite.Create((Texture2D)m_assetBundleData._asset,
+			spRender.sprite = Sprite.Create(tex,
 			                                new Rect(0, 0, tex.width, tex.height),
 			                                new Vector2(0.5f, 0.5f));
 		}

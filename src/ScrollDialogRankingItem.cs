@@ -95,7 +95,7 @@ public class ScrollDialogRankingItem : MonoBehaviour {
 
 		// スプライトにキャストではなく、Spriteクラスを使います。
 		this.m_titleSpRd.sprite = Sprite.Create (
-			(Texture2D)this.m_assetBundleData._asset, 
+			l_calcTexture, 
 			new Rect(0, 0, l_calcTexture.width, l_calcTexture.height), 
 			new Vector2(0.5f, 0.5f)
 		);

@@ -154,7 +154,7 @@ public class ScrollDialogTitleListItem : MonoBehaviour {
 		// スプライトにキャストではなく、Spriteクラスを使います。
 		// Sprite のPivotを上手くいじれなかったので、コード上に記載してます。
 		this.m_titleSp = Sprite.Create (
-			(Texture2D)this.m_assetBundleData._asset, 
+			l_calcTexture, 
 			new Rect(0, 0, l_calcTexture.width, l_calcTexture.height), 
 			new Vector2(0.5f, 0.5f)
 		);
