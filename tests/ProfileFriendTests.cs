@@ -22,9 +22,9 @@ public class ProfileFriendTests
 	}
 
 	// One's own profile, as the menu opens it.
-	static void BootOwnProfile()
+	static void BootOwnProfile(string data = null)
 	{
-		TestWorld.Boot("Home");
+		TestWorld.Boot("Home", data);
 		GlobalManager.Instance.g_profileViewUserId = GlobalManager.Instance.UserId;
 		Host.Scene("Profile");
 		Host.Frames(30);
@@ -70,10 +70,7 @@ public class ProfileFriendTests
 	[Fact]
 	public void Profile_NoTitleList_StillOpens()
 	{
-		TestWorld.Boot("Home", TestWorld.Data("profile.profileMethod", TestWorld.Edit("profile.profileMethod", j => j["presEi"] = null)));
-		GlobalManager.Instance.g_profileViewUserId = GlobalManager.Instance.UserId;
-		Host.Scene("Profile");
-		TestWorld.RunUntil(() => !FadeInOut.Fading, 300);
+		BootOwnProfile(TestWorld.Data("profile.profileMethod", TestWorld.Edit("profile.profileMethod", j => j["presEi"] = null)));
 		Assert.Equal("プロデューサー", TestWorld.Text("Table/F_PlayerName"));
 	}
 
