@@ -714,7 +714,8 @@ public class ExchangeOfficeScript : MonoBehaviour {
 		m_characterSettingCount = 0;
 		Debug.Log("[CharacterSelectSetting] : " + m_selectIndex);
 		
-		if(m_exchangListResponse.elresEl != null){
+		if(m_exchangListResponse.elresEl != null &&
+		   m_exchangListResponse.elresEl[m_selectIndex].eldIi != null){
 			m_characterNumber.Clear();
 			
 			// ------------------------ 対象者が多数いる場合はaddで加えていく ------------------------ //

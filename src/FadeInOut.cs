@@ -425,14 +425,16 @@ public class FadeInOut : MonoBehaviour {
 			string nowTime = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 			Debug.Log("nowTime--" + nowTime);
 			List<int> list = new List<int>();
+			int adId;
 			for(var i = 0; i < splitText.Length; i++){
 				string[] adText = splitText[i].Split('@');
-				if(adText.Length < 3) continue;
+				// An entry whose id is not a number is skipped like one with too few fields.
+				if(adText.Length < 3 || !int.TryParse(adText[0], out adId)) continue;
 				Debug.Log("[" + i + "]" + adText[0] + "--" + adText[1] + "--" + adText[2]);
 				if( SingletonMonoBehaviour<GlobalManager>.Instance.getSecMainas(adText[1], nowTime) >= 0 &&
 				   	SingletonMonoBehaviour<GlobalManager>.Instance.getSecMainas(nowTime, adText[2]) > 0){
 					Debug.Log("[" + i + "]OK");
-					list.Add(int.Parse(adText[0]));
+					list.Add(adId);
 				}
 
 			}
@@ -752,12 +754,13 @@ public class FadeInOut : MonoBehaviour {
 	}
 
 	void StartCutInSceneChange (string argSceneName) {
+		m_fading = true;
 		StartCoroutine(CutInSceneChange (argSceneName));
 	}
 	
 	// カットイン再生する、ボス戦用一旦ここに実装
 	public static void CutInStart (string argSceneName) {
-		// Returns while another fade is running; the cut-in itself never sets m_fading.
+		// Returns while another fade or cut-in is running.
 		if (Fading) {
 			return;
 		}

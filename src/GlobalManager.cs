@@ -1968,6 +1968,7 @@ public class GlobalManager : SingletonMonoBehaviour<GlobalManager>
 				if( connect.GetLoadState() == 3 )
 				{
 					//エラー処理
+					m_callMoveFlg = false;
 					yield break;
 				}
 				
@@ -2394,7 +2395,7 @@ public class GlobalManager : SingletonMonoBehaviour<GlobalManager>
 		//この部分はStings.txtに記載されている部分なので
 		//変えるならば本体とサーバを両方アップデートして変える必要あり下手にいじるのは禁止
 		//Version Check
-		for( int i = 0; i < 2; i++ )
+		for( int i = 0; i < 3; i++ )
 		{
 			if( appVerData[i] < vers[i] )
 			{

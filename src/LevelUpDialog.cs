@@ -239,16 +239,15 @@ public class LevelUpDialog : MonoBehaviour
 			{
 				base.transform.GetComponent<Animator>().Play("DialogCoordinateRankupOut_AN");
 			}
+			// The state is reset before the callback, so a callback that opens this dialog again
+			// keeps the state it set.
+			this.m_dialogState = 0;
 			// The callback runs in the same frame the close animation starts, so it does not wait
 			// for the animation to finish.
 			if (this.m_callback != null)
 			{
 				this.m_callback();
 			}
-			// The state is reset after the callback, so if the callback opens this dialog again
-			// right away, the state it set is overwritten with 0 and the next OK plays no close
-			// animation.
-			this.m_dialogState = 0;
 		}
 	}
 }

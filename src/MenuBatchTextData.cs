@@ -4,13 +4,14 @@ using System.Collections.Generic;
 public class MenuBatchTextData
 {
 	/// <summary>
-	/// MAX counts the menus and has no row in BatchText, so it must not be used as an index.
+	/// MAX counts the menus and has no row in BatchText, so it must not be used as an index. The
+	/// members follow the menu bar's slot order, because MenuUI casts a slot index to this enum.
 	/// </summary>
 	public enum MenuBatchIndex
 	{
 		Home,
-		Story,
 		Idol,
+		Story,
 		Live,
 		Battle,
 		Gacha,
@@ -25,11 +26,11 @@ public class MenuBatchTextData
 		new string[]{//Home
 			"ミッション達成",
 		},
-		new string[]{//Story
-			"未読{0:D}件",
-		},
 		new string[]{//Idol
 			"新メンバー加入！",
+		},
+		new string[]{//Story
+			"未読{0:D}件",
 		},
 		new string[]{//Live
 			"ライバル出現中",

@@ -148,6 +148,10 @@ public class MessageDialog : MonoBehaviour
             this.OpenFlg = false;
             SingletonMonoBehaviour<GlobalManager>.Instance.g_dialogOpenCount--;
         }
+        // The out animation plays before the callbacks, so a callback that opens this dialog again
+        // keeps it shown. It plays even when the dialog was already closed, so a late second click
+        // replays it.
+        base.gameObject.transform.GetComponent<Animator>().Play("DialogOut_AN");
         if (this.m_dialog001)
         {
             if (name == "close")
@@ -186,9 +190,6 @@ public class MessageDialog : MonoBehaviour
                 }
             }
         }
-        // The out animation plays even when the dialog was already closed, so a late second click
-        // replays it.
-        base.gameObject.transform.GetComponent<Animator>().Play("DialogOut_AN");
     }
 
     /// <summary>

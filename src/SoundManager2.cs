@@ -381,6 +381,10 @@ public class SoundManager2 : MonoBehaviour {
   
   void OnEnable() {
     MonoBehaviour.print("SoundManager2.OnEnable() +"); 
+    // OnDisable removed the SE sheet; the sources made once in InitAtomSe still name it.
+    if (initSeFlag) {
+      CriAtom.AddCueSheet(SE_CUESHEET, SE_CUESHEET + ".acb", "", null);
+    }
   }
 
 

@@ -229,10 +229,12 @@ public class HomeTests
 		WaitScene(scene);
 	}
 
-	// Rule: a set flag shows its slot's pop-up text; Live and Battle never show the "new" mark; Story counts unread.
+	// Rule: a set flag shows its slot's pop-up text (slots: Home, Idol, Story, Live, Battle, Gacha); Live and Battle never show
+	// the "new" mark; Story counts unread.
 	[Theory]
 	[InlineData(new[] { 1, 0, 1, 0, 0, 0 }, 1, "ミッション達成", true)]
-	[InlineData(new[] { 0, 3, 0, 1, 1, 0 }, 2, "未読3件", true)]
+	[InlineData(new[] { 0, 1, 3, 1, 1, 0 }, 2, "新メンバー加入！", true)]
+	[InlineData(new[] { 0, 1, 3, 1, 1, 0 }, 3, "未読3件", true)]
 	[InlineData(new[] { 0, 3, 0, 1, 1, 0 }, 4, "ライバル出現中", false)]
 	[InlineData(new[] { 0, 3, 0, 1, 1, 0 }, 5, "イベント開催中", false)]
 	[InlineData(new[] { 0, 3, 0, 1, 1, 0 }, 1, null, false)]

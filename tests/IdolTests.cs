@@ -81,18 +81,22 @@ public class IdolTests
 		Assert.Equal(1f, Host.Find("m_statusAttBaner[1]").GetComponent<tk2dUIProgressBar>().Value, 3);
 	}
 
-	// Rule: the profile tab reads the idol's own text row; the last named idol has none and shows the empty row 0, not another idol's.
-	[Fact]
-	public void ProfileText_IdolWithoutRowShowsEmptyRow()
+	// Rule: the profile tab reads the idol's own text row (Kuruha, 36, is of わかば党); the last named idol (0 here) has none
+	// and shows the empty row 0, not another idol's.
+	[Theory]
+	[InlineData(36, "わかば党")]
+	[InlineData(0, "")]
+	public void ProfileText_IdolsOwnRowOrEmptyRow(int idol, string party)
 	{
 		int last = IdolNameTextData.IdolName.Length - 1;
-		BootIdol(TestWorld.Data("idol.idolMethod", TestWorld.Edit("idol.idolMethod", j => { j["iresId"][1]["idIi"] = last; })));
+		if (idol == 0) idol = last;
+		BootIdol(TestWorld.Data("idol.idolMethod", TestWorld.Edit("idol.idolMethod", j => { j["iresId"][1]["idIi"] = idol; })));
 		Host.Tap("m_idolCommonObj[9]");
-		TestWorld.RunUntil(() => TestWorld.Text("m_idolCommonObj[1]") == Name(last));
+		TestWorld.RunUntil(() => TestWorld.Text("m_idolCommonObj[1]") == Name(idol));
 		Host.Frames(30);
 		Host.Tap("m_idolProfTabObj[2]/Button");
 		Assert.Equal(last, IdolProfTextData.IdolProfText.GetLength(0));
-		Assert.Equal("", TestWorld.Text("m_idolProfObj[0]"));
+		Assert.Equal(party, TestWorld.Text("m_idolProfObj[0]"));
 	}
 
 	// The skin button fetches this idol's skins into the list; picking another sends the update and the idol takes the skin.
@@ -131,6 +135,24 @@ public class IdolTests
 		Host.Frames(30);
 		Host.Tap("m_idolCommonObj[9]");	// the profile takes input again
 		TestWorld.RunUntil(() => TestWorld.Text("m_idolCommonObj[1]") == Name(2));
+	}
+
+	// Rule: an album request that the server refuses ends its move; the next screen's move (the rank-up list) still runs.
+	[Fact]
+	public void Album_RefusedRequest_LaterMovesStillRun()
+	{
+		BootIdol(TestWorld.Data("idol.idolDressMethod", "{\"state\":\"20\"}"));
+		Host.Tap("m_idolCommonObj[8]");
+		TestWorld.RunUntil(() => TestWorld.Active("Dialog_0011/B_DialogOK"));
+		Host.Tap("Dialog_0011/B_DialogOK");
+		Host.Frames(30);
+		Host.Scene("Idol");
+		TestWorld.RunUntil(() => TestWorld.Text("m_idolCommonObj[1]") == Name(1) && !FadeInOut.Fading);
+		Host.Tap("Dialog_0902/W_Dialog/B_DialogClose");
+		Host.Frames(30);
+		ToTop();
+		Host.Tap("UICamera/Anchor/IdolTop/B_IdolTest");
+		TestWorld.RunUntil(() => TestWorld.Active("PR_IdolTestList1"));
 	}
 
 	// FAILS (engine stand-in): Draw first hides DressObj, then asks the dress icons under it for their DressIconManager; on those placeholders the
@@ -380,6 +402,20 @@ public class IdolTests
 		Host.Tap("Dialog_0208/W_Dialog/B_DialogOK");
 		Assert.Single(Calls("exchang.exchangMethod"));
 		Assert.Equal(DialogTextData.TextData[199], TestWorld.Text("Dialog_0002/W_Dialog/F_DialogText"));
+	}
+
+	// Rule: a banner whose entry has no idol list opens the list screen empty.
+	[Fact]
+	public void ExchangeOffice_BannerWithoutIdolList_OpensEmptyList()
+	{
+		BootIdol(TestWorld.Data("exchang.exchangListMethod", TestWorld.Edit("exchang.exchangListMethod", j => { j["elresEl"][0]["eldIi"] = null; })));
+		ToTop();
+		Host.Tap("UICamera/Anchor/IdolTop/B_Dress");
+		Host.Tap("m_improveCenter/DownObject/B_DressExchange");
+		TestWorld.RunUntil(() => TestWorld.Active("PR_TopList0"));
+		Host.Tap("PR_TopList0");
+		TestWorld.RunUntil(() => Host.Show("ScrollObject/ObjectList").Contains("DownObjectIn_AN"));
+		Assert.False(TestWorld.Active("PR_IdolStorySelect0"));
 	}
 
 	// Rule: the item scene lists the items with their limit (0 = no limit) and a use button only for usable ones; use asks, sends profileItemUse and reloads the list.

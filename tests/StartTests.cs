@@ -179,8 +179,12 @@ public class StartTests
 		FadeInOut.SceneChangeWaitFlagSetting(false);
 		FadeInOut.CutInStart("Report");
 		Assert.Contains("RaidLoadCutIn_AN", Host.Show("CutInObject"));
-		TestWorld.RunUntil(() => Application.loadedLevelName == "Report" && Host.Show("CutInObject").Contains("RaidLoadCutOut_AN"));
+		FadeInOut.LoadSceneFade("Home", 0.5f, Color.white);	// dropped while the cut-in runs
+		bool home = false;
+		TestWorld.RunUntil(() => (home |= Application.loadedLevelName == "Home") || Application.loadedLevelName == "Report" && Host.Show("CutInObject").Contains("RaidLoadCutOut_AN"));
+		Assert.False(home);
 		Assert.Contains("RaidStarSetOut_AN", Host.Show("CutInObject"));
+		TestWorld.RunUntil(() => !FadeInOut.Fading);
 	}
 
 	// LoadFade covers the screen, holds while its wait flag is set, then clears.
@@ -248,6 +252,19 @@ public class StartTests
 		List<string> loaded = paths.Where(p => p.Contains("Banner/Loading/loading_")).ToList();
 		Assert.Single(loaded);
 		Assert.Contains(loaded[0].Substring(loaded[0].Length - 3), new[] { "001", "002", "003" });
+	}
+
+	// Rule: an entry whose id is not a number is skipped; the others still give the banner and the scene change ends.
+	[Fact]
+	public void LoadingBanner_EntryWithBadId_IsSkipped()
+	{
+		TestWorld.Boot("Maintenance", TestWorld.Data("IdolIncident/LoadingBanner/LoadingBanner2.txt",
+			"x1@2020/01/01 00:00:00@2099/12/31 23:59:59,2@2020/01/01 00:00:00@2099/12/31 23:59:59"));
+		FadeInOut.SceneChangeWaitFlagSetting(false);
+		FadeInOut.LoadSceneFade("Report", 0.5f, Color.white);
+		TestWorld.RunUntil(() => !FadeInOut.Fading);
+		Assert.Equal("Report", Application.loadedLevelName);
+		Assert.Contains(Host.Server.Requests, r => r.Path.Contains("Banner/Loading/loading_002"));
 	}
 
 	// Rule: loading "Game", the gauge shows the share of assets loaded (1 - loading / max), never moves back, and fills at the end.
