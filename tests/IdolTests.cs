@@ -145,7 +145,7 @@ public class IdolTests
 		Host.Tap("m_idolCommonObj[8]");
 		TestWorld.RunUntil(() => TestWorld.Active("Dialog_0011/B_DialogOK"));
 		Host.Tap("Dialog_0011/B_DialogOK");
-		Host.Frames(30);
+		Host.Frames(30);	// lets the move's 300 ms wait end and see the error before the scene, which runs it, goes
 		Host.Scene("Idol");
 		TestWorld.RunUntil(() => TestWorld.Text("m_idolCommonObj[1]") == Name(1) && !FadeInOut.Fading);
 		Host.Tap("Dialog_0902/W_Dialog/B_DialogClose");
